@@ -173,7 +173,7 @@ namespace eDF_BAL
                 MethodInfo methodInfo = typeof(QuaveVo.valdaZa).GetMethod(methodName);
                 object returnValue = methodInfo.Invoke(valdaza, methodArgs);
 
-                valdaza.Cs.Commit();
+                valdaza.MainConnection.Commit();
                 valdaza.Dispose();
                 valdaza = null;
 
@@ -183,7 +183,7 @@ namespace eDF_BAL
             {
                 if (valdaza != null)
                 {
-                    valdaza.Cs.RollBack();
+                    valdaza.MainConnection.RollBack();
                     valdaza.Dispose();
                 }
                 LogHandler.SaveLog("Invoker In BAL, SP Not Found In c#", "SP Name " + methodName, ex);

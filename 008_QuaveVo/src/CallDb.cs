@@ -4,8 +4,10 @@ using System.Linq;
 using System.Data;
 using System.Data.SqlClient;
 using System.Data.SQLite;
-using SqlEntityLayer;
-using ErrorDataAccess;
+using SL_EAL;
+using ColumnEntry = SL_EAL.EAL;
+using alleVel;
+using ErrorReporter = alleVel.eDAL;
 
 
 namespace QuaveVo
@@ -23,7 +25,7 @@ namespace QuaveVo
             return ExecuteScaler(Cs, Qry, Qry, null);
         }
 
-        public static object ExecuteScaler(Connection Cs, string Qry, List<SqlEntityLayer.ColumnEntry> ObjE)
+        public static object ExecuteScaler(Connection Cs, string Qry, List<ColumnEntry> ObjE)
         {
             return ExecuteScaler(Cs, Qry, Qry, ObjE);
         }
@@ -33,7 +35,7 @@ namespace QuaveVo
         /// callers can pass dialect-specific text. The two-argument overloads pass the same text
         /// for both.
         /// </summary>
-        public static object ExecuteScaler(Connection Cs, string AccessQry, string MsSqlQry, List<SqlEntityLayer.ColumnEntry> ObjE)
+        public static object ExecuteScaler(Connection Cs, string AccessQry, string MsSqlQry, List<ColumnEntry> ObjE)
         {
             try
             {
@@ -85,7 +87,7 @@ namespace QuaveVo
             return ExecuteReader(Cs, Qry, Qry, null);
         }
 
-        public static List<ColumnEntry> ExecuteReader(Connection Cs, string Qry, List<SqlEntityLayer.ColumnEntry> ObjE)
+        public static List<ColumnEntry> ExecuteReader(Connection Cs, string Qry, List<ColumnEntry> ObjE)
         {
             return ExecuteReader(Cs, Qry, Qry, ObjE);
         }
@@ -94,7 +96,7 @@ namespace QuaveVo
         /// Returns only the first row as name/value pairs. If there is no row, the list is empty,
         /// never null. Any further rows are ignored because of CommandBehavior.SingleRow.
         /// </summary>
-        public static List<ColumnEntry> ExecuteReader(Connection Cs, string AccessQry, string MsSqlQry, List<SqlEntityLayer.ColumnEntry> ObjE)
+        public static List<ColumnEntry> ExecuteReader(Connection Cs, string AccessQry, string MsSqlQry, List<ColumnEntry> ObjE)
         {
             try
             {
@@ -156,7 +158,7 @@ namespace QuaveVo
             return ExecuteMultipleRows(Cs, Qry, Qry, null);
         }
 
-        public static DataRow[] ExecuteMultipleRows(Connection Cs, string Qry, List<SqlEntityLayer.ColumnEntry> ObjE)
+        public static DataRow[] ExecuteMultipleRows(Connection Cs, string Qry, List<ColumnEntry> ObjE)
         {
             return ExecuteMultipleRows(Cs, Qry, Qry, ObjE);
         }
@@ -165,7 +167,7 @@ namespace QuaveVo
         /// Fills a DataSet and returns the rows of its first table. A query that returns no rows
         /// gives an empty array.
         /// </summary>
-        public static DataRow[] ExecuteMultipleRows(Connection Cs, string AccessQry, string MsSqlQry, List<SqlEntityLayer.ColumnEntry> ObjE)
+        public static DataRow[] ExecuteMultipleRows(Connection Cs, string AccessQry, string MsSqlQry, List<ColumnEntry> ObjE)
         {
             try
             {
@@ -217,7 +219,7 @@ namespace QuaveVo
             return ExecuteDataSet(Cs, Qry, Qry, null);
         }
 
-        public static DataSet ExecuteDataSet(Connection Cs, string Qry, List<SqlEntityLayer.ColumnEntry> ObjE)
+        public static DataSet ExecuteDataSet(Connection Cs, string Qry, List<ColumnEntry> ObjE)
         {
             return ExecuteDataSet(Cs, Qry, Qry, ObjE);
         }
@@ -226,7 +228,7 @@ namespace QuaveVo
         /// The first result set is named "Table", and any further result sets get the default names
         /// the adapter assigns.
         /// </summary>
-        public static DataSet ExecuteDataSet(Connection Cs, string AccessQry, string MsSqlQry, List<SqlEntityLayer.ColumnEntry> ObjE)
+        public static DataSet ExecuteDataSet(Connection Cs, string AccessQry, string MsSqlQry, List<ColumnEntry> ObjE)
         {
             try
             {
@@ -278,7 +280,7 @@ namespace QuaveVo
             return ExecuteNonQuery(Cs, Qry, Qry, null);
         }
 
-        public static int ExecuteNonQuery(Connection Cs, string Qry, List<SqlEntityLayer.ColumnEntry> ObjE)
+        public static int ExecuteNonQuery(Connection Cs, string Qry, List<ColumnEntry> ObjE)
         {
             return ExecuteNonQuery(Cs, Qry, Qry, ObjE);
         }
@@ -288,7 +290,7 @@ namespace QuaveVo
         /// methods use SqLiteSetAndFilterParaMeters. Keep that split when changing parameter
         /// handling. The result is the affected-row count the provider reports.
         /// </summary>
-        public static int ExecuteNonQuery(Connection Cs, string AccessQry, string MsSqlQry, List<SqlEntityLayer.ColumnEntry> ObjE)
+        public static int ExecuteNonQuery(Connection Cs, string AccessQry, string MsSqlQry, List<ColumnEntry> ObjE)
         {
             try
             {

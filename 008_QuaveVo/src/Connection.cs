@@ -4,7 +4,7 @@ using System.Windows;
 using System.Data.SqlClient;
 using System.Data.SQLite;
 using System.Configuration;
-using SqlEntityLayer;
+using SL_EAL;
 
 namespace QuaveVo
 {

@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SqlEntityLayer;
+using SL_EAL;
+using ColumnEntry = SL_EAL.EAL;
 using System.Data;
-using ErrorDataAccess;
+using alleVel;
+using ErrorReporter = alleVel.eDAL;
 
 namespace QuaveVo
 {

@@ -2,8 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data;
-using SqlEntityLayer;
-using ErrorDataAccess;
+using SL_EAL;
+using ColumnEntry = SL_EAL.EAL;
+using alleVel;
+using ErrorReporter = alleVel.eDAL;
 using System.IO;
 using System.Text.RegularExpressions;
 

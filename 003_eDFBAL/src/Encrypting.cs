@@ -4,7 +4,6 @@ using System.Security.Cryptography;
 using System.IO;
 using System.Windows;
 using System.ComponentModel.DataAnnotations;
-using System.Windows.Controls;
 using Telerik.Windows.Zip;
 using System.Runtime.Serialization;
 
