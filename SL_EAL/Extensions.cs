@@ -18,11 +18,36 @@ namespace SL_EAL
             return Value.ToString();
         }
 
+        /// <summary>The text of the value, or DefaultValue's when it has none.</summary>
+        public static string ToStringE(this object Value, object DefaultValue)
+        {
+            string Text = Value.ToStringE();
+            return Text == "" ? DefaultValue.ToStringE() : Text;
+        }
+
+        public static bool HasValue(this object Value)
+        {
+            return Value.ToStringE() != "";
+        }
+
+        public static bool IsNull(this object Value)
+        {
+            return !Value.HasValue();
+        }
+
+        /// <summary>The text of a value as numbers are parsed: with a '.' decimal point.</summary>
+        private static string NumberText(object Value)
+        {
+            if (Value == null || Value == DBNull.Value)
+                return "";
+            return Convert.ToString(Value, CultureInfo.InvariantCulture).Trim();
+        }
+
         public static int ToInt(this object Value)
         {
             if (Value is bool)
                 return (bool)Value ? 1 : 0;
-            string Text = Value.ToStringE().Trim();
+            string Text = NumberText(Value);
             int Result;
             if (int.TryParse(Text, NumberStyles.Integer, CultureInfo.InvariantCulture, out Result))
                 return Result;
@@ -56,12 +81,41 @@ namespace SL_EAL
         public static float ToFloatE(this object Value)
         {
             float Result;
-            if (float.TryParse(Value.ToStringE().Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out Result))
+            if (float.TryParse(NumberText(Value), NumberStyles.Float, CultureInfo.InvariantCulture, out Result))
                 return Result;
             return 0;
         }
 
+        public static decimal ToDecimal(this object Value)
+        {
+            decimal Result;
+            if (decimal.TryParse(NumberText(Value), NumberStyles.Number | NumberStyles.AllowExponent, CultureInfo.InvariantCulture, out Result))
+                return Result;
+            return 0;
+        }
+
+        public static float ToFloat(this object Value)
+        {
+            return Value.ToFloatE();
+        }
+
+        /// <summary>The number with that many decimals.</summary>
+        public static string ToStringD(this decimal Value, int Decimals)
+        {
+            return Value.ToString("F" + Decimals);
+        }
+
+        public static bool IsBetweenOrEquals(this DateTime Value, DateTime From, DateTime To)
+        {
+            return Value >= From && Value <= To;
+        }
+
         public static bool In<T>(this T Value, params T[] List)
+        {
+            return List.Contains(Value);
+        }
+
+        public static bool In<T>(this T Value, IEnumerable<T> List)
         {
             return List.Contains(Value);
         }

@@ -74,6 +74,7 @@ namespace TalmeRix
         }
 
         public bool IsDropDownClosedOnFirstFocus { get; set; }
+        public bool OnEditableTemplate { get; set; }
         public bool UpdateAfterChildUpdate { get; set; }
 
         public bool IsRequired { get; set; }

@@ -34,7 +34,7 @@ namespace TalmeRix
 
         public bool DataChanged { get; set; }
 
-        public enum ChildWindowIcon { Add, Edit, Save, Client, Folder, Notes, Email, Gallery, ClipBoard };
+        public enum ChildWindowIcon { Add, Edit, Save, Client, Folder, Notes, Email, Gallery, ClipBoard, Gear = ClipBoard, ProcessAutomation = ClipBoard, View = Notes };
 
         public object ParentObject { get; set; }
 

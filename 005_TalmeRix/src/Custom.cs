@@ -7,7 +7,6 @@ using System.Windows;
 using System.Windows.Media.Imaging;
 using System.Windows.Media;
 using System.IO;
-using SL_EAL.Service_Proxy;
 using Telerik.Windows;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
@@ -18,7 +17,7 @@ namespace TalmeRix
     /// Grid column whose cells show a play or memo icon, depending on whether a matching video file
     /// exists.
     /// </summary>
-    public class MyPlayButton : GridViewColumn
+    public class MyPlayButton : Telerik.Windows.Controls.GridViewColumn
     {
         public delegate void OnClick(object o, RoutedEventArgs e);
         public event OnClick ButtonClick;
@@ -100,7 +99,7 @@ namespace TalmeRix
         }
     }
 
-    public class MyButton1 : GridViewColumn
+    public class MyButton1 : Telerik.Windows.Controls.GridViewColumn
     {
         public delegate void OnClick(object o, RoutedEventArgs e);
         public event OnClick ButtonClick;

@@ -14,8 +14,22 @@ namespace TalmeRix{
         Export,
         Report,
         Initialization,
-        None
+        None,
+        // Other spellings the forms use, each for the state it means.
+        ADD = Add, AddNew = Add, AddNewRow = Add, AddScreen = Add, AddState = Add, AddWindow = Add, Add_Action = Add, INSERTION = Add, NewPage = Add,
+        AlterForm = Edit,
+        VIEW = View, Display = View, Opening = View, ViewScreen = View,
+        Excel = Export,
+        IsEnable = Initialization,
+        // Screens that are not entry forms.
+        BrowseState = None, Custom = None, FormOn = None, frmImportAssessment = None, GridIndex0 = None, ImportData = None, Maximum = None,
+        Popup = None, PopUpScreen = None, Save = None, Search = None, UnHiddenScreen = None
     }
+    /// <summary>
+    /// How a query is routed (Comman.SetQuery): a table name, a stored-procedure method of
+    /// valdaZa, SQL text, a SQL Server procedure, or None for a query that already carries its
+    /// route.
+    /// </summary>
     public enum QueryFormat
     {
         None,
@@ -25,7 +39,15 @@ namespace TalmeRix{
         /// </summary>
         StoredProcudre,
         SQL,
-        SQLSP
+        SQLSP,
+        // Other spellings the callers use, each for the route it means.
+        InsertUpdateDeleteDynamic_Query_With_Para_Set = None, Procedure = None, QueryScript = None, SpName = None,
+        AUTO = Table, Custom = Table, DynamicQuery = Table, Execute = Table, Normal = Table, Update = Table,
+        EAL = StoredProcudre, eStoreProcedure = StoredProcudre, NameOfQuery = StoredProcudre, Proc = StoredProcudre, SelectCase = StoredProcudre,
+        SP = StoredProcudre, SPCheck = StoredProcudre, SP_Dynamic = StoredProcudre, StoredProcedure = StoredProcudre,
+        StoreProcedure = StoredProcudre, system = StoredProcudre, Text = StoredProcudre, Xml = StoredProcudre,
+        DataSet = SQL, Dictionary = SQL, eQuery = SQL, NormalSql = SQL, PseudoCode = SQL, Query = SQL, QueryString = SQL, QuestionMark = SQL,
+        Raw = SQL, Relation = SQL, SimpleQuery = SQL, Sql = SQL, SqlText = SQL, text = SQL, User = SQL
     }
     /// <summary>
     /// Grid cell edit completed notification.

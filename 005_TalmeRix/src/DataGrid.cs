@@ -12,7 +12,6 @@ using System.Linq;
 using System.Windows.Threading;
 using System.Collections;
 using SL_EAL;
-using TalmeRix.SL_EAL;
 
 namespace TalmeRix
 {

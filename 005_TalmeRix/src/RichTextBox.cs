@@ -98,7 +98,11 @@ namespace TalmeRix
             English = 1,
             Gujrati = 2,
             Hindi = 3,
-            Sanskrit = 4
+            Sanskrit = 4,
+            EnglishFont = English,
+            GujaratiDRSUNI = Gujrati,
+            HindiItalic = Hindi,
+            HindiShree = Hindi
         }
         public FontFamily GetFontFamily(SelectFont FontFace)
         {

@@ -20,7 +20,6 @@ using System.Data.SqlClient;
 
 using SL_EAL;
 
-using eDF_Box;
 using System.Windows.Threading;
 
 

@@ -862,7 +862,7 @@ namespace TalmeRix
 			// The converter key is prefixed with DisplayName so each column's template declares
 			// its own resource key.
 			string text = " <DataTemplate.Resources> <local:DateTimeConverter x:Key=\"" + DisplayName + "DateP\" /> </DataTemplate.Resources> ";
-			string s = "<DataTemplate xmlns='http://schemas.microsoft.com/winfx/2006/xaml/presentation' xmlns:x='http://schemas.microsoft.com/winfx/2006/xaml'  xmlns:local='clr-namespace:Concept;assembly=valdaZa'> " + text + " <TextBlock Height=\"20\" Text=\"{Binding " + DisplayName + ", Converter={StaticResource " + DisplayName + "DateP},ConverterParameter=DD-MM-YYYY, Mode=TwoWay}\"   VerticalAlignment=\"Center\"   Margin=\"4\" />    </DataTemplate>";
+			string s = "<DataTemplate xmlns='http://schemas.microsoft.com/winfx/2006/xaml/presentation' xmlns:x='http://schemas.microsoft.com/winfx/2006/xaml'  xmlns:local='clr-namespace:TalmeRix;assembly=TalmeRix'> " + text + " <TextBlock Height=\"20\" Text=\"{Binding " + DisplayName + ", Converter={StaticResource " + DisplayName + "DateP},ConverterParameter=DD-MM-YYYY, Mode=TwoWay}\"   VerticalAlignment=\"Center\"   Margin=\"4\" />    </DataTemplate>";
 			StringReader input = new StringReader(s);
 			XmlReader reader = XmlReader.Create(input);
 			return (DataTemplate)XamlReader.Load(reader);
@@ -874,7 +874,7 @@ namespace TalmeRix
 		/// </summary>
 		private DataTemplate CellEditTemplate(TDataGrid.EditableElement element, TDataGrid.LocalStaticResource Res, string ColumnName, string BindingResource, string Alias)
 		{
-			string namespaces = "";
+			string namespaces = " xmlns:custom=\"clr-namespace:TalmeRix;assembly=TalmeRix\" ";
 			string elementXaml = "";
 			string resourcesXaml = "";
 			string converterText = "";
@@ -890,32 +890,31 @@ namespace TalmeRix
 			case TDataGrid.LocalStaticResource.CommanConverterMehod:
 				// Resource keys are ColumnName + "Sel", and converterText refers to that same key,
 				// so the two must stay in step.
-				resourcesXaml = " <DataTemplate.Resources> <local:CommanConverterMehod x:Key=\"" + ColumnName + "Sel\" /> </DataTemplate.Resources> ";
+				resourcesXaml = " <DataTemplate.Resources> <custom:CommanConverterMehod x:Key=\"" + ColumnName + "Sel\" /> </DataTemplate.Resources> ";
 				converterText = " Converter={StaticResource " + ColumnName + "Sel},";
 				break;
 			case TDataGrid.LocalStaticResource.DiscountProvider:
-				namespaces = "xmlns:local='clr-namespace:Concept;assembly=Concept' ";
-				resourcesXaml = " <DataTemplate.Resources> <local:DiscountProvider x:Key=\"DiscountProvider\"/> <local:CommanConverterMehod x:Key=\"" + ColumnName + "Sel\" />  </DataTemplate.Resources>";
+				namespaces += "xmlns:local='clr-namespace:Concept;assembly=Concept' ";
+				resourcesXaml = " <DataTemplate.Resources> <local:DiscountProvider x:Key=\"DiscountProvider\"/> <custom:CommanConverterMehod x:Key=\"" + ColumnName + "Sel\" />  </DataTemplate.Resources>";
 				itemsSourceText = "ItemsSource=\"{Binding RefTypeList, Source={StaticResource DiscountProvider}}\" ";
 				break;
 			case TDataGrid.LocalStaticResource.RateTypeProvider:
-				namespaces = "xmlns:local='clr-namespace:Concept;assembly=Concept' ";
-				resourcesXaml = " <DataTemplate.Resources> <local:RateTypeProvider x:Key=\"RateTypeProvider\"/> <local:CommanConverterMehod x:Key=\"" + ColumnName + "Sel\" />  </DataTemplate.Resources>";
+				namespaces += "xmlns:local='clr-namespace:Concept;assembly=Concept' ";
+				resourcesXaml = " <DataTemplate.Resources> <local:RateTypeProvider x:Key=\"RateTypeProvider\"/> <custom:CommanConverterMehod x:Key=\"" + ColumnName + "Sel\" />  </DataTemplate.Resources>";
 				itemsSourceText = "ItemsSource=\"{Binding RefTypeList, Source={StaticResource RateTypeProvider}}\" ";
 				break;
 			case TDataGrid.LocalStaticResource.TextAlignProvider:
-				namespaces = "xmlns:local='clr-namespace:Concept;assembly=Concept' ";
-				resourcesXaml = " <DataTemplate.Resources> <local:TextAlignProvider x:Key=\"TextAlignProvider\"/> <local:CommanConverterMehod x:Key=\"" + ColumnName + "Sel\" />  </DataTemplate.Resources>";
+				namespaces += "xmlns:local='clr-namespace:Concept;assembly=Concept' ";
+				resourcesXaml = " <DataTemplate.Resources> <local:TextAlignProvider x:Key=\"TextAlignProvider\"/> <custom:CommanConverterMehod x:Key=\"" + ColumnName + "Sel\" />  </DataTemplate.Resources>";
 				itemsSourceText = "ItemsSource=\"{Binding RefTypeList, Source={StaticResource TextAlignProvider}}\" ";
 				break;
 			case TDataGrid.LocalStaticResource.ColorProivder:
-				namespaces = "xmlns:local='clr-namespace:Concept;assembly=Concept' ";
-				resourcesXaml = " <DataTemplate.Resources> <local:ColorProvider x:Key=\"ColorProvider\" />  <local:CommanConverterMehod x:Key=\"" + ColumnName + "Sel\" />  </DataTemplate.Resources>";
+				namespaces += "xmlns:local='clr-namespace:Concept;assembly=Concept' ";
+				resourcesXaml = " <DataTemplate.Resources> <local:ColorProvider x:Key=\"ColorProvider\" />  <custom:CommanConverterMehod x:Key=\"" + ColumnName + "Sel\" />  </DataTemplate.Resources>";
 				itemsSourceText = "ItemsSource=\"{Binding RefTypeList, Source={StaticResource ColorProvider}}\" ";
 				break;
 			case TDataGrid.LocalStaticResource.DateTimeConverter:
-				namespaces = "xmlns:local='clr-namespace:Concept;assembly=Concept' ";
-				resourcesXaml = " <DataTemplate.Resources> <local:DateTimeConverter x:Key=\"" + ColumnName + "Sel\" /> </DataTemplate.Resources> ";
+				resourcesXaml = " <DataTemplate.Resources> <custom:DateTimeConverter x:Key=\"" + ColumnName + "Sel\" /> </DataTemplate.Resources> ";
 				converterText = " Converter={StaticResource " + ColumnName + "Sel},";
 				break;
 			}

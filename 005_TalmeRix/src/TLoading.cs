@@ -5,7 +5,7 @@ using System.Windows.Media.Animation;
 
 namespace TalmeRix
 {
-    public partial class TLoading : UserControl
+    public partial class TLoading : System.Windows.Controls.UserControl
     {        
         private bool _WithoutHeader = false;
 

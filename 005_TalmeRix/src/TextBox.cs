@@ -286,7 +286,7 @@ namespace TalmeRix
                 if (!TalmeRix.Validation.eValidate.IsTextValid(Text) || Text.Trim() == "")
                 {
                     if (ValidateMessage == "" || ValidateMessage == null)
-                        ValidateMessage = SL_EAL.ValidationMessage.RequiredField;
+                        ValidateMessage = ValidationMessage.RequiredField;
 
                     eValidate.SetValidation(this, ValidateMessage);
                     eValidate.RaiseValidationError(this);
@@ -325,7 +325,7 @@ namespace TalmeRix
                     if (!eValidate.IsEmailValid(Text) || Text == "")
                     {
                         if (ValidateMessage == "" || ValidateMessage == null)
-                            ValidateMessage = SL_EAL.ValidationMessage.EmailValidation;
+                            ValidateMessage = ValidationMessage.EmailValidation;
 
                         eValidate.SetValidation(this, ValidateMessage);
                         eValidate.RaiseValidationError(this);
@@ -338,7 +338,7 @@ namespace TalmeRix
                     if (!eValidate.IsNumberValid(Text) || Text == "")
                     {
                         if (ValidateMessage == "" || ValidateMessage == null)
-                            ValidateMessage = SL_EAL.ValidationMessage.NumberValidation;
+                            ValidateMessage = ValidationMessage.NumberValidation;
 
                         eValidate.SetValidation(this, ValidateMessage);
                         eValidate.RaiseValidationError(this);
@@ -351,7 +351,7 @@ namespace TalmeRix
                     if (!eValidate.IsRangeValidate(Text, this) || Text == "")
                     {
                         if (ValidateMessage == "" || ValidateMessage == null)
-                            ValidateMessage = SL_EAL.ValidationMessage.RangeValidation;
+                            ValidateMessage = ValidationMessage.RangeValidation;
 
                         eValidate.SetValidation(this, ValidateMessage);
                         eValidate.RaiseValidationError(this);
@@ -364,7 +364,7 @@ namespace TalmeRix
                     if (!eValidate.IsMobileValidate(Text) || Text == "")
                     {
                         if (ValidateMessage == "" || ValidateMessage == null)
-                            ValidateMessage = SL_EAL.ValidationMessage.MobileValidation;
+                            ValidateMessage = ValidationMessage.MobileValidation;
 
                         eValidate.SetValidation(this, ValidateMessage);
                         eValidate.RaiseValidationError(this);

@@ -16,6 +16,8 @@ using eDF_BAL;
 using Microsoft.Windows.Controls;
 using System.Diagnostics;
 using System.Windows.Markup;
+using MyDataService2 = SL_EAL;
+using DynamicDataBuilder2 = SL_EAL.DynamicDataBuilder;
 
 namespace TalmeRix.Reporter
 {

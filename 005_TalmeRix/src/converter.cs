@@ -1,4 +1,4 @@
-namespace Concept {
+namespace TalmeRix {
     using System;
     using System.Windows;
     using System.Windows.Data;

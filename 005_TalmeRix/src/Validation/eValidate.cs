@@ -1,14 +1,14 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.ComponentModel.DataAnnotations;
-namespace eProjectLib
+namespace TalmeRix.Validation
 {
     /// <summary>
     /// Shows a validation error through a TwoWay binding on Tag. Pushing the value makes the
     /// CustomValidation setter throw, and ValidatesOnExceptions turns that exception into a
     /// validation error on the element.
     /// </summary>
-    public static class Extensions
+    public static class eValidate
     {
         /// <summary>
         /// Replaces any existing binding on Tag, so Tag cannot serve another purpose on this
@@ -56,6 +56,41 @@ namespace eProjectLib
                 ((CustomValidation)bindingExpression.DataItem).ShowErrorMessage = false;
                 bindingExpression.UpdateSource();
             }
+        }
+
+        public static bool IsTextValid(string Text)
+        {
+            return !string.IsNullOrWhiteSpace(Text);
+        }
+
+        public static bool IsEmailValid(string Text)
+        {
+            return System.Text.RegularExpressions.Regex.IsMatch(Text ?? "", @"^[^@\s]+@[^@\s]+\.[^@\s]+$");
+        }
+
+        public static bool IsNumberValid(string Text)
+        {
+            decimal Number;
+            return decimal.TryParse(Text, out Number);
+        }
+
+        /// <summary>Ten digits, with an optional leading +country code or 0.</summary>
+        public static bool IsMobileValidate(string Text)
+        {
+            return System.Text.RegularExpressions.Regex.IsMatch((Text ?? "").Replace(" ", ""), @"^(\+\d{1,3}|0)?\d{10}$");
+        }
+
+        /// <summary>The number lies within the box's MinValueForRangeValidator and MaxValueForRangeValidator.</summary>
+        public static bool IsRangeValidate(string Text, TextBox Box)
+        {
+            decimal Number, Min, Max;
+            if (!decimal.TryParse(Text, out Number))
+                return false;
+            if (decimal.TryParse(Box.MinValueForRangeValidator, out Min) && Number < Min)
+                return false;
+            if (decimal.TryParse(Box.MaxValueForRangeValidator, out Max) && Number > Max)
+                return false;
+            return true;
         }
     }
     public class CustomValidation

@@ -1,4 +1,4 @@
-namespace Concept
+namespace TalmeRix
 {
     using System.Collections.Generic;
     using System.Windows;
@@ -6,15 +6,9 @@ namespace Concept
     using System.Windows.Documents;
     using System.Windows.Ink;
     using System.Windows.Media.Animation;
-    using eProjectLib;
-    using TalmeRix;
     using System.Data;
     using SL_EAL;
     using System;
-    using eProjectLib.LINQClass;
-    using eProjectLib.LBR;
-    using TalmeRix.Receiver;
-    using Epic.Windows.Controls;
 
     public class DatatypeProvider
     {

@@ -6,15 +6,13 @@ using System.Windows.Documents;
 using System.Windows.Ink;
 using System.Windows.Media;
 using System.Windows.Markup;
-using EpicReporter.Receiver;
-using ReportProcesser.ViewModel;
 
-namespace MyControls.Converter
+namespace TalmeRix
 {
     /// <summary>
     /// Visual-tree search helpers for finding an element's ancestor or descendants by type.
     /// </summary>
-    public static class Extensions 
+    public static class VisualExtensions
     {
         /// <summary>
         /// Starts at the parent, so the element itself is never returned even if it is a T.
