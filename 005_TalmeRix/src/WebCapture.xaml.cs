@@ -111,7 +111,7 @@ namespace TalmeRix
             }
         }
 
-        public enum Process { NotChanged, Changed, Deleted };
+        public enum Process { NotChanged, Changed, Deleted, ProcessEnd = Changed };
         public Process State { get; set; }
 
         #endregion

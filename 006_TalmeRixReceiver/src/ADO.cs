@@ -1,7 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using MyDataService;
+using MyDataService = SL_EAL;
+using eProjectLib;
 using System.Linq;
 using System.Xml;
 using Telerik.Windows.Zip;

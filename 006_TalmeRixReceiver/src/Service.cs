@@ -7,7 +7,7 @@ using System.Net.Mail;
 using System.Windows.Data;
 using System.ComponentModel;
 using SL_EAL;
-using MyDataService;
+using eProjectLib;
 using System.IO;
 using eDF_BAL;
 using eDF_BAL.ErrorHandler;

@@ -5,6 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows;
 using System.Xml.Linq;
+using SL_EAL;
 
 namespace eProjectLib
 {

@@ -133,7 +133,7 @@ namespace eProjectLib
             // going through Retrieve.
             if (IsoStoreage.FileExists(Se.VoucherStorage))
             {
-                IEnumerable lstData = DynamicDataBuilder.GetDataList(IsoStoreHelper.Retrieve<TalmeRix.Receiver.MyDataService.DataSetData>(Se.VoucherStorage));
+                IEnumerable lstData = DynamicDataBuilder.GetDataList(IsoStoreHelper.Retrieve<DataSetData>(Se.VoucherStorage));
                 lstCV = CollectionViewSource.GetDefaultView(lstData) as ListCollectionView;
             }
             if (lstCV == null) return null;
@@ -164,7 +164,7 @@ namespace eProjectLib
             ListCollectionView lstCV = null;
             if (IsoStoreage.FileExists(Se.VoucherStorage))
             {
-                IEnumerable lstData = DynamicDataBuilder.GetDataList(IsoStoreHelper.Retrieve<TalmeRix.Receiver.MyDataService.DataSetData>(Se.VoucherStorage));
+                IEnumerable lstData = DynamicDataBuilder.GetDataList(IsoStoreHelper.Retrieve<DataSetData>(Se.VoucherStorage));
                 lstCV = CollectionViewSource.GetDefaultView(lstData) as ListCollectionView;
             }
             if (lstCV == null) return null;

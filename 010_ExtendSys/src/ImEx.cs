@@ -13,7 +13,6 @@ using System.IO;
 using Telerik.Windows.Zip;
 
 using TalmeRix.Receiver;
-using TalmeRix.Receiver.MyDataService;
 namespace ExtendSys
 {
 

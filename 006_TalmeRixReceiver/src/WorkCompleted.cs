@@ -6,7 +6,7 @@ using Microsoft.Win32;
 using System.Windows.Media.Animation;
 
 
-namespace Concept
+namespace TalmeRix.Receiver
 {
     public class WorkCompleted : EventArgs 
 	{
@@ -15,6 +15,8 @@ namespace Concept
         public string ErrorMessage;
         public object ResultFirstRow;
         public bool Flag;
+        /// <summary>The result of a data-set query as it came, from which the rows are built.</summary>
+        public SL_EAL.DataSetData DataObject;
 		
         /// <summary>
         /// ErrorMessage starts as an empty string, not null. ResultFirstRow is left null.
