@@ -128,7 +128,7 @@ namespace EpicReporter
             }
             catch (Exception ex)
             {
-                ErrorHandler.LogHandler.SaveLog("Report.cs-Add Header", "Add Header Dyanmic", ex);
+                eDF_BAL.ErrorHandler.LogHandler.SaveLog("Report.cs-Add Header", "Add Header Dyanmic", ex);
                 throw ex;
             }
         }

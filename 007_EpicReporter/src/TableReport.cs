@@ -32,6 +32,7 @@ namespace EpicReporter
                 AddDefaultPara();
                 PageHeaderSection rr = Comman.AddHeaderWithFilter();
                 Items.Add(rr);
+                Items.Add(new DetailSection() { Name = "detail" });
                 Report.Style.Font.Size = new Unit(12);
     
                 this.PageSettings.PaperKind = System.Drawing.Printing.PaperKind.A4;
