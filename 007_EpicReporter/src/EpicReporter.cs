@@ -7,16 +7,6 @@ using SL_EAL;
 
 namespace EpicReporter
 {
-    /// <summary>
-    /// Process-wide formatting settings shared by all reports; each SetupEntity built with an
-    /// active eSetup row overwrites them.
-    /// </summary>
-    public static class ResourceEntity
-    {
-        public static int UnitDecimalPostion = 2;
-        public static int DecimalPostion =2;
-        public static string QtyName = "Qty.";
-    }
     public class SetupEntity
     {
         public DataRow ReportSetup { get; set; }

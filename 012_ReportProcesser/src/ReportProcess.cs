@@ -218,7 +218,7 @@ namespace ReportProcesser
                                 // The field name is taken from the box expression, e.g.
                                 // "=Fields.NetAmt" becomes "NetAmt". It is read from the first row
                                 // only, with a missing value read as 0.
-                                res.Value = ChangeToWord.AmtInWord(Convert.ToDecimal(SelfDataObject.GetFieldValue(WC.ResultFirstRow, str, "0").ToString()));
+                                res.Value = TalmeRix.Reporter.Functions.changeToWords(Convert.ToDecimal(SelfDataObject.GetFieldValue(WC.ResultFirstRow, str, "0").ToString()).ToString(CultureInfo.InvariantCulture), true);
                             }
                             else if (res.DocumentMapText.ToLower().Trim() == "alldata")
                             {
@@ -489,10 +489,10 @@ namespace ReportProcesser
                              {
                                  // An empty or missing box counts as 0, so the expression stays
                                  // evaluable.
-                                 if ((ReportTextBox as TextBox).Value == "")
+                                 if ((ReportTextBox as Telerik.Reporting.TextBox).Value == "")
                                      Formula = Formula.Replace("[" + FindText + "]", "0");
                                  else
-                                     Formula = Formula.Replace("[" + FindText + "]", (ReportTextBox as TextBox).Value);
+                                     Formula = Formula.Replace("[" + FindText + "]", (ReportTextBox as Telerik.Reporting.TextBox).Value);
                                 
                              }
                              else
@@ -503,8 +503,8 @@ namespace ReportProcesser
                     }
 
                     decimal val = 0;
-                    CMathEvaluation ObjCM = new CMathEvaluation();
-                    val = ObjCM.Evaluate(Formula);
+                    EvaluteFormula ObjCM = new EvaluteFormula();
+                    val = ObjCM.Eval(Formula).ToDecimal();
                     string myFormat = "";
 
                     if (res.DocumentMapText.ToLower().Trim() == "{0:n}")

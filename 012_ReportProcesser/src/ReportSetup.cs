@@ -6,6 +6,7 @@ using System.Data;
 using SL_EAL;
 using TalmeRix;
 using TalmeRix.Receiver;
+using EpicReporter;
 
 namespace ReportProcesser
 {
@@ -39,15 +40,15 @@ namespace ReportProcesser
                 this.eSetup = wc.ResultFirstRow;
                 if (this.eSetup != null)
                 {
-                    ResourceEntity.DecimalPostion = Convert.ToInt32(((DataRow)this.eSetup).GetFieldValue("DecimalPostion", 2));
-                    ResourceEntity.UnitDecimalPostion = Convert.ToInt32(((DataRow)this.eSetup).GetFieldValue("UnitDecimalPostion", 2));
-                    string s = ((DataRow)this.eSetup).GetFieldValue("QtyName", "Qty.").ToString();
+                    ResourceEntity.DecimalPostion = Convert.ToInt32(this.eSetup.GetFieldValue("DecimalPostion", 2));
+                    ResourceEntity.UnitDecimalPostion = Convert.ToInt32(this.eSetup.GetFieldValue("UnitDecimalPostion", 2));
+                    string s = this.eSetup.GetFieldValue("QtyName", "Qty.").ToString();
                     bool n = false;
                     try
                     {
                         // ZeroAmtExp defaults to false when the column is missing or holds a value
                         // Convert.ToBoolean cannot read, such as DBNull or the empty default.
-                        n = Convert.ToBoolean(((DataRow)this.eSetup).GetFieldValue("ZeroAmtExp", ""));
+                        n = Convert.ToBoolean(this.eSetup.GetFieldValue("ZeroAmtExp", ""));
                     }
                     catch { }
                     ResourceEntity.ZeroAmtExp = n;

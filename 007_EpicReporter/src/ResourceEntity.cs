@@ -1,4 +1,4 @@
-namespace ReportProcesser
+namespace EpicReporter
 {
     /// <summary>
     /// Shared formatting settings for reports; being static fields, they apply to every report in
