@@ -15,7 +15,7 @@ namespace ComUtility
             QuaveVo.valdaZa eCnt = new QuaveVo.valdaZa();
             bool b = false;
             b = eCnt.LiteIndexing(null);
-            eCnt.Cs.Commit();
+            eCnt.MainConnection.Commit();
             eCnt.Dispose();
             return b;
         }

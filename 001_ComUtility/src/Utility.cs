@@ -82,6 +82,8 @@ namespace ComUtility
                  try
                  {
                      cn.Open();
+                     // Opening doesn't read the file; a key the file doesn't have shows at the first read.
+                     new SQLiteCommand("select count(*) from sqlite_master", cn).ExecuteScalar();
                      cn.Close();
                      cn.Dispose();
                  }
@@ -126,7 +128,7 @@ namespace ComUtility
              {
                    // IsOnlineServer is set before the query, presumably so ADO picks the online
                    // server.
-                   Resource.IsOnlineServer = true;
+                   TalmeRix.Receiver.Resource.IsOnlineServer = true;
                    try
                    {
                        var _ado = new ADO();
@@ -149,7 +151,7 @@ namespace ComUtility
              }
              else
              {
-                 Resource.IsOnlineServer = false;
+                 TalmeRix.Receiver.Resource.IsOnlineServer = false;
                  if (File.Exists(AppDomain.CurrentDomain.BaseDirectory + "Data\\Concept.db"))
                  {
                      cs = "Data Source=" + AppDomain.CurrentDomain.BaseDirectory + "Data\\Concept.db;Version=3;PRAGMA cache_size=200000; PRAGMA page_size=65536;PRAGMA synchronous=off;Password=<sqlite-password>";
@@ -157,6 +159,7 @@ namespace ComUtility
                      try
                      {
                          cn.Open();
+                         new SQLiteCommand("select count(*) from sqlite_master", cn).ExecuteScalar();
                          cn.Close();
                          cn.Dispose();
                          Tested = true;
@@ -289,7 +292,7 @@ namespace ComUtility
                  // credentials. Column 0 is read as the server name and column 1 as the instance
                  // name, and each instance is tried locally first with the default credentials and
                  // then with the connection's default authentication.
-                 DataTable dt = System.Data.Sql.SqlDataSourceEnumerator.Instance.GetDataSources();
+                 DataTable dt = Microsoft.Data.Sql.SqlDataSourceEnumerator.Instance.GetDataSources();
                  if (dt == null)
                  {
                      throw new Exception("Epic : Instance Not Found ");

@@ -536,7 +536,7 @@ namespace Concept
             if (System.IO.File.Exists(CmpDbPath))
             {
 
-                sqlConnectionString = @"Data Source=" + CmpDbPath + ";Version=3;PRAGMA cache_size=200000; PRAGMA page_size=65536;PRAGMA synchronous=off;Password=DB_PASSWORD_PLACEHOLDER";
+                sqlConnectionString = @"Data Source=" + CmpDbPath + ";Version=3;PRAGMA cache_size=200000; PRAGMA page_size=65536;PRAGMA synchronous=off;Password=<sqlite-password>";
                 SQLiteConnection sqlConnection = new SQLiteConnection(sqlConnectionString);
 
              

@@ -54,7 +54,7 @@ namespace Concept
             string conString = "";
             if (File.Exists(AppDomain.CurrentDomain.BaseDirectory + Cmp.DataBasePath))
             {
-                conString = "Data Source=" + AppDomain.CurrentDomain.BaseDirectory + Cmp.DataBasePath + "" + ";Version=3;PRAGMA cache_size=200000; PRAGMA page_size=65536;PRAGMA synchronous=off;Password=<DB_PASSWORD>";
+                conString = "Data Source=" + AppDomain.CurrentDomain.BaseDirectory + Cmp.DataBasePath + "" + ";Version=3;PRAGMA cache_size=200000; PRAGMA page_size=65536;PRAGMA synchronous=off;Password=<sqlite-password>";
                 var conn1 = new SQLiteConnection(conString);
                 try
                 {
@@ -69,9 +69,9 @@ namespace Concept
                     conString = "Data Source=" + AppDomain.CurrentDomain.BaseDirectory + Cmp.DataBasePath + "" + ";Version=3;PRAGMA cache_size=200000; PRAGMA page_size=65536;PRAGMA synchronous=off;";
                     conn1 = new SQLiteConnection(conString);
                     conn1.Open();
-                    conn1.ChangePassword("<DB_PASSWORD>");
+                    conn1.ChangePassword("<sqlite-password>");
                     conn1.Close();
-                    conString = "Data Source=" + AppDomain.CurrentDomain.BaseDirectory + Cmp.DataBasePath + "" + ";Version=3;PRAGMA cache_size=200000; PRAGMA page_size=65536;PRAGMA synchronous=off;Password=<DB_PASSWORD>";
+                    conString = "Data Source=" + AppDomain.CurrentDomain.BaseDirectory + Cmp.DataBasePath + "" + ";Version=3;PRAGMA cache_size=200000; PRAGMA page_size=65536;PRAGMA synchronous=off;Password=<sqlite-password>";
                 }
                 isopen = true;
             }

@@ -42,7 +42,7 @@ namespace QuaveVo
         {
             List<ColumnEntry> Obj = new List<ColumnEntry>();
             string Qry = "";
-            string connStr = "Data Source=" + AppDomain.CurrentDomain.BaseDirectory + "Data\\Concept.db;Version=3;";
+            string connStr = "Data Source=" + AppDomain.CurrentDomain.BaseDirectory + "Data\\Concept.db;Version=3;Password=<sqlite-password>";
             Connection Cs1 = new Connection(connStr);
             Qry = "select Distinct TABLE_NAME from MasterTable";
 
@@ -314,7 +314,7 @@ namespace QuaveVo
         {
             try
             {
-                Connection Cs = new Connection("Data Source=" + AppDomain.CurrentDomain.BaseDirectory + "Data\\BackUp.db;Version=3;PRAGMA cache_size=200000; PRAGMA page_size=65536;PRAGMA synchronous=off;Password=YOUR_DB_PASSWORD");
+                Connection Cs = new Connection("Data Source=" + AppDomain.CurrentDomain.BaseDirectory + "Data\\BackUp.db;Version=3;PRAGMA cache_size=200000; PRAGMA page_size=65536;PRAGMA synchronous=off;Password=<sqlite-password>");
                 string TableName = Extensions.ToStringE(Extensions.ColumnValue(ObjE, "TableName", ""));
                 List<ColumnEntry> Obj = new List<ColumnEntry>();
                 string Qry = "";
@@ -379,7 +379,7 @@ namespace QuaveVo
         {
             try
             {
-                Connection Cs = new Connection("Data Source=" + AppDomain.CurrentDomain.BaseDirectory + "Data\\BackUp.db;Version=3;PRAGMA cache_size=200000; PRAGMA page_size=65536;PRAGMA synchronous=off;Password=YOUR_DB_PASSWORD");
+                Connection Cs = new Connection("Data Source=" + AppDomain.CurrentDomain.BaseDirectory + "Data\\BackUp.db;Version=3;PRAGMA cache_size=200000; PRAGMA page_size=65536;PRAGMA synchronous=off;Password=<sqlite-password>");
                 List<ColumnEntry> Obj = new List<ColumnEntry>();
                 string Qry = "";
                 Obj.Clear();
@@ -407,7 +407,7 @@ namespace QuaveVo
         {
             try
             {
-                Connection Cs = new Connection("Data Source=" + AppDomain.CurrentDomain.BaseDirectory + "Data\\BackUp.db;Version=3;PRAGMA cache_size=200000; PRAGMA page_size=65536;PRAGMA synchronous=off;Password=YOUR_DB_PASSWORD");
+                Connection Cs = new Connection("Data Source=" + AppDomain.CurrentDomain.BaseDirectory + "Data\\BackUp.db;Version=3;PRAGMA cache_size=200000; PRAGMA page_size=65536;PRAGMA synchronous=off;Password=<sqlite-password>");
                 List<ColumnEntry> Obj = new List<ColumnEntry>();
                 string Qry = "";
                 Obj.Clear();
@@ -425,7 +425,7 @@ namespace QuaveVo
 
         public DataSet ExecuteData(List<ColumnEntry> ObjE)
         {
-            Connection Cs = new Connection("Data Source=" + AppDomain.CurrentDomain.BaseDirectory + "Data\\BackUp.db;Version=3;PRAGMA cache_size=200000; PRAGMA page_size=65536;PRAGMA synchronous=off;Password=YOUR_DB_PASSWORD");
+            Connection Cs = new Connection("Data Source=" + AppDomain.CurrentDomain.BaseDirectory + "Data\\BackUp.db;Version=3;PRAGMA cache_size=200000; PRAGMA page_size=65536;PRAGMA synchronous=off;Password=<sqlite-password>");
             string PageName = ((object)Extensions.ColumnValue(ObjE, "PageName", "")).ToString();
             int ResultId = Extensions.ToInt(Extensions.ColumnValue(ObjE, "Id", "0"));
             string Qry = "";
@@ -457,7 +457,7 @@ namespace QuaveVo
         {
             try
             {
-                Connection Cs = new Connection("Data Source=" + AppDomain.CurrentDomain.BaseDirectory + "Data\\BackUp.db;Version=3;PRAGMA cache_size=200000; PRAGMA page_size=65536;PRAGMA synchronous=off;Password=YOUR_DB_PASSWORD");
+                Connection Cs = new Connection("Data Source=" + AppDomain.CurrentDomain.BaseDirectory + "Data\\BackUp.db;Version=3;PRAGMA cache_size=200000; PRAGMA page_size=65536;PRAGMA synchronous=off;Password=<sqlite-password>");
                 List<ColumnEntry> Obj = new List<ColumnEntry>();
                 string Qry = "";
                 Obj.Clear();
@@ -478,7 +478,7 @@ namespace QuaveVo
         {
             try
             {
-                Connection Cs = new Connection("Data Source=" + AppDomain.CurrentDomain.BaseDirectory + "Data\\BackUp.db;Version=3;PRAGMA cache_size=200000; PRAGMA page_size=65536;PRAGMA synchronous=off;Password=YOUR_DB_PASSWORD");
+                Connection Cs = new Connection("Data Source=" + AppDomain.CurrentDomain.BaseDirectory + "Data\\BackUp.db;Version=3;PRAGMA cache_size=200000; PRAGMA page_size=65536;PRAGMA synchronous=off;Password=<sqlite-password>");
                 List<ColumnEntry> Obj = new List<ColumnEntry>();
                 string Qry = "";
                 Obj.Clear();
@@ -612,7 +612,7 @@ namespace QuaveVo
 
         public int DeleteMe(List<ColumnEntry> ObjE)
         {
-            Connection Cs = new Connection("Data Source=" + AppDomain.CurrentDomain.BaseDirectory + "Data\\BackUp.db;Version=3;PRAGMA cache_size=200000; PRAGMA page_size=65536;PRAGMA synchronous=off;Password=YOUR_DB_PASSWORD");
+            Connection Cs = new Connection("Data Source=" + AppDomain.CurrentDomain.BaseDirectory + "Data\\BackUp.db;Version=3;PRAGMA cache_size=200000; PRAGMA page_size=65536;PRAGMA synchronous=off;Password=<sqlite-password>");
             string PageName = ((object)Extensions.ColumnValue(ObjE, "Case", "")).ToString();
             int Id = Extensions.ToInt(Extensions.ColumnValue(ObjE, "Id", "0"));
             string Qry = "";
@@ -712,7 +712,7 @@ namespace QuaveVo
         {
             List<ColumnEntry> Obj = new List<ColumnEntry>();
 
-            Connection Cs1 = new Connection("Data Source=" + AppDomain.CurrentDomain.BaseDirectory + "Data\\BackUp.db;Version=3;PRAGMA cache_size=200000; PRAGMA page_size=65536;PRAGMA synchronous=off;Password=YOUR_DB_PASSWORD");
+            Connection Cs1 = new Connection("Data Source=" + AppDomain.CurrentDomain.BaseDirectory + "Data\\BackUp.db;Version=3;PRAGMA cache_size=200000; PRAGMA page_size=65536;PRAGMA synchronous=off;Password=<sqlite-password>");
             string Qry = "";
             int id = 0;
 
@@ -847,7 +847,7 @@ namespace QuaveVo
 
         public DataSet ExecuteGrid(List<ColumnEntry> ObjE)
         {
-            Connection Cs = new Connection("Data Source=" + AppDomain.CurrentDomain.BaseDirectory + "Data\\BackUp.db;Version=3;PRAGMA cache_size=200000; PRAGMA page_size=65536;PRAGMA synchronous=off;Password=YOUR_DB_PASSWORD");
+            Connection Cs = new Connection("Data Source=" + AppDomain.CurrentDomain.BaseDirectory + "Data\\BackUp.db;Version=3;PRAGMA cache_size=200000; PRAGMA page_size=65536;PRAGMA synchronous=off;Password=<sqlite-password>");
             string PageName = ((object)Extensions.ColumnValue(ObjE, "PageName", "")).ToString();
             string Qry = "";
 
@@ -975,7 +975,7 @@ LEFT OUTER JOIN SubjectMaster ON PaperMaster.SubjectId = SubjectMaster.SubjectId
 
         public DataSet ExecuteRow(List<ColumnEntry> ObjE)
         {
-            Connection Cs = new Connection("Data Source=" + AppDomain.CurrentDomain.BaseDirectory + "Data\\BackUp.db;Version=3;PRAGMA cache_size=200000; PRAGMA page_size=65536;PRAGMA synchronous=off;Password=YOUR_DB_PASSWORD");
+            Connection Cs = new Connection("Data Source=" + AppDomain.CurrentDomain.BaseDirectory + "Data\\BackUp.db;Version=3;PRAGMA cache_size=200000; PRAGMA page_size=65536;PRAGMA synchronous=off;Password=<sqlite-password>");
             string PageName = ((object)Extensions.ColumnValue(ObjE, "PageName", "")).ToString();
             int Id = Extensions.ToInt(Extensions.ColumnValue(ObjE, "Id", "0"));
             string Qry = "";
@@ -1449,7 +1449,7 @@ LEFT OUTER JOIN SubjectMaster ON PaperMaster.SubjectId = SubjectMaster.SubjectId
                 }
                 if (PageName1.In("QTypeMasterManual"))
                 {
-                    Connection Cs = new Connection("Data Source=" + AppDomain.CurrentDomain.BaseDirectory + "Data\\BackUp.db;Version=3;PRAGMA cache_size=200000; PRAGMA page_size=65536;PRAGMA synchronous=off;Password=YOUR_DB_PASSWORD");
+                    Connection Cs = new Connection("Data Source=" + AppDomain.CurrentDomain.BaseDirectory + "Data\\BackUp.db;Version=3;PRAGMA cache_size=200000; PRAGMA page_size=65536;PRAGMA synchronous=off;Password=<sqlite-password>");
                     return CallDb.ExecuteDataSet(Cs, Qry, Obj);
                 }
                 return CallDb.ExecuteDataSet(MainConnection, Qry, Obj);
@@ -1601,7 +1601,7 @@ LEFT OUTER JOIN SubjectMaster ON PaperMaster.SubjectId = SubjectMaster.SubjectId
 
         public int SavePaperTemplate(List<ColumnEntry> ObjE)
         {
-            Connection Cs = new Connection("Data Source=" + AppDomain.CurrentDomain.BaseDirectory + "Data\\BackUp.db;Version=3;PRAGMA cache_size=200000; PRAGMA page_size=65536;PRAGMA synchronous=off;Password=YOUR_DB_PASSWORD");
+            Connection Cs = new Connection("Data Source=" + AppDomain.CurrentDomain.BaseDirectory + "Data\\BackUp.db;Version=3;PRAGMA cache_size=200000; PRAGMA page_size=65536;PRAGMA synchronous=off;Password=<sqlite-password>");
             int res = 0;
             int TemplateId = Extensions.ToInt(Extensions.ColumnValue(ObjE, "TemplateId", "0"));
             int StandardId = Extensions.ToInt(Extensions.ColumnValue(ObjE, "StandardId", "0"));

@@ -13,7 +13,7 @@ namespace Concept.Tests
     internal static class TestDb
     {
         /// <summary>The key the data layer opens its own databases with.</summary>
-        public const string Password = "YOUR_DB_PASSWORD";
+        public const string Password = "<sqlite-password>";
 
         public static string NewPath()
         {

@@ -280,8 +280,8 @@ namespace Concept.Modal
                         string con2 = "";
                         if (File.Exists(AppDomain.CurrentDomain.BaseDirectory + ss.DataBasePath))
                         {
-                            con1 = "Data Source=" + AppDomain.CurrentDomain.BaseDirectory + ss.DataBasePath + ";Version=3;PRAGMA cache_size=200000; PRAGMA page_size=65536;PRAGMA synchronous=off;Password=<db-password>";
-                            con2 = @"Data Source=" + AppDomain.CurrentDomain.BaseDirectory + "Data\\BackUp.db;Version=3;PRAGMA cache_size=200000; PRAGMA page_size=65536;PRAGMA synchronous=off;Password=<db-password>";
+                            con1 = "Data Source=" + AppDomain.CurrentDomain.BaseDirectory + ss.DataBasePath + ";Version=3;PRAGMA cache_size=200000; PRAGMA page_size=65536;PRAGMA synchronous=off;Password=<sqlite-password>";
+                            con2 = @"Data Source=" + AppDomain.CurrentDomain.BaseDirectory + "Data\\BackUp.db;Version=3;PRAGMA cache_size=200000; PRAGMA page_size=65536;PRAGMA synchronous=off;Password=<sqlite-password>";
                             chk = true;
                         }
 
