@@ -10,12 +10,11 @@ using System.Windows.Media.Animation;
 using eProjectLib;
 using System.IO;
 using TalmeRix;
-using TalmeRix.vb;
 using SL_EAL;
 
 namespace MyControls
 {
-    public partial class eFooter : UserControl
+    public partial class eFooter : System.Windows.Controls.UserControl
     {
         public delegate void SelfPrintCall();
         public enum ReportMethod { DefaultMethod, ReportFileWithSingleObject, ReportFileWithDataSource }
@@ -169,7 +168,7 @@ namespace MyControls
                 if (Drive!="" && PrintPort!="")
                     PrintText = File.ReadAllText(AppDomain.CurrentDomain.BaseDirectory + "/Report/" + TextFileName);
 
-                Reporter.RDesigner.DOSPrint(PrintText, PrintPort, FirstRowObject,DataList, 1, Drive);
+                TalmeRix.Reporter.RDesigner.DOSPrint(PrintText, PrintPort, FirstRowObject,DataList, 1, Drive);
             }
         }
 
@@ -180,7 +179,7 @@ namespace MyControls
         private void btnPrint_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             SetGroupColumnOnReport();
-            TelReport.tReport myreport = new TelReport.tReport(PageName.FormName, ReportTilte, Filter1, Filter2, "rptTable.trdx", ReportHeader, PageEntity, sqlPara, Query, QueryType, Extra, ColumnList);
+            TelReport.tReport myreport = new TelReport.tReport(PageName.None, ReportTilte, Filter1, Filter2, "rptTable.trdx", ReportHeader, PageEntity, sqlPara, Query, QueryType, Extra, ColumnList);
             myreport.Show();
         }
 
@@ -292,11 +291,11 @@ namespace MyControls
             // then rptTable.trdx. The fallback is written back to ReportFileName, so later calls
             // reuse it.
             if (TelReportFileName.ToStringE() != "")
-                myreport = new TelReport.tReport(PageName.FormName, ReportTilte, Filter1, Filter2, TelReportFileName, ReportHeader, PageEntity, sqlPara, Query, QueryType, Extra, ColumnList);
+                myreport = new TelReport.tReport(PageName.None, ReportTilte, Filter1, Filter2, TelReportFileName, ReportHeader, PageEntity, sqlPara, Query, QueryType, Extra, ColumnList);
             else
             {
                 if (ReportFileName.ToStringE() == "") ReportFileName = "rptTable.trdx";
-                myreport = new TelReport.tReport(PageName.FormName, ReportTilte, Filter1, Filter2, ReportFileName, ReportHeader, PageEntity, sqlPara, Query, QueryType, Extra, ColumnList);
+                myreport = new TelReport.tReport(PageName.None, ReportTilte, Filter1, Filter2, ReportFileName, ReportHeader, PageEntity, sqlPara, Query, QueryType, Extra, ColumnList);
             }
             if(ExportToExcel) myreport.Export(TelReport.tReport.ExportOption.EXCEL);else myreport.Show();
 

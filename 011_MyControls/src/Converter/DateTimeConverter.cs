@@ -6,8 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Ink;
 using System.Windows.Markup;
-using EpicReporter.Receiver;
-using ReportProcesser.ViewModel;
 
 namespace MyControls.Converter
 {

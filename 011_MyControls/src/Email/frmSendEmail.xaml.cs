@@ -15,6 +15,7 @@ using TalmeRix.Receiver;
 
 namespace MyControls.Email
 {
+    using Comman = TalmeRix.Comman;
     public partial class frmSendEmail : ChildWindow
     {
         public PageName CurrentPage { get; set; }
@@ -53,7 +54,7 @@ namespace MyControls.Email
         {
             Title = "Send Email";
             // Names the attachment. For example, ReportTitle "Invoice" gives "Invoice.pdf". An
-            // empty title falls back to the page enum name, such as "salevoucher.pdf".
+            // empty title falls back to the page enum name, such as "SalesInvoice.pdf".
             tbHyl.Text = ReportTitle + ".pdf";
             if (ReportTitle == "") tbHyl.Text = CurrentPage.ToString() + ".pdf";
             // A caller-supplied address takes precedence over the address found in the document,
@@ -79,10 +80,10 @@ namespace MyControls.Email
                 txtCC.Text = SelfDataObject.GetFieldValue(Default, "DefaultCC", "").ToString();
                 // The body template comes from the voucher setup of the current page. The
                 // signature from the e-mail setup is appended after it.
-                txtMessage.Text = new VoucherSetup().SetupOf(CurrentPage, VoucherSetup.Property.EmailBody).ToStringE();
+                txtMessage.Text = new VoucherSetup().SetupOf(CurrentPage, VoucherSetup.Property.Message).ToStringE();
                 // Two line breaks give one blank line between the body and the signature.
                 txtMessage.Text = txtMessage.Text + "\r\n\r\n" + SelfDataObject.GetFieldValue(Default, "Signature", "").ToStringE();
-                txtSubject.Text = new VoucherSetup().SetupOf(CurrentPage, VoucherSetup.Property.EmailSubject).ToStringE();
+                txtSubject.Text = new VoucherSetup().SetupOf(CurrentPage, VoucherSetup.Property.Subject).ToStringE();
 
                 String strMessage = txtMessage.Text;
                 string strTemp = "";
@@ -97,7 +98,7 @@ namespace MyControls.Email
                 // Runs when the service returns. All placeholder replacement happens here, on a
                 // copy of the template text taken when LoadDefaultData ran, so edits made to the
                 // boxes in the meantime are replaced.
-                svr.Completed += new CompletedHandler(delegate(object s2, TalmeRix.Receiver.WorkCompleted e2)
+                svr.Completed += new TalmeRix.Receiver.CompletedHandler(delegate(object s2, TalmeRix.Receiver.WorkCompleted e2)
                 {
                     // When no row comes back, the subject and message keep their raw placeholders
                     // and To is not suggested. DirectEmail still closes the dialog.
@@ -110,14 +111,14 @@ namespace MyControls.Email
                         // BillAccountName, PartyAccountName or ToBranchName depending on the page.
                         switch (CurrentPage)
                         {
-                            case PageName.salevoucher:
-                            case PageName.purchasevoucher:
-                            case PageName.salereturn:
-                            case PageName.deliveryvoucher:
-                            case PageName.orderchallan:
+                            case PageName.SalesInvoice:
+                            case PageName.PurchInvoice:
+                            case PageName.SalesReturn:
+                            case PageName.DeliverySlip:
+                            case PageName.SalesChallan:
                                 // Order challans keep the party address in PartyEmail. The other
                                 // pages in this group use Email.
-                                if (CurrentPage == PageName.orderchallan)
+                                if (CurrentPage == PageName.SalesChallan)
                                     TempEmail = SelfDataObject.GetFieldValue(ResultData, "PartyEmail", "").ToString();
                                 else
                                     TempEmail = SelfDataObject.GetFieldValue(ResultData, "Email", "").ToString();
@@ -167,10 +168,10 @@ namespace MyControls.Email
                                  // the subject template stays as literal text.
                                  strMessage = strMessage.Replace("<Narration>", SelfDataObject.GetFieldValue(ResultData, "Narration", "").ToString());
                                 break;
-                            case PageName.receiptvoucher:
-                            case PageName.paymentvoucher:
-                            case PageName.contravoucher:
-                            case PageName.journalvoucher:
+                            case PageName.BankReceipt:
+                            case PageName.BankPayment:
+                            case PageName.Contra:
+                            case PageName.JournalVou:
                                 TempEmail = SelfDataObject.GetFieldValue(ResultData, "Email", "").ToString();
                                 strMessage = strMessage.Replace("<Name>", SelfDataObject.GetFieldValue(ResultData, "OppAccountName", "").ToString());
                                 // Amounts on these pages are formatted with two decimals and no
@@ -202,9 +203,9 @@ namespace MyControls.Email
                                 strSubject = strSubject.Replace("<DocDate>", strTemp);
                                  strMessage = strMessage.Replace("<Narration>", SelfDataObject.GetFieldValue(ResultData, "Narration", "").ToString());
                                 break;
-                            case PageName.TripSheet:
-                            case PageName.DebitLrFreight:
-                            case PageName.CreditLrFreight:
+                            case PageName.TripEntry:
+                            case PageName.DebitNote:
+                            case PageName.CreditNote:
                                 // Transport companies bill from the bill columns and read the
                                 // recipient from Email. Other companies use the party and voucher
                                 // columns and PartyEmail.
@@ -272,10 +273,10 @@ namespace MyControls.Email
 
                                 strMessage = strMessage.Replace("<Narration>", SelfDataObject.GetFieldValue(ResultData, "Narration", "").ToString());
                                 break;
-                            case PageName.saleorder:
-                            case PageName.purchaseorder:
-                            case PageName.BillingVoucher:
-                            case PageName.BillingRegister:
+                            case PageName.SalesOrder:
+                            case PageName.PurchaseOrder:
+                            case PageName.TransportBill:
+                            case PageName.SalesRegister:
                                 // Order and billing pages insert ProductAmount exactly as
                                 // returned, without the two-decimal formatting used for vouchers.
                                 TempEmail = SelfDataObject.GetFieldValue(ResultData, "Email", "").ToString();
@@ -319,7 +320,7 @@ namespace MyControls.Email
                                 break;
                             // Memo entries address the destination branch by name and offer the
                             // extra <TruckNo> placeholder. Narration is read from MemoNarration.
-                            case PageName.MemoEntry:
+                            case PageName.Memo:
                                 TempEmail = SelfDataObject.GetFieldValue(ResultData, "Email", "").ToString();
                                 strMessage = strMessage.Replace("<Name>", SelfDataObject.GetFieldValue(ResultData, "ToBranchName", "").ToString());
                                 strMessage = strMessage.Replace("<Amount>", SelfDataObject.GetFieldValue(ResultData, "MemoFreight", "").ToString());
@@ -335,7 +336,7 @@ namespace MyControls.Email
                                 break;
                             // Account pages suggest no recipient, because TempEmail stays empty
                             // and only a caller-supplied Email fills To.
-                            case PageName.account:
+                            case PageName.Account:
                                 strMessage = strMessage.Replace("<Name>", SelfDataObject.GetFieldValue(ResultData, "AccountName", "").ToString());
                                 strMessage = strMessage.Replace("<Amount>", SelfDataObject.GetFieldValue(ResultData, "TotalFreight", "").ToString());
                                 strMessage = strMessage.Replace("<No>", SelfDataObject.GetFieldValue(ResultData, "BVch_no", "").ToString());
@@ -385,7 +386,7 @@ namespace MyControls.Email
                 });
                 // The first five characters of Query are dropped before execution, so callers must
                 // pass the query with that five-character prefix.
-                svr.ExecuteDataSet(SqlPara, Query.Substring(5), QueryFormat.OtherQuery);
+                svr.ExecuteDataSet(SqlPara, Query.Substring(5), TalmeRix.Comman.GetQueryType(Query));
             }
         }
         

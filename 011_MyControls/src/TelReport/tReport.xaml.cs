@@ -306,7 +306,7 @@ namespace MyControls.TelReport
                             // Address fields are split on commas as they are. An empty field
                             // becomes a list with one empty string. IsSSL defaults to "false" when
                             // the email setup has no value.
-                            Flag = sr.EmailReport(To.Split(',').ToList(), CC.Split(',').ToList(), BCC.Split(',').ToList(), Subject,Message,ReportName,stTitle,(bool)(SelfDataObject.GetFieldValue(ResourceEntity.EmailSetup, "IsSSL", "false")).ToBool(), Para);
+                            Flag = sr.EmailReport(To.Split(',').ToList(), CC.Split(',').ToList(), BCC.Split(',').ToList(), Subject,Message,ReportName.ToLower().Contains(".trdx") ? ReportName : _FullReportName,stTitle,(bool)(SelfDataObject.GetFieldValue(ResourceEntity.EmailSetup, "IsSSL", "false")).ToBool(), Para);
                         };
                         bws.RunWorkerCompleted += (sender0, ee0) =>
                         {
