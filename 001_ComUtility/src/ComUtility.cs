@@ -21,7 +21,10 @@ namespace ComUtility
             OfflineLocalSystem = 1,
             OnlineValdazaServer = 2,
             OnLocalAreaNetwork = 3,
-            LiteMode = 4
+            LiteMode = 4,
+            Internet = OnlineValdazaServer,
+            Intranet = OnLocalAreaNetwork,
+            LAN = OnLocalAreaNetwork
         }
         #endregion enums
         #region Properties

@@ -12,7 +12,8 @@ using System.Windows.Media;
 using eProjectLib;
 using TalmeRix.Receiver;
 using TalmeRix;
-using SL_EAL.EpicEspApp;
+using Button = System.Windows.Controls.Button;
+using Window = System.Windows.Window;
 using SL_EAL;
 using Concept.UserForm;
 using System.Diagnostics;
@@ -24,7 +25,7 @@ namespace Concept
     /// <summary>
     /// Interaction logic for AssessmentPage.xaml
     /// </summary>
-    public partial class AssessmentPage : UserControl
+    public partial class AssessmentPage : System.Windows.Controls.UserControl
     {
         /// <summary>
         /// The four levels a pupil walks through in order: standard, then subject, chapter and
@@ -138,7 +139,7 @@ namespace Concept
             {
                 SQry = "select * from StandardMaster order by OrderNo";
             }
-            WorkCompleted wc = Ado.ExecuteDataSet(new List<EAL>(), SQry);
+            WorkCompleted wc = Ado.ExecuteDataSet(new List<EAL>(), SQry, QueryFormat.SQL);
 
             if (!wc.HasError)
             {
@@ -216,7 +217,7 @@ namespace Concept
                 sQry = "select * from Subject where StandardId = '" + _Id.Replace("'", "''") + "' order by OrderNo";
             }
             ADO Ado = new ADO("OfflineString");
-            WorkCompleted wc = Ado.ExecuteDataSet(new List<EAL>(), sQry);
+            WorkCompleted wc = Ado.ExecuteDataSet(new List<EAL>(), sQry, QueryFormat.SQL);
 
             if (!wc.HasError)
             {
@@ -293,7 +294,7 @@ namespace Concept
             }
 
             ADO Ado = new ADO("OfflineString");
-            WorkCompleted wc = Ado.ExecuteDataSet(new List<EAL>(), sQry);
+            WorkCompleted wc = Ado.ExecuteDataSet(new List<EAL>(), sQry, QueryFormat.SQL);
 
             if (!wc.HasError)
             {
@@ -415,7 +416,7 @@ namespace Concept
             else
                 sQry = "select * from Chapter where SubjectId = '" + _Id.Replace("'", "''") + "' and ISNULL(IsDemo,'False') = 'False' order by OrderNo";
 
-            WorkCompleted wc = Ado.ExecuteDataSet(new List<EAL>(), sQry);
+            WorkCompleted wc = Ado.ExecuteDataSet(new List<EAL>(), sQry, QueryFormat.SQL);
 
             if (!wc.HasError)
             {
@@ -579,7 +580,7 @@ namespace Concept
 
                     // ResultFirstRow is read without checking HasError, so a failed query leaves
                     // the path empty.
-                    WorkCompleted wc = ado.ExecuteDataSet(null, "select * from Topic where TopicId = '" + NewId.Replace("'", "''") + "'");
+                    WorkCompleted wc = ado.ExecuteDataSet(null, "select * from Topic where TopicId = '" + NewId.Replace("'", "''") + "'", QueryFormat.SQL);
                     
 
                     if (_isVideo)

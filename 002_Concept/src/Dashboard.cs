@@ -107,7 +107,7 @@ namespace Concept
             {
                 Query = "select * from StandardMaster order by OrderNo";
             }
-            WorkCompleted Result = client.ExecuteDataSet(new System.Collections.Generic.List<EAL>(), Query);
+            WorkCompleted Result = client.ExecuteDataSet(new System.Collections.Generic.List<EAL>(), Query, TalmeRix.QueryFormat.SQL);
 
             if (!Result.HasError)
             {

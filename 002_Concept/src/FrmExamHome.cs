@@ -95,7 +95,7 @@ namespace Concept
         {
             if (StandardId != "") {
                 TalmeRix.Receiver.ADO client = new TalmeRix.Receiver.ADO("OfflineString");
-                object stdDetail = client.ExecuteDataSet(null, "select * from StandardMaster where StandardId = '" + StandardId.ToString().ToInt() + "'").ResultFirstRow;
+                object stdDetail = client.ExecuteDataSet(null, "select * from StandardMaster where StandardId = '" + StandardId.ToString().ToInt() + "'", TalmeRix.QueryFormat.SQL).ResultFirstRow;
                 DBName = SelfDataObject.GetFieldValue(stdDetail, "DBPath", "G8MCQ.db").ToString();
                 if (!DBName.Contains(".db")) DBName += ".db";
                 if (!File.Exists(AppDomain.CurrentDomain.BaseDirectory + "/Data/" + DBName)) BtnDownload_Click(null, null);
@@ -130,7 +130,7 @@ namespace Concept
                         TalmeRix.Receiver.Resource.IsOnlineServer = false;
                         TalmeRix.Receiver.ADO client = new TalmeRix.Receiver.ADO();
                         NewVersion = SelfDataObject.GetFieldValue(NewDB, "DBVersion", "").ToString();
-                        object OldDB = client.ExecuteDataSet(null, "select * from SubjectMaster").ResultFirstRow;
+                        object OldDB = client.ExecuteDataSet(null, "select * from SubjectMaster", TalmeRix.QueryFormat.SQL).ResultFirstRow;
                         if (OldDB != null) {
                             OldVersion = SelfDataObject.GetFieldValue(OldDB, "DBVersion", "").ToStringE();
                         }
@@ -141,7 +141,7 @@ namespace Concept
                     }
                 }
             };
-            oService.ExecuteDataSet(null, DBQuery);
+            oService.ExecuteDataSet(null, DBQuery, TalmeRix.QueryFormat.SQL);
         }
         #endregion
         #region btnBack_MouseLeftButtonDown

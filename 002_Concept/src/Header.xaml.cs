@@ -1,6 +1,7 @@
 using Concept.Code;
 using Concept.Modal;
 using eProjectLib;
+using LIC = eProjectLib.LIC;
 using TalmeRix;
 using TalmeRix.Receiver;
 using SL_EAL;
@@ -20,7 +21,7 @@ namespace Concept
     /// <summary>
     /// Interaction logic for Header.xaml
     /// </summary>
-    public partial class Header : UserControl
+    public partial class Header : System.Windows.Controls.UserControl
     {
         /// <summary>
         /// Reads the saved school list from Res.FileName. An empty list is returned when that file
@@ -185,7 +186,7 @@ namespace Concept
 
             var gdPageSwitcher = window.FindName("gdPageSwitcher") as Grid;
 
-            var LoadingIcon = window.FindName("LoadingIconEc") as UserControl;
+            var LoadingIcon = window.FindName("LoadingIconEc") as System.Windows.Controls.UserControl;
 
             // Nothing happens when the main window has no element named LoadingIconEc.
             // gdPageSwitcher is used without such a check.

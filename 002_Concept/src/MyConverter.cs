@@ -8,7 +8,6 @@ namespace Concept
     using System.Data;
     using System;
     using TalmeRix;
-    using Epic.Windows.Controls;
     using System.Windows.Data;
     using TalmeRix.Receiver;
     using System.Windows;

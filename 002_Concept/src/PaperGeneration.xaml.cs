@@ -3,6 +3,7 @@ using Concept.Code;
 using Concept.Modal;
 using eProjectLib;
 using TalmeRix;
+using Button = System.Windows.Controls.Button;
 using SL_EAL;
 using System;
 using System.Windows;
@@ -14,7 +15,7 @@ namespace Concept
     /// <summary>
     /// Interaction logic for PaperGeneration.xaml
     /// </summary>
-    public partial class PaperGeneration : UserControl
+    public partial class PaperGeneration : System.Windows.Controls.UserControl
     {
         public PaperGeneration()
         {

@@ -25,9 +25,9 @@ namespace Concept
         public ProductLic()
         {
             InitializeComponent();
-            ResourceEntity.IsOnlineServer = true;
-            ResourceEntity.FullDataCenter = "http://" + System.Configuration.ConfigurationManager.AppSettings["site"].ToString() + "/eService.svc";
-            ResourceEntity.ServerPassword = "";
+            eProjectLib.ResourceEntity.IsOnlineServer = true;
+            eProjectLib.ResourceEntity.FullDataCenter = "http://" + System.Configuration.ConfigurationManager.AppSettings["site"].ToString() + "/eService.svc";
+            eProjectLib.ResourceEntity.ServerPassword = "";
 
             #region INITIALIZE
             WindowStartupLocation = WindowStartupLocation.CenterScreen;

@@ -16,7 +16,7 @@ namespace Concept
     using System.Collections;
 
 
-    public partial class autoTComboBox : UserControl
+    public partial class autoTComboBox : System.Windows.Controls.UserControl
     {
         /// <summary>
         /// Wraps one TComboBox (autoC) and passes selection, validation and column settings through

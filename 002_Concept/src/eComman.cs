@@ -7,7 +7,6 @@ namespace Concept
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Ink;
-    using Epic.Windows.Controls;
     using eProjectLib;
     using TalmeRix;
     using TalmeRix.Receiver;

@@ -116,7 +116,7 @@ namespace Concept
         {
             if (!e.HasError)
             {
-                ResourceEntity.ReportSetup = e.ResultFirstRow;   
+                eProjectLib.ResourceEntity.ReportSetup = e.ResultFirstRow;   
             }
         }
     }

@@ -8,6 +8,8 @@ using System.Windows.Ink;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
 using TalmeRix;
+using CheckBox = System.Windows.Controls.CheckBox;
+using CompletedHandler = TalmeRix.Receiver.CompletedHandler;
 using System.Windows.Data;
 using Telerik.Windows.Controls;
 using SL_EAL;

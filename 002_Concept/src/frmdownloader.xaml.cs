@@ -9,6 +9,7 @@ using Microsoft.Win32;
 using System.Windows.Media.Animation;
 using System.IO;
 using TalmeRix;
+using Window = System.Windows.Window;
 
 #endregion
 

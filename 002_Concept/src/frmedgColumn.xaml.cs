@@ -1,4 +1,5 @@
 using TalmeRix;
+using CompletedHandler = TalmeRix.Receiver.CompletedHandler;
 using SL_EAL;
 using System;
 using System.Collections;

@@ -35,7 +35,11 @@ namespace TalmeRix
 			TextBoxHindi,
 			ComboBox,
 			TComboBox,
-			DatePicker
+			DatePicker,
+			AutoComboBox = AutoDataBox,
+			AutoTComboBox = AutoDataBox,
+			eComboBox = TComboBox,
+			ParaText = TextBox
 		}
 
 		public delegate void EnterKeyCall();
@@ -51,7 +55,9 @@ namespace TalmeRix
 			ColorProivder,
 			RateTypeProvider,
 			TextAlignProvider,
-			CrDbProvider
+			CrDbProvider,
+			ExtraData = None,
+			xEntDataType = TextAlignProvider
 		}
 
 		public TDataGrid.EnterKeyCall EnterKeyFun;
@@ -929,7 +935,7 @@ namespace TalmeRix
 				}
 				elementXaml = string.Concat(new string[]
 				{
-					"<local:AutoDataBox AutoSetForBind=\"",
+					"<local:AutoComboBox AutoSetForBind=\"",
 					BindingResource,
 					"\" ",
 					aliasText,

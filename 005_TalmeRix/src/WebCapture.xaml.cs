@@ -111,7 +111,7 @@ namespace TalmeRix
             }
         }
 
-        public enum Process { NotChanged, Changed, Deleted, ProcessEnd = Changed };
+        public enum Process { NotChanged, Changed, Deleted, ProcessEnd = Changed, None = NotChanged, FileUploaded = Changed, FileEmpty = Deleted };
         public Process State { get; set; }
 
         #endregion

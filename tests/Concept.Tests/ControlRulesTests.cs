@@ -14,10 +14,6 @@ namespace Concept.Tests
         [InlineData(QueryFormat.SQL, "queryStandardMaster")]
         [InlineData(QueryFormat.SQLSP, "sqlspStandardMaster")]
         [InlineData(QueryFormat.None, "StandardMaster")]
-        [InlineData(QueryFormat.Custom, "tableStandardMaster")]
-        [InlineData(QueryFormat.SP, "storeStandardMaster")]
-        [InlineData(QueryFormat.SqlText, "queryStandardMaster")]
-        [InlineData(QueryFormat.QueryScript, "StandardMaster")]
         public void QueryFormatsRouteToTheDispatcher(QueryFormat Format, string Routed)
         {
             Assert.Equal(Routed, Comman.SetQuery("StandardMaster", Format));

@@ -4,6 +4,8 @@ using System;
 using System.Collections.Generic;
 using Microsoft.Windows.Controls;
 using TalmeRix;
+using TalmeRix.Receiver;
+using CompletedHandler = TalmeRix.Receiver.CompletedHandler;
 using SL_EAL;
 using Concept.UserForm;
 using System.Windows.Controls;
@@ -175,7 +177,7 @@ namespace Concept.Code
             TalmeRix.Receiver.Service ObjService = new TalmeRix.Receiver.Service();
             ObjService.Completed += (sender, e) =>
             {
-                TalmeRix.WorkCompleted ObjEndWork = new WorkCompleted();
+                TalmeRix.Receiver.WorkCompleted ObjEndWork = new WorkCompleted();
                 ObjEndWork.HasError = e.HasError;
                 ObjEndWork.Result = e.Result;
                 ObjEndWork.ResultFirstRow = e.ResultFirstRow;
@@ -201,7 +203,7 @@ namespace Concept.Code
             ObjE.Add(new SL_EAL.EAL("UID", 0));
             // The demo flag and language come from ResourceEntity, so every grid load uses the
             // session-wide values rather than per-page ones.
-            ObjE.Add(new SL_EAL.EAL("IsDemo", ResourceEntity.IsDemo, SL_EAL.EntityDataType.Bit));
+            ObjE.Add(new SL_EAL.EAL("IsDemo", eProjectLib.ResourceEntity.IsDemo, SL_EAL.EntityDataType.Bit));
             ObjE.Add(new SL_EAL.EAL("SubjectId", SubjectId, SL_EAL.EntityDataType.Numeric));
             ObjE.Add(new SL_EAL.EAL("ChapterId", ChapterId, SL_EAL.EntityDataType.Numeric));
             ObjE.Add(new SL_EAL.EAL("StandardId", StandardId, SL_EAL.EntityDataType.Numeric));
@@ -220,7 +222,7 @@ namespace Concept.Code
             TalmeRix.Receiver.Service ObjService = new TalmeRix.Receiver.Service();
             ObjService.Completed += (sender, e) =>
             {
-                TalmeRix.WorkCompleted ObjEndWork = new WorkCompleted();
+                TalmeRix.Receiver.WorkCompleted ObjEndWork = new WorkCompleted();
                 ObjEndWork.HasError = e.HasError;
                 ObjEndWork.Result = e.Result;
                 OnWorkEnd(this, ObjEndWork);
@@ -315,7 +317,7 @@ namespace Concept.Code
             TalmeRix.Receiver.Service ObjService = new TalmeRix.Receiver.Service();
             ObjService.Completed += (sender, e) =>
              {
-                 TalmeRix.WorkCompleted ObjEndWork = new WorkCompleted();
+                 TalmeRix.Receiver.WorkCompleted ObjEndWork = new WorkCompleted();
 
                  // The service answers with a number, possibly wrapped in a "#saved#" marker. For
                  // example "#saved# 5" becomes 5 and counts as deleted, while "-1" means the
@@ -470,7 +472,7 @@ namespace Concept.Code
                 // so callers can decide whether to reload.
                 CallWindow.Closed += (aa, ee) =>
                 {
-                    TalmeRix.WorkCompleted ObjEndWork = new WorkCompleted();
+                    TalmeRix.Receiver.WorkCompleted ObjEndWork = new WorkCompleted();
                     ObjEndWork.Flag = Uc.DataChanged;
                     ObjEndWork.Result = Uc.DataChanged;
                     OnClosed(this, ObjEndWork);

@@ -4,6 +4,7 @@ using System.Linq;
 using Telerik.Windows.Controls;
 using TalmeRix;
 using TalmeRix.Receiver;
+using CompletedHandler = TalmeRix.Receiver.CompletedHandler;
 
 using System.Windows;
 using System.Windows.Controls;

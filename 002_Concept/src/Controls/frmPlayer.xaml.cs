@@ -4,6 +4,7 @@ using Concept.Code;
 using Concept.Modal;
 using Concept.UserForm;
 using TalmeRix;
+using Resource = TalmeRix.Receiver.Resource;
 using TalmeRix.Receiver;
 using SL_EAL;
 using System;

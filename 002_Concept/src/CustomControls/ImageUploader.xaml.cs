@@ -1,5 +1,5 @@
 using TalmeRix;
-using TalmeRix.WebCapture;
+using static TalmeRix.WebCapture;
 using SL_EAL;
 using Microsoft.Windows.Controls;
 using System;
@@ -15,7 +15,7 @@ using System.Windows.Threading;
 using System.Windows.Controls.Primitives;
 namespace Concept.CustomControls
 {
-    public partial class ImageUploader : UserControl
+    public partial class ImageUploader : System.Windows.Controls.UserControl
     {
         string _FileName;
         public string FileName { get { return _FileName; } }

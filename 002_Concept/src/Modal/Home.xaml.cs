@@ -22,7 +22,7 @@ namespace Concept.Modal
     /// <summary>
     /// Interaction logic for Home.xaml
     /// </summary>
-    public partial class Home : Window
+    public partial class Home : System.Windows.Window
     {
         public List<School> LoadList()
         {
@@ -33,7 +33,7 @@ namespace Concept.Modal
             return Loadlst;
         }
 
-        public void PageSwitcher(UserControl Page)
+        public void PageSwitcher(System.Windows.Controls.UserControl Page)
         {
             gdPageSwitcher.Children.Clear();
             gdPageSwitcher.Children.Add(Page);

@@ -7,6 +7,8 @@ using System.Windows.Media;
 using System.Diagnostics;
 using SL_EAL;
 using TalmeRix;
+using Button = System.Windows.Controls.Button;
+using Window = System.Windows.Window;
 using System.Windows.Media.Imaging;
 using System.IO;
 using Concept.Code;

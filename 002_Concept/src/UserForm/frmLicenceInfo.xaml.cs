@@ -90,7 +90,7 @@ namespace Concept.UserForm
         {
             // Nothing loads when ResourceEntity.CurrentClient is null, even though the query
             // itself uses CN.
-            if (ResourceEntity.CurrentClient != null)
+            if (eProjectLib.ResourceEntity.CurrentClient != null)
             {
                 try
                 {
@@ -207,7 +207,7 @@ namespace Concept.UserForm
                 string Query = "W_Unregister";
                 List<EAL> eal = new List<EAL>();
                 // This call passes ResourceEntity.CurrentClient.ClientCode, not CN.ClientCode.
-                eal.Add(new EAL("SystemId", ResourceEntity.CurrentClient.ClientCode));
+                eal.Add(new EAL("SystemId", eProjectLib.ResourceEntity.CurrentClient.ClientCode));
                 sr.Completed += (ab, ee) =>
                 {
                     if (!ee.HasError)

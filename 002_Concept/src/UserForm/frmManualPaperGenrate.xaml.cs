@@ -26,7 +26,6 @@ using TalmeRix.Receiver;
 using System.Windows.Media;
 using eProjectLib;
 using System.Data.SQLite;
-using TalmeRix.UserForm;
 using Telerik.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;
@@ -185,7 +184,7 @@ namespace Concept.UserForm
 
             // Demo mode allows one standard and subject pair only. Any other pair stops here
             // before anything is added to the question list.
-            if (ResourceEntity.IsDemo == true)
+            if (eProjectLib.ResourceEntity.IsDemo == true)
             {
                 if (autoStandard.SelectedItem.GetFieldValue("StandardId", 0).ToInt() != 28 || autoSubject.SelectedItem.GetFieldValue("SubjectId", 0).ToInt() != 64)
                 {

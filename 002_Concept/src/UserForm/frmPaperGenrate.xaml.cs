@@ -6,7 +6,6 @@ using System.Windows.Documents;
 using TalmeRix;
 using SL_EAL;
 using System.Windows.Data;
-using Concept.PaperCategory;
 using MyControls;
 using TalmeRix.Receiver;
 using System.Windows.Media;

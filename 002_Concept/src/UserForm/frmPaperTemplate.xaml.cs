@@ -493,7 +493,7 @@ namespace Concept.UserForm
         {
             // In demo mode only standard 28 together with subject 64 can be saved. Any other pair
             // stops before the data is collected.
-            if (ResourceEntity.IsDemo)
+            if (eProjectLib.ResourceEntity.IsDemo)
             {
                 if (this.autoStandard.SelectedItem.GetFieldValue("StandardId", 0).ToInt() != 28 || !(this.autoSubject.SelectedItem.GetFieldValue("SubjectId", 0).ToInt() == 64))
                 {

@@ -58,7 +58,7 @@ namespace Concept.UserForm
         {
             // Handlers are unhooked before the layout is reset and its children cleared.
             _DestroyEvents();
-            eComman.ResetForm(true, TheseGrids: this.LayoutRoot);
+            eComman.ResetForm(true, this.LayoutRoot);
             this.LayoutRoot.Children.Clear();
         }
         void _DestroyEvents()

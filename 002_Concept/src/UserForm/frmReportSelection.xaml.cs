@@ -7,13 +7,11 @@ using System.Windows.Ink;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
 using TalmeRix;
+using Window = System.Windows.Window;
 using System.Windows.Data;
-using INVT.Model;
-using INVT.Helpers;
 using System.Windows.Controls.Primitives;
 using Microsoft;
 using Microsoft.Windows.Controls;
-using eDataForm.AutoForm;
 using SL_EAL;
 using Concept.Report;
 

@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using eProjectLib;
 using TalmeRix;
 using SL_EAL;
-using SL_EAL.Common;
 using alleVel;
 
 namespace Concept.UserForm
@@ -43,7 +42,7 @@ namespace Concept.UserForm
             // ColumnName must be set before ColumnValue is read, because the lookup below uses it.
             ucWebCaputre.ColumnName = "ImagePath";
 
-            MyDataObject s = ResourceEntity.ReportSetup as MyDataObject;
+            MyDataObject s = eProjectLib.ResourceEntity.ReportSetup as MyDataObject;
             if (s != null)
             {
                 ucWebCaputre.ColumnValue = SelfDataObject.GetFieldValue(s, ucWebCaputre.ColumnName, "").ToString();
@@ -51,7 +50,7 @@ namespace Concept.UserForm
                 this.AddEdit = int.Parse(SelfDataObject.GetFieldValue(s, "ReportId").ToString());
             }
             TabSet();
-            this.DataContext = ResourceEntity.ReportSetup;
+            this.DataContext = eProjectLib.ResourceEntity.ReportSetup;
             // Handlers are attached on every Loaded. If the control is loaded again without Close,
             // they will fire twice.
             btnClose.Click += new RoutedEventHandler(btnClose_Click);

@@ -10,6 +10,7 @@ using System.Windows.Media.Animation;
 
 using Concept.Code;
 using TalmeRix;
+using Comman = TalmeRix.Comman;
 using TalmeRix.Receiver;
 using SL_EAL;
 using System.Data;

@@ -1,6 +1,5 @@
 using alleVel;
 using Microsoft.Win32;
-using myStandardAlone;
 using SL_EAL;
 using System;
 using System.Collections.Generic;

@@ -10,7 +10,6 @@ using TalmeRix;
 using TalmeRix.Receiver;
 using eProjectLib.LIC;
 using eProjectLib;
-using TalmeRix.UserDataBlock;
 using Window = System.Windows.Window;
 
 namespace valdaZa
@@ -66,7 +65,7 @@ namespace valdaZa
              txtEBoard.KeyDown +=new System.Windows.Input.KeyEventHandler(TxtEBoard_KeyDown);
              if (CN.ClientCode.ToInt() > 0)
              {
-                 Concept.ResourceEntity.CurrentClient = CN;
+                 eProjectLib.ResourceEntity.CurrentClient = CN;
                  LicSubject();
                  new Concept.Modal.Home(false).Show();
                          this.Close();
@@ -141,7 +140,7 @@ namespace valdaZa
                 _parameters.Add(new EAL("HDD", new QNA().GetSystem().HDD));
                 _parameters.Add(new EAL("IntDate", CN.IntDate));
                 _parameters.Add(new EAL("ClientDate", DateTime.Now ));
-                _obj.ExecuteDataSet(_parameters, _q);
+                _obj.ExecuteDataSet(_parameters, _q, TalmeRix.QueryFormat.StoredProcudre);
             }
             catch (Exception _ex)
             {
@@ -233,7 +232,7 @@ namespace valdaZa
                         MessageBox.Show(e1.ErrorMessage);
                     }
                     };
-                    _obj1.ExecuteScalar(ObjE,Query);
+                    _obj1.ExecuteScalar(ObjE,Query, TalmeRix.QueryFormat.StoredProcudre);
                 }
                 catch (Exception _ex)
                 {
