@@ -87,9 +87,9 @@ namespace Concept
             String Query = "";
             ADO ado = new ADO("OfflineString");
             Query = "select DbVersion from ResourceMst";
-            String DbV = ado.ExecuteScalar(null, Query, QueryFormat.None).Result.ToStringE();
+            String DbV = ado.ExecuteScalar(null, Query, QueryFormat.SQL).Result.ToStringE();
 
-            tbDbVersion.Text = "(V: "+ado.ExecuteScalar(null, Query, QueryFormat.None).Result.ToStringE()+")";
+            tbDbVersion.Text = "(V: "+ado.ExecuteScalar(null, Query, QueryFormat.SQL).Result.ToStringE()+")";
 
         }
         /// <summary>

@@ -29,6 +29,7 @@ namespace Concept {
             this.btnImportData.Click += new System.Windows.RoutedEventHandler(this.btnImportData_Click);
 
             this.btnIndex.Click += btnIndex_Click;
+            this.btnAboutUs.Click += btnAboutUs_Click;
         }
 
         public void btnOp_Click(object sender, System.Windows.RoutedEventArgs e)
@@ -78,7 +79,7 @@ namespace Concept {
                         // Schools whose database file is missing are skipped without a message.
                         if (File.Exists(AppDomain.CurrentDomain.BaseDirectory + Fm.DataBasePath))
                         {
-                            onnString = "Data Source=" + AppDomain.CurrentDomain.BaseDirectory + Fm.DataBasePath + ";Version=3;PRAGMA cache_size=20000; PRAGMA page_size=65536; PRAGMA synchronous=off";
+                            onnString = "Data Source=" + AppDomain.CurrentDomain.BaseDirectory + Fm.DataBasePath + ";Version=3;PRAGMA cache_size=20000; PRAGMA page_size=65536; PRAGMA synchronous=off;Password=<sqlite-password>";
                             FileExist = true;
                         }
 

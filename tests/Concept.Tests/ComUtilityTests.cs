@@ -32,7 +32,7 @@ namespace Concept.Tests
             TestDb.Create(TestDb.ProgramFile("Concept.db"), TestDb.Password, MasterTable);
             string School = TestDb.Create(TestDb.NewPath(), TestDb.Password, "create table ChapterMaster (ChapterId integer primary key autoincrement, ChapterName nvarchar(200)); insert into ChapterMaster (ChapterName) values ('Motion');");
 
-            valdaZa Sp = DataLayerTests.ValdaZaOn(School);
+            QuaveVo.valdaZa Sp = DataLayerTests.ValdaZaOn(School);
             Assert.True(Sp.LiteIndexing(null));
             Sp.Dispose();
 

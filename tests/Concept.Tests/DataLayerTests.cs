@@ -75,9 +75,9 @@ namespace Concept.Tests
         /// to a school database of the test's own; the template comes from Data\BackUp.db as in
         /// the program.
         /// </summary>
-        internal static valdaZa ValdaZaOn(string Cs)
+        internal static QuaveVo.valdaZa ValdaZaOn(string Cs)
         {
-            valdaZa Sp = (valdaZa)RuntimeHelpers.GetUninitializedObject(typeof(valdaZa));
+            QuaveVo.valdaZa Sp = (QuaveVo.valdaZa)RuntimeHelpers.GetUninitializedObject(typeof(QuaveVo.valdaZa));
             Sp.MainConnection = new Connection(Cs);
             return Sp;
         }

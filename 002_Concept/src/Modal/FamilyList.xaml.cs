@@ -89,7 +89,7 @@ namespace Concept.Modal
                             // skipped silently, leaving ap false.
                             if (System.IO.File.Exists(AppDomain.CurrentDomain.BaseDirectory + itm.DataBasePath))
                             {
-                                connectionString = "Data Source=" + AppDomain.CurrentDomain.BaseDirectory + itm.DataBasePath + ";Version=3;PRAGMA cache_size=20000; PRAGMA page_size=65536; PRAGMA synchronous=off";
+                                connectionString = "Data Source=" + AppDomain.CurrentDomain.BaseDirectory + itm.DataBasePath + ";Version=3;PRAGMA cache_size=20000; PRAGMA page_size=65536; PRAGMA synchronous=off;Password=<sqlite-password>";
                                 ap = true;
                             }
 

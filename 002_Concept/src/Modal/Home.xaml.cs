@@ -337,7 +337,7 @@ namespace Concept.Modal
             CN = new eProjectLib.LIC.QNA().GetClient();
             if (CN == null) CN = new eProjectLib.LIC.QNA().GetClient();
 
-            Utility.ResetPassword("BackUp.db");
+            Utility.GetOfflineString("BackUp.db");
 
             if (!Directory.Exists(AppDomain.CurrentDomain.BaseDirectory + "/Videos/"))
                 Directory.CreateDirectory(AppDomain.CurrentDomain.BaseDirectory + "/Videos");

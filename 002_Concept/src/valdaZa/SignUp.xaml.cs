@@ -244,6 +244,9 @@ namespace valdaZa
         private void btnDemo_Click(object sender, RoutedEventArgs e)
         {
             ResourceEntity.IsDemo = true;
+            // The shells read the client's subjects; a demo client has none ("0").
+            CN.ProductCode = "0";
+            ResourceEntity.CurrentClient = CN;
             LogHandler.Write("PO: 120");
             if (new QNA().ModifyClient(CN))
             {
