@@ -43,8 +43,8 @@ namespace Concept
         #endregion
 
         /// <summary>
-        /// CommandParameter from the XAML (Animation, Exam, PaperGeneration, Assessment) selects
-        /// the module. It must be set on every button wired here, or ToString throws.
+        /// CommandParameter from the XAML (AnimationList, ResultList, PaperMaster, AssessmentList)
+        /// names the list page. It must be set on every button wired here, or ToString throws.
         /// </summary>
         public void btnOp_Click(object sender,RoutedEventArgs e)
         {

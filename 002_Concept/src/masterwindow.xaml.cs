@@ -35,7 +35,7 @@ namespace Concept {
         public void btnOp_Click(object sender, System.Windows.RoutedEventArgs e)
         {
             System.Windows.Controls.MenuItem mi = sender as System.Windows.Controls.MenuItem;
-            // CommandParameter from the menu XAML names the page, for example "Standard" or
+            // CommandParameter from the menu XAML names the page, for example "StandardMaster" or
             // "QuestionList". A menu item without one throws here.
             string R = mi.CommandParameter.ToString();
             Code.MyPage db = new Code.MyPage(R);

@@ -959,7 +959,7 @@ LEFT OUTER JOIN SubjectMaster ON PaperMaster.SubjectId = SubjectMaster.SubjectId
                     else if (SubjectId > 0) Qry = Qry + " where AnalysisMaster.SubjectId = " + SubjectId;
                     if (ChapterId > 0 && Qry.Contains("where")) Qry = Qry + " and AnalysisMaster.ChapterId = " + ChapterId;
                     else if (ChapterId > 0) Qry = Qry + " where AnalysisMaster.ChapterId = " + ChapterId;
-                    Qry += "Order By AnalysisMaster.PostDate DESC";
+                    Qry += " Order By AnalysisMaster.PostDate DESC";
                     break;
             }
             List<ColumnEntry> Obj = new List<ColumnEntry>();

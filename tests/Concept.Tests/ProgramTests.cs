@@ -10,12 +10,6 @@ namespace Concept.Tests
 {
     public class ProgramTests
     {
-        /// <summary>A database the program ships in its Data folder.</summary>
-        internal static string Shipped(string Name)
-        {
-            return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", Name);
-        }
-
         /// <summary>
         /// A new school workspace, as FamilyList makes it: the shipped template copied under the
         /// school's name, indexed to every table its MasterTable describes, and recorded in the
@@ -24,14 +18,7 @@ namespace Concept.Tests
         [Fact]
         public void ANewSchoolIsTheTemplateIndexedToItsMasterTable()
         {
-            File.Copy(Shipped("Concept.db"), TestDb.ProgramFile("Concept.db"), true);
-            string FilePath = TestDb.ProgramFile("E01Test.db");
-            File.Copy(Shipped("Concept.db"), FilePath, true);
-            string Cs = "Data Source=" + FilePath + ";Version=3;Password=" + TestDb.Password;
-
-            QuaveVo.valdaZa Sp = DataLayerTests.ValdaZaOn(Cs);
-            Assert.True(Sp.LiteIndexing(null));
-            Sp.Dispose();
+            string Cs = TestDb.School(TestDb.ProgramFile("E01Test.db"));
 
             using (SQLiteConnection Conn = new SQLiteConnection(Cs))
             {

@@ -26,6 +26,28 @@ namespace Concept.Tests
             return AppDomain.CurrentDomain.BaseDirectory + "Data\\" + Name;
         }
 
+        /// <summary>A database the program ships in its Data folder.</summary>
+        public static string Shipped(string Name)
+        {
+            return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", Name);
+        }
+
+        /// <summary>
+        /// A school database as the program makes one: the shipped template copied, with the
+        /// template where valdaZa reads it, and indexed to its MasterTable.
+        /// </summary>
+        public static string School(string FilePath)
+        {
+            SQLiteConnection.ClearAllPools();
+            File.Copy(Shipped("Concept.db"), ProgramFile("Concept.db"), true);
+            File.Copy(Shipped("Concept.db"), FilePath, true);
+            string Cs = "Data Source=" + FilePath + ";Version=3;Password=" + Password;
+            QuaveVo.valdaZa Sp = DataLayerTests.ValdaZaOn(Cs);
+            Sp.LiteIndexing(null);
+            Sp.Dispose();
+            return Cs;
+        }
+
         public static string Create(string FilePath, string Password, string Sql)
         {
             SQLiteConnection.ClearAllPools();
