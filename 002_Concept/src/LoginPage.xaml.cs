@@ -60,7 +60,7 @@ namespace Concept
                 eals.Add(new EAL("Password", txtPassWord.Password));
                 eals.Add(new EAL("T", true, EntityDataType.Boolean));
                 ADO eDF = new ADO();
-                WorkCompleted wc = eDF.ExecuteDataSet(eals, "select * from LoginMaster Where IsActive = @T and UserName = @UserName and Password = @Password", QueryFormat.Table);
+                WorkCompleted wc = eDF.ExecuteDataSet(eals, "select * from LoginMaster Where IsActive = @T and UserName = @UserName and Password = @Password", QueryFormat.SQL);
                 if (!wc.HasError && wc.ResultFirstRow != null)
                 {
                     IsLogin = true;

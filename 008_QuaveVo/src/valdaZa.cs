@@ -227,7 +227,7 @@ namespace QuaveVo
                 int StandardId = Extensions.ToInt(Extensions.ColumnValue(ObjE, "StandardId", 0));
                 List<ColumnEntry> Obj = new List<ColumnEntry>();
                 string Qry = "";
-                Connection Cs1 = new Connection("Data Source=" + AppDomain.CurrentDomain.BaseDirectory + "Data\\" + DBName + ";Version=3;PRAGMA cache_size=200000; PRAGMA page_size=65536;PRAGMA synchronous=off;");
+                Connection Cs1 = new Connection("Data Source=" + AppDomain.CurrentDomain.BaseDirectory + "Data\\" + DBName + ";Version=3;PRAGMA cache_size=200000; PRAGMA page_size=65536;PRAGMA synchronous=off;Password=<sqlite-password>");
                 Qry = "drop  table MasterTable";
                 CallDb.ExecuteNonQuery(Cs1, Qry, Obj);
                 Qry = "CREATE TABLE `ImportQuestionMaster` (`QuestionId`	integer NOT NULL PRIMARY KEY AUTOINCREMENT,`StandardId`	integer,`SubjectId`	integer,`ChapterId`	integer,`Question`	nvarchar,`AnsA`	nvarchar,`AnsB`	nvarchar,`AnsC`	nvarchar,`AnsD`	nvarchar,`AnsE`	nvarchar,`QueNo` integer,`AnsF`	nvarchar,`AnsG`	nvarchar,`AnsH`	nvarchar,`PostDate`	datetime);";

@@ -70,7 +70,7 @@ namespace Concept.Controls
             ADO adoo = new ADO("OfflineString");
             List<EAL> TopicPara = new List<EAL>();
             TopicPara.Add(new EAL("TopicId", _TopicId));
-            WorkCompleted Wc = adoo.ExecuteDataSet(TopicPara, "select * from Topic where TopicId = @TopicId", QueryFormat.Text);
+            WorkCompleted Wc = adoo.ExecuteDataSet(TopicPara, "select * from Topic where TopicId = @TopicId", QueryFormat.SQL);
             TopicName = SelfDataObject.GetFieldValue(Wc.ResultFirstRow, "TopicName", "").ToString();
             VideoPath = SelfDataObject.GetFieldValue(Wc.ResultFirstRow, "VideoPath", "").ToString();
             orgVideoPath = CommanFunction.GetVideoPath("Videos", VideoPath, "");
@@ -145,7 +145,7 @@ namespace Concept.Controls
                 ObjE.Add(new EAL("ChapterName", ChapterName, EntityDataType.String));
                 ObjE.Add(new EAL("TopicName", TopicName, EntityDataType.String));
                 string Query = " insert into AnalysisMaster(PageName, StandardId,SubjectId,ChapterId,TopicId,PostDate,Duration,StandardName,SubjectName,ChapterName,TopicName)  values(@PgName,@StandardId,@SubjectId,@ChapterId,@TopicId,@PostDate,@Duration,@StandardName,@SubjectName,@ChapterName,@TopicName)";
-                a.ExecuteNonQuery(ObjE, Query, QueryFormat.Text);
+                a.ExecuteNonQuery(ObjE, Query, QueryFormat.SQL);
 
                 // The decrypted copy is removed once the player has been disposed.
                 if (File.Exists(Environment.SystemDirectory + tempFileName)) File.Delete(Environment.SystemDirectory + tempFileName);
@@ -169,7 +169,7 @@ namespace Concept.Controls
                 List<EAL> ObjE = new List<EAL>();
                 ObjE.Add(new EAL("TopicId", _TopicId));
                 ADO ado = new ADO("OfflineString");
-                WorkCompleted Wc = ado.ExecuteDataSet(ObjE, Query, QueryFormat.Text);
+                WorkCompleted Wc = ado.ExecuteDataSet(ObjE, Query, QueryFormat.SQL);
                 if (Wc.ResultFirstRow == null)
                 {
                     btnPre.Visibility = System.Windows.Visibility.Hidden;
@@ -190,7 +190,7 @@ namespace Concept.Controls
                 }
 
                 Query = "select* from Topic where  ChapterId in (select ChapterId from Topic where TopicId = @TopicId) and TopicId <> @TopicId and OrderNo > (select OrderNo from Topic where TopicId = @TopicId Limit 1) order by OrderNo Limit 1";
-                Wc = ado.ExecuteDataSet(ObjE, Query, QueryFormat.Text);
+                Wc = ado.ExecuteDataSet(ObjE, Query, QueryFormat.SQL);
                 if (Wc.ResultFirstRow == null)
                 {
                     btnNext.Visibility = System.Windows.Visibility.Hidden;
