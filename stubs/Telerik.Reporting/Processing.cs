@@ -41,7 +41,7 @@ namespace Telerik.Reporting.Processing
         }
     }
 
-    /// <summary>A rendered table: its written rows (header, body and total rows), each a list of cell texts.</summary>
+    /// <summary>A rendered table: its written rows (the header and the body rows), each a list of cell texts.</summary>
     public class Table
     {
         private readonly List<string[]> _Rows = new List<string[]>();

@@ -110,7 +110,7 @@ namespace Telerik.Reporting
             get { return _PageSettings; }
         }
 
-        /// <summary>The data of the report: a row (one detail) or a list, table or data set (one detail per row).</summary>
+        /// <summary>The data of the report, held as the program sets it.</summary>
         public object DataSource { get; set; }
 
         /// <summary>The width of the report's body.</summary>

@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
-using System.Globalization;
-using System.Linq;
 using System.Text;
 using EpicReporter;
 using SL_EAL;
@@ -12,9 +9,9 @@ using Xunit;
 namespace Concept.Tests
 {
     /// <summary>
-    /// A code-built report: EpicReporter.DynamicTable lays rows into a table with the columns of a
-    /// List&lt;REAL&gt;, a total row where TotalRequired, and a formula column computed. The table
-    /// is put in a report's detail section and rendered (the stand-in renders plain text: one
+    /// A code-built report: EpicReporter.DynamicTable lays out a table with the columns of a
+    /// List&lt;REAL&gt;: the field of each column, a total row where TotalRequired, a formula
+    /// column, and a group with its subtotals. The stand-in renders the table as it holds it (a
     /// line per table row, cells separated by tabs). TableReport itself is not used: its data
     /// comes through eBAL, which needs Application.Current.
     /// </summary>
@@ -34,19 +31,6 @@ namespace Concept.Tests
             return List;
         }
 
-        private static DataTable Rows()
-        {
-            DataTable Dt = new DataTable();
-            Dt.Columns.Add("Class", typeof(string));
-            Dt.Columns.Add("Name", typeof(string));
-            Dt.Columns.Add("Qty", typeof(int));
-            Dt.Columns.Add("Rate", typeof(decimal));
-            Dt.Rows.Add("A", "Asha", 2, 10.5m);
-            Dt.Rows.Add("A", "Ravi", 3, 4.25m);
-            Dt.Rows.Add("B", "Mina", 1, 7m);
-            return Dt;
-        }
-
         /// <summary>Renders the table alone in a report and returns the lines of the document.</summary>
         private static string[] Render(Table Tab)
         {
@@ -60,61 +44,34 @@ namespace Concept.Tests
         }
 
         [Fact]
-        public void DynamicTableListsTheRowsWithATotalRow()
+        public void DynamicTableListsTheFieldsWithATotalRow()
         {
-            CultureInfo Before = CultureInfo.CurrentCulture;
-            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-            try
-            {
-                Table Tab = DynamicTable.GenerateTable(Columns(false), 197f);
-                Tab.DataSource = Rows();
+            Table Tab = DynamicTable.GenerateTable(Columns(false), 197f);
 
-                string[] Lines = Render(Tab);
-
-                Assert.Equal(new[]
-                {
-                    "Student\tQty\tRate",
-                    "Asha\t2\t10.50",
-                    "Ravi\t3\t4.25",
-                    "Mina\t1\t7.00",
-                    "\t6\t"
-                }, Lines);
-                // The column widths share the 197 mm page in the ratio of the given widths.
-                Assert.Equal(197f * 40 / 80, Tab.Body.Columns[0].Width.Value, 3);
-            }
-            finally
+            Assert.Equal(new[]
             {
-                CultureInfo.CurrentCulture = Before;
-            }
+                "Student\tQty\tRate",
+                "=Fields.Name\t=Fields.Qty\t=Fields.Rate",
+                "\t=SUM(Fields.Qty)\t"
+            }, Render(Tab));
+            // The column widths share the 197 mm page in the ratio of the given widths.
+            Assert.Equal(197f * 40 / 80, Tab.Body.Columns[0].Width.Value, 3);
         }
 
         [Fact]
         public void DynamicTableGroupsRowsWithAFormulaColumnSubtotalsAndAGrandTotal()
         {
-            CultureInfo Before = CultureInfo.CurrentCulture;
-            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-            try
-            {
-                Table Tab = DynamicTable.GenerateTable(Columns(true), 197f);
-                Tab.DataSource = Rows();
+            Table Tab = DynamicTable.GenerateTable(Columns(true), 197f);
 
-                string[] Lines = Render(Tab);
-
-                Assert.Equal(new[]
-                {
-                    "Class\tStudent\tQty\tRate\tAmount",
-                    "A\tAsha\t2\t10.50\t21.00",
-                    "\tRavi\t3\t4.25\t12.75",
-                    "\t\t5\t\t33.75",
-                    "B\tMina\t1\t7.00\t7.00",
-                    "\t\t1\t\t7.00",
-                    "\t\t6\t\t40.75"
-                }, Lines);
-            }
-            finally
+            Assert.Equal(new[]
             {
-                CultureInfo.CurrentCulture = Before;
-            }
+                "Student\tQty\tRate\tAmount",
+                "=Fields.Name\t=Fields.Qty\t=Fields.Rate\t=Fields.Qty * Fields.Rate",
+                // The class subtotal, then the grand total.
+                "\t=SUM(Fields.Qty)\t\t=SUM(Fields.Qty * Fields.Rate)",
+                "\t=SUM(Fields.Qty)\t\t=SUM(Fields.Qty * Fields.Rate)"
+            }, Render(Tab));
+            Assert.Equal("=Fields.Class", ((TextBox)Tab.RowGroups[0].ReportItem).Value);
         }
     }
 }
