@@ -91,18 +91,21 @@ namespace Concept
             Sr.ExecuteDataSet(Para, "select * from eDataGridColumns where PageName = @PageName order by SeqNo", QueryFormat.SQL);
         }
 
-        /// <summary>How a column type of eDataGridColumns is shown.</summary>
+        /// <summary>How a column type of eDataGridColumns is shown, as the report grid reads it (Report/ReportFrame).</summary>
         private static EntityDataType DataTypeOf(string ColumnType)
         {
             switch (ColumnType)
             {
-                case "int":
+                case "date":
+                    return EntityDataType.Date;
                 case "decimal":
                     return EntityDataType.Decimal;
+                case "bool":
+                    return EntityDataType.Bool;
+                case "int":
+                    return EntityDataType.Int;
                 case "unitdecimal":
-                    return EntityDataType.Double;
-                case "date":
-                    return EntityDataType.DateTime;
+                    return EntityDataType.UnitDecimal;
                 default:
                     return EntityDataType.String;
             }
