@@ -55,11 +55,16 @@ namespace SL_EAL
         /// <summary>With WithCheck, each row starts with an unticked "chk" field for choosing it.</summary>
         public static IEnumerable GetDataList(DataSetData Data, bool WithCheck)
         {
-            List<MyDataObject> Rows = new List<MyDataObject>();
+            MyDataObject Blank = new MyDataObject();
+            MyDataList Rows = new MyDataList(Blank);
             DataSet Ds = Data == null ? new DataSet() : Data.ToDataSet();
             if (Ds.Tables.Count == 0)
                 return Rows;
             DataTable Table = Ds.Tables[0];
+            if (WithCheck)
+                Blank.AddField("chk", typeof(bool), false);
+            foreach (DataColumn Column in Table.Columns)
+                Blank.AddField(Column.ColumnName, Column.DataType, null);
             foreach (DataRow Dr in Table.Rows)
             {
                 MyDataObject Row = new MyDataObject();
@@ -70,6 +75,28 @@ namespace SL_EAL
                 Rows.Add(Row);
             }
             return Rows;
+        }
+    }
+
+    /// <summary>
+    /// The rows of one result. A row added without fields, as a list view's AddNew makes one,
+    /// gets the result's columns, so what is typed into it is kept.
+    /// </summary>
+    public class MyDataList : List<MyDataObject>, IList
+    {
+        private readonly MyDataObject Blank;
+
+        public MyDataList(MyDataObject Blank)
+        {
+            this.Blank = Blank;
+        }
+
+        int IList.Add(object Value)
+        {
+            MyDataObject Row = (MyDataObject)Value;
+            Row.AddBlankFieldsOf(Blank);
+            Add(Row);
+            return Count - 1;
         }
     }
 }

@@ -53,9 +53,16 @@ namespace SL_EAL
         public MyDataObject CopyBlankRow()
         {
             MyDataObject Row = new MyDataObject();
-            foreach (string Name in FieldNames)
-                Row.AddField(Name, Types[Name], null);
+            Row.AddBlankFieldsOf(this);
             return Row;
+        }
+
+        /// <summary>Adds, empty, each field of that row that this one lacks.</summary>
+        internal void AddBlankFieldsOf(MyDataObject Row)
+        {
+            foreach (string Name in Row.FieldNames)
+                if (!HasField(Name))
+                    AddField(Name, Row.Types[Name], null);
         }
 
         public PropertyDescriptorCollection GetProperties()

@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Windows;
+using System.Windows.Threading;
 
 namespace Concept
 {
@@ -15,6 +16,23 @@ namespace Concept
             valdaZa.SignUp Start = new valdaZa.SignUp();
             if (Windows.OfType<Window>().Contains(Start))
                 Start.Show();
+        }
+
+        /// <summary>
+        /// A form stops a save by throwing: "##valid##" once it has shown its own message, and
+        /// ADO's "#valid# - " with the data layer's answer (e.g. "#warning#Record Already Exist"),
+        /// which is shown here. The program goes on after either; other exceptions are not handled.
+        /// </summary>
+        private void Application_DispatcherUnhandledException(object sender, DispatcherUnhandledExceptionEventArgs e)
+        {
+            string Message = e.Exception.Message;
+            if (Message.StartsWith("##valid##"))
+                e.Handled = true;
+            else if (Message.StartsWith("#valid# - "))
+            {
+                MessageBox.Show(Message.Replace("#valid# - ", "").Replace("#warning#", "").Replace("#error#", ""));
+                e.Handled = true;
+            }
         }
     }
 }

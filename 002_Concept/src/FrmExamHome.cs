@@ -123,11 +123,10 @@ namespace Concept
             string DBQuery = "select * from StandardMaster where StandardId = '" + StandardId.ToString().ToInt() + "' ";
             oService.Completed += delegate (object a, WorkCompleted e)
             {
-                TalmeRix.Receiver.Resource.IsOnlineServer = true;
+                TalmeRix.Receiver.Resource.IsOnlineServer = false;
                 if (!e.HasError) {
                     if (e.ResultFirstRow != null) {
                         var NewDB = e.ResultFirstRow;
-                        TalmeRix.Receiver.Resource.IsOnlineServer = false;
                         TalmeRix.Receiver.ADO client = new TalmeRix.Receiver.ADO();
                         NewVersion = SelfDataObject.GetFieldValue(NewDB, "DBVersion", "").ToString();
                         object OldDB = client.ExecuteDataSet(null, "select * from SubjectMaster", TalmeRix.QueryFormat.SQL).ResultFirstRow;

@@ -13,6 +13,8 @@ namespace Concept {
         
         public MasterWindow() {
             this.InitializeComponent();
+            // The authoring shell works on this machine's databases.
+            TalmeRix.Receiver.Resource.IsOnlineServer = false;
             LoadResource();
 
             // Set as the main window. Closing it also shuts down the application through
@@ -63,6 +65,7 @@ namespace Concept {
         }
         void btnIndex_Click(object sender, RoutedEventArgs e)
         {
+            object OpenSchool = Application.Current.Resources["ConnectionString"];
             BackgroundWorker MyWorker = new BackgroundWorker();
             MyWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(MyWorker_RunWorkerCompleted);
             MyWorker.DoWork += new DoWorkEventHandler((ab, ee) =>
@@ -86,8 +89,8 @@ namespace Concept {
                         if (FileExist)
                         {
                             // The "ConnectionString" resource is replaced before the Lite updates
-                            // so they run against this school's database. After the loop it is
-                            // left pointing at the last school indexed.
+                            // so they run against this school's database. After the loop it goes
+                            // back to the open school's.
                             if (Application.Current.Resources.Contains("ConnectionString")) Application.Current.Resources.Remove("ConnectionString");
                             Application.Current.Resources.Add("ConnectionString", onnString);
                             Lite.UpdateMaster();
@@ -103,6 +106,8 @@ namespace Concept {
                     // shows it through the Result branch.
                     ee.Result = ex.Message;
                 }
+                Application.Current.Resources.Remove("ConnectionString");
+                Application.Current.Resources.Add("ConnectionString", OpenSchool);
             });
             // Disabled so Index cannot be started again while the worker runs.
             this.IsEnabled = false;

@@ -350,6 +350,7 @@ namespace Concept.Modal
 
             if (ResourceEntity.Switch != "mcq")
                 ResourceEntity.OfflineString = Utility.GetOfflineString("Concept.db");
+            PageSwitcher(new Dashboard());
 
             this.Dispatcher.BeginInvoke(new Action(() =>{
                 if (_FromSignUp)

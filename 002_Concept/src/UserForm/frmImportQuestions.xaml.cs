@@ -146,7 +146,7 @@ namespace Concept.UserForm
                             for (Int32 kk = 0; kk < QueFiles.Count(); kk++)
                             {
                                 #region Get File
-                                String QueFile = FolderPath + "\\" + QueFiles[kk].ToStringE();
+                                String QueFile = QueFiles[kk].FullName;
                                 // The question number comes from the file name, so opt3.png
                                 // becomes 3.
                                 Int32 QueNo = (QueFiles[kk].Name.ToStringE().Replace("opt", "").Replace(".png", "").Trim()).ToInt();
@@ -163,7 +163,7 @@ namespace Concept.UserForm
                                 ealList.Add(new EAL("PostDate", DateTime.Now, EntityDataType.DateTime));
                                 #endregion
                                 #region Get Options For Given Questions
-                                String Name = QueFiles[kk].ToStringE().Replace(".png", "").ToStringE().Trim();
+                                String Name = QueFiles[kk].Name.Replace(".png", "").ToStringE().Trim();
                                 // The trailing "_" keeps the question's own image out of its
                                 // option list.
                                 Name = Name + "_";
@@ -177,8 +177,8 @@ namespace Concept.UserForm
                                     for (Int32 nn = 0; nn < Opt.Count(); nn++)
                                     {
                                         #region Get Option Single
-                                        var str = Opt[nn].ToStringE();
-                                        String OptFile = this.ImageToText(FolderPath + "\\" + Opt[nn].ToStringE());
+                                        var str = Opt[nn].Name;
+                                        String OptFile = this.ImageToText(Opt[nn].FullName);
                                         // The option letter comes from the name. opt3_a.png is
                                         // lowered, then stripped of "opt", ".png" and "_" to give
                                         // 3a, then of the question number to give a. It is saved

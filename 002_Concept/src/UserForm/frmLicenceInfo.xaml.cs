@@ -203,6 +203,7 @@ namespace Concept.UserForm
 
             if (m == MessageBoxResult.Yes)
             {
+                TalmeRix.Receiver.Resource.IsOnlineServer = true;
                 TalmeRix.Receiver.Service sr = new TalmeRix.Receiver.Service();
                 string Query = "W_Unregister";
                 List<EAL> eal = new List<EAL>();
@@ -210,6 +211,7 @@ namespace Concept.UserForm
                 eal.Add(new EAL("SystemId", eProjectLib.ResourceEntity.CurrentClient.ClientCode));
                 sr.Completed += (ab, ee) =>
                 {
+                    TalmeRix.Receiver.Resource.IsOnlineServer = false;
                     if (!ee.HasError)
                     {
                         // The local client record is reset before the application shuts down. On

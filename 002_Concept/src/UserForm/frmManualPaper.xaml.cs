@@ -27,7 +27,6 @@ namespace Concept.UserForm
         System.Windows.DataObject ObjDBakcup;
 
         #region Variable Defination
-        public string SelectdChapters { get; set; }
         public int SelectedTemplateId { get; set; }
         public class QuestionMaster
         {
@@ -451,7 +450,7 @@ namespace Concept.UserForm
                             // Kept for generating the paper, which reads standard and subject from
                             // its first row.
                             LcvTemplateData = e.Result as ListCollectionView;
-                            SelectdChapters = resultDataItem.GetFieldValue("ChapterId").ToStringE();
+                            Chapters = resultDataItem.GetFieldValue("ChapterId").ToStringE();
                             SelectedSubjectId = resultDataItem.GetFieldValue("SubjectId").ToInt();
                             SelectedStandardId = resultDataItem.GetFieldValue("StandardId").ToInt();
 

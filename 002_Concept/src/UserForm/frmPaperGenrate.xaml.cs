@@ -168,10 +168,8 @@ namespace Concept.UserForm
                         fStream.Close();
                         fStream.Dispose();
                     }
-                    // This is the well-known CLSID of Word.Application. The save fails into the
-                    // outer catch when Word is not installed.
-                    Type wordtype = Type.GetTypeFromCLSID(new Guid("000209FF-0000-0000-C000-000000000046"));
-                    Microsoft.Office.Interop.Word.Application wordApp = (Microsoft.Office.Interop.Word.Application)Activator.CreateInstance(wordtype);
+                    // The save fails into the outer catch when Word is not installed.
+                    Microsoft.Office.Interop.Word.Application wordApp = new Microsoft.Office.Interop.Word.Application();
                     Documents docs = wordApp.Documents;
                     object _f = AppDomain.CurrentDomain.BaseDirectory + _fileName;
                     object m = Type.Missing;
@@ -196,7 +194,7 @@ namespace Concept.UserForm
                     // twice.
                     SavedFileName = AppDomain.CurrentDomain.BaseDirectory + _fileName;
 
-                    Process.Start(AppDomain.CurrentDomain.BaseDirectory + _fileName);
+                    Process.Start(new ProcessStartInfo(AppDomain.CurrentDomain.BaseDirectory + _fileName) { UseShellExecute = true });
 
                     btnSave.Visibility = Visibility.Collapsed;
                     btnPrint.Visibility = Visibility.Visible;
@@ -251,7 +249,7 @@ namespace Concept.UserForm
                 // Opens the saved document with its associated program. It relies on Save having
                 // set SavedFileName; an empty path makes Process.Start throw, which the catch
                 // reports.
-                Process.Start(SavedFileName);
+                Process.Start(new ProcessStartInfo(SavedFileName) { UseShellExecute = true });
             }
             catch (Exception ex)
             {

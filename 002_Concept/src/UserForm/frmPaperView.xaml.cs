@@ -134,7 +134,7 @@ namespace Concept.UserForm
                 }
                 _WordApp.Quit();
                 // Opens the exported file with the program the system associates with it.
-                Process.Start(AppDomain.CurrentDomain.BaseDirectory + PaperName);
+                Process.Start(new ProcessStartInfo(AppDomain.CurrentDomain.BaseDirectory + PaperName) { UseShellExecute = true });
             }
             catch (Exception Ex)
             {
