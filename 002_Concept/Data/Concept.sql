@@ -283,6 +283,8 @@ INSERT INTO MasterTable VALUES ('ReportSetup', 'SignPath', 'varchar', -1, NULL, 
 INSERT INTO MasterTable VALUES ('ReportSetup', 'DefaultDrive', 'varchar', 50, NULL, NULL, 0, 0);
 INSERT INTO MasterTable VALUES ('ReportSetup', 'PrintPort', 'varchar', 50, NULL, NULL, 0, 0);
 INSERT INTO MasterTable VALUES ('ReportSetup', 'BID', 'int', NULL, 10, 0, 0, 0);
+INSERT INTO MasterTable VALUES ('ReportSetup', 'Email', 'nvarchar', -1, NULL, NULL, 0, 0);
+INSERT INTO MasterTable VALUES ('ReportSetup', 'Website', 'nvarchar', -1, NULL, NULL, 0, 0);
 
 -- eDataGridColumns: 001_ComUtility/src/Lite.cs:362 (TempeDataGridColumns DDL, same layout), :386 INSERT..SELECT; valdaZa.cs:1499,1540 SaveGridColumn; eDataGrid.xaml.cs:91; frmedgColumn.xaml.cs:358
 INSERT INTO MasterTable VALUES ('eDataGridColumns', 'ColumnId', 'int', NULL, 10, 0, 1, 1);

@@ -55,6 +55,11 @@ namespace Concept {
             lst.Show();
         }
 
+        private void MenuExportStandard_Click(object sender, RoutedEventArgs e)
+        {
+            new Concept.UserForm.frmWindow(new Concept.UserForm.frmExportStandard()).Show();
+        }
+
         public List<School> LoadList()
         {
             List<School> _LstFm = new List<School>();

@@ -451,6 +451,9 @@ namespace Concept.Code
                 case "AssessmentMaster":
                     Uc = new UserForm.frmAssessment(SelectedRow, _State, AddText);
                     break;
+                case "ResultList":
+                    Uc = new UserForm.frmDetailResultScreen(SelectedRow.GetFieldValue("ResultId").ToInt(), SelectedRow.GetFieldValue("ExamName").ToStringE());
+                    break;
             }
 
             if (Uc == null)
