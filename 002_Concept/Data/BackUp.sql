@@ -1,11 +1,7 @@
--- Data\BackUp.db : results, usage log, papers, paper templates, and the mirror tables its queries join.
--- BackUp.db is this file run into a new database opened with the program's SQLite password.
--- Opened by valdaZa with a hard-coded path (valdaZa.cs:317,382,410,428,460,481,615,715,850,978,1452,1604) and by
--- Controls/frmPlayer.xaml.cs:131 through ConnectionString. Every table is written exactly as LiteIndexing
--- creates it from its MasterTable rows in Concept.sql (indexing BackUp.db, Modal/Home.xaml.cs:290-297, would
--- add the remaining MasterTable tables too; nothing queries them here).
+-- Data\BackUp.db: results, usage log, saved papers and paper templates, and the tables their queries join.
+-- BackUp.db is this file run into a new SQLite database opened with the program's SQLite password.
 
--- ResultMaster: valdaZa.cs:486 SaveResult, :356 SaveData, :435 GetMaxResultId, :939-942 ExecuteGrid ResultList, :688,694 deleteall; UserForm/frmResultScreen.xaml.cs:153-177; Header.xaml.cs:352-383 (import)
+-- ResultMaster
 CREATE TABLE [ResultMaster] (
     [ResultId] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [SubjectId] integer,
@@ -29,7 +25,7 @@ CREATE TABLE [ResultMaster] (
     [StandardName] nvarchar
 );
 
--- DetailResultMaster: valdaZa.cs:465 SaveDetailResult, :363 SaveData, :438 ExecuteData DetailResult, :696 deleteallmain; UserForm/frmResultScreen.xaml.cs:203-226; UserForm/frmDetailResultScreen.xaml.cs:116-144; Header.xaml.cs:384-414
+-- DetailResultMaster
 CREATE TABLE [DetailResultMaster] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [ResultId] integer,
@@ -55,7 +51,7 @@ CREATE TABLE [DetailResultMaster] (
     [ChapterName] nvarchar
 );
 
--- AnalysisMaster: valdaZa.cs:415 SaveAnalysisMaster, :349 SaveData, :943-946 AnimationList, :947-962 AssessmentList, :698 deleteallmain; Controls/frmPlayer.xaml.cs:131-148 (ConnectionString = BackUp.db); Header.xaml.cs:326-351
+-- AnalysisMaster
 CREATE TABLE [AnalysisMaster] (
     [AnalysisId] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [PageName] varchar(50) COLLATE NOCASE,
@@ -72,7 +68,7 @@ CREATE TABLE [AnalysisMaster] (
     [TopicName] nvarchar
 );
 
--- PaperMaster: valdaZa.cs:389-393 SavePaperMaster, :328 SaveData, :920-926 ExecuteGrid PaperMaster, :673-675 DeleteMe; UserForm/frmPaperGenrate.xaml.cs:145-152; UserForm/frmPaperView.xaml.cs:49-54,178-186; Header.xaml.cs:244-272
+-- PaperMaster
 CREATE TABLE [PaperMaster] (
     [PaperId] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [PaperDate] datetime,
@@ -84,7 +80,7 @@ CREATE TABLE [PaperMaster] (
     [WithAnswer] bit
 );
 
--- TemplateMaster: valdaZa.cs:1613-1664 SavePaperTemplate, :335 SaveData, :441,447 ExecuteData, :914-919 ExecuteGrid, :996-1003 ExecuteRow, :677-681 DeleteMe; UserForm/frmPaperTemplate.xaml.cs:108-122,519; frmSelection.xaml.cs:197-202,275-284; Header.xaml.cs:273-294
+-- TemplateMaster
 CREATE TABLE [TemplateMaster] (
     [TemplateId] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [TemplateName] nvarchar,
@@ -97,7 +93,7 @@ CREATE TABLE [TemplateMaster] (
     [ChapterId] varchar(8000) COLLATE NOCASE
 );
 
--- TemplateITMMst: valdaZa.cs:1625-1657 SavePaperTemplate, :342 SaveData, :444,450 ExecuteData, :996-1003 ExecuteRow join, :1443-1446 MyQuery QTypeMasterManual, :678 DeleteMe; UserForm/frmPaperTemplate.xaml.cs:73-97,565-585; frmManualPaper.xaml.cs:170-176; Header.xaml.cs:295-325
+-- TemplateITMMst
 CREATE TABLE [TemplateITMMst] (
     [Uniq_ID] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [TemplateId] integer,
@@ -115,7 +111,7 @@ CREATE TABLE [TemplateITMMst] (
     [OptinalQS] integer
 );
 
--- StandardMaster: mirror: joined by ExecuteGrid PaperMaster (valdaZa.cs:921) / AssessmentList (:952), ExecuteRow TemplateMaster (:999); filled by CheckAndInsert (:739-764)
+-- StandardMaster
 CREATE TABLE [StandardMaster] (
     [StandardId] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [StandardName] nvarchar,
@@ -132,7 +128,7 @@ CREATE TABLE [StandardMaster] (
     [DBVersion] varchar(50) COLLATE NOCASE
 );
 
--- SubjectMaster: mirror: joined by ExecuteGrid PaperMaster (valdaZa.cs:922) / AssessmentList (:953), ExecuteRow TemplateMaster (:1000); filled by CheckAndInsert (:766-795)
+-- SubjectMaster
 CREATE TABLE [SubjectMaster] (
     [SubjectId] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [SubjectName] nvarchar,
@@ -152,7 +148,7 @@ CREATE TABLE [SubjectMaster] (
     [DBVersion] varchar(50) COLLATE NOCASE
 );
 
--- ChapterMaster: mirror: joined by ExecuteGrid AssessmentList (valdaZa.cs:954); filled by CheckAndInsert (:797-818)
+-- ChapterMaster
 CREATE TABLE [ChapterMaster] (
     [ChapterId] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [ChapterName] nvarchar,
@@ -163,7 +159,7 @@ CREATE TABLE [ChapterMaster] (
     [ChapterCode] nvarchar
 );
 
--- QuestionTypeMst: mirror: joined by ExecuteRow TemplateMaster (valdaZa.cs:1001), read by MyQuery QTypeMasterManual (:1443-1453); filled by CheckAndInsert (:719-737)
+-- QuestionTypeMst
 CREATE TABLE [QuestionTypeMst] (
     [QTypeId] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [QTypeName] nvarchar,
@@ -172,7 +168,7 @@ CREATE TABLE [QuestionTypeMst] (
     [EnglishName] nvarchar
 );
 
--- TopicMaster: mirror: written by CheckAndInsertIfDataNotExistInBackUp (valdaZa.cs:820-845); no BackUp.db query reads it
+-- TopicMaster
 CREATE TABLE [TopicMaster] (
     [TopicId] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [ChapterId] integer,
@@ -185,7 +181,7 @@ CREATE TABLE [TopicMaster] (
     [VideoPath] varchar(8000) COLLATE NOCASE
 );
 
--- AssessmentMaster: mirror: joined by ExecuteGrid AssessmentList (valdaZa.cs:950-951); nothing copies rows into it
+-- AssessmentMaster
 CREATE TABLE [AssessmentMaster] (
     [TopicId] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [TopicName] nvarchar,

@@ -1,13 +1,9 @@
--- Data\Concept.db : content catalogue, template of every school workspace and of every MCQ export.
--- Concept.db is this file run into a new database opened with the program's SQLite password (the
--- Password= of its connection strings), then given the default list columns (eDataGridColumns, below).
--- Tables are written as valdaZa.CreateTableIndexing writes them (008_QuaveVo/src/valdaZa.cs:84-164):
--- 'int' -> integer, 'varchar' -> varchar(n) COLLATE NOCASE (-1 -> 8000), identity -> PRIMARY KEY AUTOINCREMENT NOT NULL.
--- Must NOT contain ImportQuestionMaster, SubjectMaster, ChapterMaster (valdaZa.SaveStandardDB, valdaZa.cs:231-237,
--- creates them in a copy of this file); LiteIndexing creates them, and the other MasterTable tables, in each school DB.
+-- Data\Concept.db: the content catalogue, the school and login records and MasterTable; the template
+-- of every school workspace and of every MCQ export.
+-- Concept.db is this file run into a new SQLite database opened with the program's SQLite password,
+-- then given the default list columns (eDataGridColumns).
 
--- StandardMaster: valdaZa.cs:739-764 CheckAndInsert, :863-866 ExecuteGrid, :984 ExecuteRow, :1412 MyQuery, :623-633 DeleteMe; UserForm/frmStandard.xaml.cs:132 [table] save; Concept.db reads: Dashboard.cs:103-108, AssessmentPage.xaml.cs:137-140, FrmExamHome.cs:98-104
--- (also described in MasterTable below, with the same columns and types)
+-- StandardMaster
 CREATE TABLE [StandardMaster] (
     [StandardId] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [StandardName] nvarchar,
@@ -24,7 +20,7 @@ CREATE TABLE [StandardMaster] (
     [DBVersion] varchar(50) COLLATE NOCASE
 );
 
--- Subject: Dashboard.cs:103-105 (subquery on PWKey); AssessmentPage.xaml.cs:137,214-217,231,247
+-- Subject
 CREATE TABLE [Subject] (
     [SubjectId] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [SubjectName] nvarchar,
@@ -33,8 +29,7 @@ CREATE TABLE [Subject] (
     [OrderNo] integer
 );
 
--- Chapter: AssessmentPage.xaml.cs:410-460
--- IsDemo holds the text 'True'/'False': AssessmentPage.xaml.cs:417 compares ISNULL(IsDemo,'False') = 'False'.
+-- Chapter
 CREATE TABLE [Chapter] (
     [ChapterId] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [ChapterName] nvarchar,
@@ -43,8 +38,7 @@ CREATE TABLE [Chapter] (
     [IsDemo] varchar(5) COLLATE NOCASE
 );
 
--- Topic: Concept.db catalogue: AssessmentPage.xaml.cs:287-293,583; Controls/frmPlayer.xaml.cs:73-82,168,192; also written on the ConnectionString DB by UserForm/frmImport.xaml.cs:190-198 [table] Topic
--- (also described in MasterTable below, with the same columns and types)
+-- Topic
 CREATE TABLE [Topic] (
     [TopicId] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [TopicName] nvarchar,
@@ -62,7 +56,7 @@ CREATE TABLE [Topic] (
     [TopicDetail] nvarchar
 );
 
--- SchoolMaster: Modal/Home.xaml.cs:200-222 (delete + insert from W_GetSchool), :414-426 and :449-456 (read); UserForm/frmLicenceInfo.xaml.cs:100-135 (read through ConnectionString)
+-- SchoolMaster
 CREATE TABLE [SchoolMaster] (
     [SystemId] integer,
     [SchoolName] nvarchar,
@@ -81,9 +75,7 @@ CREATE TABLE [SchoolMaster] (
     [DealerId] integer
 );
 
--- ResourceMst: Header.xaml.cs:89-92; Modal/Home.xaml.cs:372-388; ProductLic.xaml.cs:162-171,192-218; 001_ComUtility/src/Utility.cs:136 (online only)
--- DEFAULT 0 on Timing: ProductLic.xaml.cs:161-171 deletes the row and inserts (CompanyName, Website) only;
--- without a default the offline launch counter (:192-201) stays NULL and never counts.
+-- ResourceMst
 CREATE TABLE [ResourceMst] (
     [DBVersion] varchar(50) COLLATE NOCASE,
     [CompanyName] nvarchar,
@@ -92,7 +84,7 @@ CREATE TABLE [ResourceMst] (
     [LoginReq] bit
 );
 
--- AppTeacherMaster: ProductLic.xaml.cs:88-96,161,165,204
+-- AppTeacherMaster
 CREATE TABLE [AppTeacherMaster] (
     [TeacherId] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [UserName] nvarchar,
@@ -100,10 +92,7 @@ CREATE TABLE [AppTeacherMaster] (
     [MacAddress] varchar(250) COLLATE NOCASE
 );
 
--- eDataGridColumns: the list screens' columns (eDataGrid.xaml.cs), read on the working database, which is this
--- file (Modal/Home.xaml.cs LoadSchoolData) or an MCQ copy of it (FrmExamHome.cs) in the learner's shell.
--- It holds the default columns: the eDataGrid lines of 001_ComUtility/src/Resource.resx, copied in as
--- Lite.UpdateEDataGrid copies them (001_ComUtility/src/Lite.cs:343-402).
+-- eDataGridColumns
 CREATE TABLE [eDataGridColumns] (
     [ColumnId] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [PageName] varchar(100) COLLATE NOCASE,
@@ -123,11 +112,7 @@ CREATE TABLE [eDataGridColumns] (
     [TextAlign] varchar(50) COLLATE NOCASE
 );
 
--- MasterTable: an INFORMATION_SCHEMA.COLUMNS-like list read by valdaZa.LiteIndexing (valdaZa.cs:41-82):
--- "select Distinct TABLE_NAME from MasterTable" then "Select * from MasterTable where TABLE_NAME=@TableName";
--- missing table -> CreateTableIndexing (columns in row order), existing table -> AlterTableIndexing (ALTER TABLE ADD).
--- Run on every school DB and on BackUp.db (masterwindow.xaml.cs:64-109, Modal/FamilyList.xaml.cs:72-126,175-190,
--- Modal/Home.xaml.cs:262-317). Dropped from MCQ exports by SaveStandardDB (valdaZa.cs:231).
+-- MasterTable
 CREATE TABLE [MasterTable] (
     [TABLE_NAME] varchar(128) COLLATE NOCASE,
     [COLUMN_NAME] varchar(128) COLLATE NOCASE,
@@ -139,7 +124,7 @@ CREATE TABLE [MasterTable] (
     [IsPrimaryKey] bit
 );
 
--- StandardMaster: valdaZa.cs:739-764 CheckAndInsert, :863-866 ExecuteGrid, :984 ExecuteRow, :1412 MyQuery, :623-633 DeleteMe; UserForm/frmStandard.xaml.cs:132 [table] save; Concept.db reads: Dashboard.cs:103-108, AssessmentPage.xaml.cs:137-140, FrmExamHome.cs:98-104
+-- StandardMaster
 INSERT INTO MasterTable VALUES ('StandardMaster', 'StandardId', 'int', NULL, 10, 0, 1, 1);
 INSERT INTO MasterTable VALUES ('StandardMaster', 'StandardName', 'nvarchar', -1, NULL, NULL, 0, 0);
 INSERT INTO MasterTable VALUES ('StandardMaster', 'OrderNo', 'int', NULL, 10, 0, 0, 0);
@@ -154,7 +139,7 @@ INSERT INTO MasterTable VALUES ('StandardMaster', 'StandardCode', 'varchar', 50,
 INSERT INTO MasterTable VALUES ('StandardMaster', 'DBPath', 'varchar', -1, NULL, NULL, 0, 0);
 INSERT INTO MasterTable VALUES ('StandardMaster', 'DBVersion', 'varchar', 50, NULL, NULL, 0, 0);
 
--- SubjectMaster: valdaZa.cs:235 SaveStandardDB DDL, :766-795 CheckAndInsert, :867-871 ExecuteGrid, :987 ExecuteRow, :1416 MyQuery, :635-643 DeleteMe; UserForm/frmSubject.xaml.cs:121 [table] save; FrmExamHome.cs:133-135; UserForm/frmResultScreen.xaml.cs:77
+-- SubjectMaster
 INSERT INTO MasterTable VALUES ('SubjectMaster', 'SubjectId', 'int', NULL, 10, 0, 1, 1);
 INSERT INTO MasterTable VALUES ('SubjectMaster', 'SubjectName', 'nvarchar', -1, NULL, NULL, 0, 0);
 INSERT INTO MasterTable VALUES ('SubjectMaster', 'StandardId', 'int', NULL, 10, 0, 0, 0);
@@ -172,15 +157,14 @@ INSERT INTO MasterTable VALUES ('SubjectMaster', 'IsInPaperGeneration', 'bit', N
 INSERT INTO MasterTable VALUES ('SubjectMaster', 'SubjectCode', 'varchar', 50, NULL, NULL, 0, 0);
 INSERT INTO MasterTable VALUES ('SubjectMaster', 'DBVersion', 'varchar', 50, NULL, NULL, 0, 0);
 
--- QuestionTypeMst: valdaZa.cs:719-737 CheckAndInsert, :872-878 ExecuteGrid QTypeMaster, :990 ExecuteRow, :1424-1446 MyQuery, :645-649 DeleteMe; UserForm/frmQuestionType.xaml.cs:127 [table] save
--- EnglishName: column name chosen from frmQuestionType.xaml:25 txtEnglishName; no code names it.
+-- QuestionTypeMst
 INSERT INTO MasterTable VALUES ('QuestionTypeMst', 'QTypeId', 'int', NULL, 10, 0, 1, 1);
 INSERT INTO MasterTable VALUES ('QuestionTypeMst', 'QTypeName', 'nvarchar', -1, NULL, NULL, 0, 0);
 INSERT INTO MasterTable VALUES ('QuestionTypeMst', 'SubjectId', 'int', NULL, 10, 0, 0, 0);
 INSERT INTO MasterTable VALUES ('QuestionTypeMst', 'StandardId', 'int', NULL, 10, 0, 0, 0);
 INSERT INTO MasterTable VALUES ('QuestionTypeMst', 'EnglishName', 'nvarchar', -1, NULL, NULL, 0, 0);
 
--- ChapterMaster: valdaZa.cs:237 SaveStandardDB DDL, :797-818 CheckAndInsert, :879-885 ExecuteGrid, :993 ExecuteRow, :1419 MyQuery, :651-655 DeleteMe; UserForm/frmChapter.xaml.cs:136-137 [table] save; frmImport.xaml.cs:180; frmImportAssessment.xaml.cs:217; frmMultiSelection.xaml.cs:210-211
+-- ChapterMaster
 INSERT INTO MasterTable VALUES ('ChapterMaster', 'ChapterId', 'int', NULL, 10, 0, 1, 1);
 INSERT INTO MasterTable VALUES ('ChapterMaster', 'ChapterName', 'nvarchar', -1, NULL, NULL, 0, 0);
 INSERT INTO MasterTable VALUES ('ChapterMaster', 'SubjectId', 'int', NULL, 10, 0, 0, 0);
@@ -189,7 +173,7 @@ INSERT INTO MasterTable VALUES ('ChapterMaster', 'OrderNo', 'int', NULL, 10, 0, 
 INSERT INTO MasterTable VALUES ('ChapterMaster', 'IsActive', 'bit', NULL, NULL, NULL, 0, 0);
 INSERT INTO MasterTable VALUES ('ChapterMaster', 'ChapterCode', 'nvarchar', -1, NULL, NULL, 0, 0);
 
--- TopicMaster: valdaZa.cs:820-845 CheckAndInsert, :895-902 ExecuteGrid, :665-667 DeleteMe; UserForm/frmTopic.xaml.cs:105 [table] save; frmAnimation.xaml.cs:261
+-- TopicMaster
 INSERT INTO MasterTable VALUES ('TopicMaster', 'TopicId', 'int', NULL, 10, 0, 1, 1);
 INSERT INTO MasterTable VALUES ('TopicMaster', 'ChapterId', 'int', NULL, 10, 0, 0, 0);
 INSERT INTO MasterTable VALUES ('TopicMaster', 'TopicName', 'nvarchar', -1, NULL, NULL, 0, 0);
@@ -200,8 +184,7 @@ INSERT INTO MasterTable VALUES ('TopicMaster', 'IsActive', 'bit', NULL, NULL, NU
 INSERT INTO MasterTable VALUES ('TopicMaster', 'IsDemo', 'bit', NULL, NULL, NULL, 0, 0);
 INSERT INTO MasterTable VALUES ('TopicMaster', 'VideoPath', 'varchar', -1, NULL, NULL, 0, 0);
 
--- Topic: Concept.db catalogue: AssessmentPage.xaml.cs:287-293,583; Controls/frmPlayer.xaml.cs:73-82,168,192; also written on the ConnectionString DB by UserForm/frmImport.xaml.cs:190-198 [table] Topic
--- Also in MasterTable because frmImport.xaml.cs:198 writes [table] Topic on the school DB (ConnectionString).
+-- Topic
 INSERT INTO MasterTable VALUES ('Topic', 'TopicId', 'int', NULL, 10, 0, 1, 1);
 INSERT INTO MasterTable VALUES ('Topic', 'TopicName', 'nvarchar', -1, NULL, NULL, 0, 0);
 INSERT INTO MasterTable VALUES ('Topic', 'ChapterId', 'int', NULL, 10, 0, 0, 0);
@@ -217,8 +200,7 @@ INSERT INTO MasterTable VALUES ('Topic', 'SubjectName', 'nvarchar', -1, NULL, NU
 INSERT INTO MasterTable VALUES ('Topic', 'ChapterName', 'nvarchar', -1, NULL, NULL, 0, 0);
 INSERT INTO MasterTable VALUES ('Topic', 'TopicDetail', 'nvarchar', -1, NULL, NULL, 0, 0);
 
--- AssessmentMaster: valdaZa.cs:903-913 ExecuteGrid, :947-962 AssessmentList join (BackUp.db), :669-671 DeleteMe; UserForm/frmAssessment.xaml.cs:117 [table] save; UserForm/frmImportAssessment.xaml.cs:228-235 [table] insert
--- VideoPath is written by frmImportAssessment.xaml.cs:232, TopicVideoPath is bound by frmAssessment.xaml:19.
+-- AssessmentMaster
 INSERT INTO MasterTable VALUES ('AssessmentMaster', 'TopicId', 'int', NULL, 10, 0, 1, 1);
 INSERT INTO MasterTable VALUES ('AssessmentMaster', 'TopicName', 'nvarchar', -1, NULL, NULL, 0, 0);
 INSERT INTO MasterTable VALUES ('AssessmentMaster', 'StandardId', 'int', NULL, 10, 0, 0, 0);
@@ -229,7 +211,7 @@ INSERT INTO MasterTable VALUES ('AssessmentMaster', 'TopicDetail', 'nvarchar', -
 INSERT INTO MasterTable VALUES ('AssessmentMaster', 'TopicVideoPath', 'varchar', -1, NULL, NULL, 0, 0);
 INSERT INTO MasterTable VALUES ('AssessmentMaster', 'IsDemo', 'bit', NULL, NULL, NULL, 0, 0);
 
--- QuestionMaster: valdaZa.cs:497-527 GetSelectedQuestionList, :565-582 GetAutoGenratedPaper, :886-894 ExecuteGrid QuestionList, :657-659 DeleteMe, :1432-1435 MyQuery; UserForm/frmQuestion.xaml.cs:213 [table] save; UserForm/frmPaperTemplate.xaml.cs:429-441
+-- QuestionMaster
 INSERT INTO MasterTable VALUES ('QuestionMaster', 'TopicId', 'int', NULL, 10, 0, 1, 1);
 INSERT INTO MasterTable VALUES ('QuestionMaster', 'TopicName', 'nvarchar', -1, NULL, NULL, 0, 0);
 INSERT INTO MasterTable VALUES ('QuestionMaster', 'TopicDetail', 'nvarchar', -1, NULL, NULL, 0, 0);
@@ -238,7 +220,7 @@ INSERT INTO MasterTable VALUES ('QuestionMaster', 'SubjectId', 'int', NULL, 10, 
 INSERT INTO MasterTable VALUES ('QuestionMaster', 'ChapterId', 'int', NULL, 10, 0, 0, 0);
 INSERT INTO MasterTable VALUES ('QuestionMaster', 'QTypeId', 'int', NULL, 10, 0, 0, 0);
 
--- ImportQuestionMaster: valdaZa.cs:233 SaveStandardDB DDL, :239-262, :927-938 ExecuteGrid ImportQuestionList, :661-663 DeleteMe; UserForm/frmImportQuestions.xaml.cs:122-128,157-198; frmPractice.xaml.cs:90-114; frmTest.xaml.cs:98-103; frmExamScreen.xaml.cs:72; frmPracticeScreen.xaml.cs:53
+-- ImportQuestionMaster
 INSERT INTO MasterTable VALUES ('ImportQuestionMaster', 'QuestionId', 'int', NULL, 10, 0, 1, 1);
 INSERT INTO MasterTable VALUES ('ImportQuestionMaster', 'StandardId', 'int', NULL, 10, 0, 0, 0);
 INSERT INTO MasterTable VALUES ('ImportQuestionMaster', 'SubjectId', 'int', NULL, 10, 0, 0, 0);
@@ -255,17 +237,16 @@ INSERT INTO MasterTable VALUES ('ImportQuestionMaster', 'AnsG', 'nvarchar', -1, 
 INSERT INTO MasterTable VALUES ('ImportQuestionMaster', 'AnsH', 'nvarchar', -1, NULL, NULL, 0, 0);
 INSERT INTO MasterTable VALUES ('ImportQuestionMaster', 'PostDate', 'datetime', NULL, NULL, NULL, 0, 0);
 
--- LoginMaster: LoginPage.xaml.cs:63; ChangePassword.xaml.cs:58,71
+-- LoginMaster
 INSERT INTO MasterTable VALUES ('LoginMaster', 'UID', 'int', NULL, 10, 0, 1, 1);
 INSERT INTO MasterTable VALUES ('LoginMaster', 'UserName', 'nvarchar', -1, NULL, NULL, 0, 0);
 INSERT INTO MasterTable VALUES ('LoginMaster', 'Password', 'nvarchar', -1, NULL, NULL, 0, 0);
 INSERT INTO MasterTable VALUES ('LoginMaster', 'IsActive', 'bit', NULL, NULL, NULL, 0, 0);
 
--- SchoolSetup: frmLangauge.xaml.cs:47-54; eResourceEntity.cs:83 (every column becomes an App resource)
+-- SchoolSetup
 INSERT INTO MasterTable VALUES ('SchoolSetup', 'LanguageName', 'varchar', 50, NULL, NULL, 0, 0);
 
--- ReportSetup: eResourceEntity.cs:76 (run at MasterWindow start, masterwindow.xaml.cs:47); UserForm/frmReportSetup.xaml.cs:43-50,95,99 [table] save; 011_MyControls/src/eFooter.xaml.cs:64-73,160-161; 012_ReportProcesser/src/ReportSetup.cs:24, Comman.cs:120-172, ReportProcess.cs:786-824
--- BID is read only by 012 SetupEntity (ReportSetup.cs:24), which no Concept job reaches.
+-- ReportSetup
 INSERT INTO MasterTable VALUES ('ReportSetup', 'ReportId', 'int', NULL, 10, 0, 1, 1);
 INSERT INTO MasterTable VALUES ('ReportSetup', 'CompanyName', 'nvarchar', -1, NULL, NULL, 0, 0);
 INSERT INTO MasterTable VALUES ('ReportSetup', 'Line1', 'nvarchar', -1, NULL, NULL, 0, 0);
@@ -284,7 +265,7 @@ INSERT INTO MasterTable VALUES ('ReportSetup', 'DefaultDrive', 'varchar', 50, NU
 INSERT INTO MasterTable VALUES ('ReportSetup', 'PrintPort', 'varchar', 50, NULL, NULL, 0, 0);
 INSERT INTO MasterTable VALUES ('ReportSetup', 'BID', 'int', NULL, 10, 0, 0, 0);
 
--- eDataGridColumns: 001_ComUtility/src/Lite.cs:362 (TempeDataGridColumns DDL, same layout), :386 INSERT..SELECT; valdaZa.cs:1499,1540 SaveGridColumn; eDataGrid.xaml.cs:91; frmedgColumn.xaml.cs:358
+-- eDataGridColumns
 INSERT INTO MasterTable VALUES ('eDataGridColumns', 'ColumnId', 'int', NULL, 10, 0, 1, 1);
 INSERT INTO MasterTable VALUES ('eDataGridColumns', 'PageName', 'varchar', 100, NULL, NULL, 0, 0);
 INSERT INTO MasterTable VALUES ('eDataGridColumns', 'ColumnName', 'varchar', 100, NULL, NULL, 0, 0);
@@ -302,7 +283,7 @@ INSERT INTO MasterTable VALUES ('eDataGridColumns', 'ListButton', 'bit', NULL, N
 INSERT INTO MasterTable VALUES ('eDataGridColumns', 'ReportFileName', 'varchar', 100, NULL, NULL, 0, 0);
 INSERT INTO MasterTable VALUES ('eDataGridColumns', 'TextAlign', 'varchar', 50, NULL, NULL, 0, 0);
 
--- FormatMaster: 001_ComUtility/src/Lite.cs:431,444,447 (UpdateDisplayFormat, run by every Index and by FamilyList New)
+-- FormatMaster
 INSERT INTO MasterTable VALUES ('FormatMaster', 'FormatId', 'int', NULL, 10, 0, 1, 1);
 INSERT INTO MasterTable VALUES ('FormatMaster', 'FormatName', 'nvarchar', -1, NULL, NULL, 0, 0);
 INSERT INTO MasterTable VALUES ('FormatMaster', 'IsDefault', 'bit', NULL, NULL, NULL, 0, 0);
@@ -321,7 +302,7 @@ INSERT INTO MasterTable VALUES ('FormatMaster', 'NoCompanyType', 'varchar', 50, 
 INSERT INTO MasterTable VALUES ('FormatMaster', 'TextFileName', 'varchar', 100, NULL, NULL, 0, 0);
 INSERT INTO MasterTable VALUES ('FormatMaster', 'FGUID', 'varchar', 50, NULL, NULL, 0, 0);
 
--- DisplayFormat: 001_ComUtility/src/Lite.cs:451 (UpdateDisplayFormat)
+-- DisplayFormat
 INSERT INTO MasterTable VALUES ('DisplayFormat', 'FormatId', 'int', NULL, 10, 0, 0, 0);
 INSERT INTO MasterTable VALUES ('DisplayFormat', 'FieldId', 'int', NULL, 10, 0, 0, 0);
 INSERT INTO MasterTable VALUES ('DisplayFormat', 'SeqNo', 'int', NULL, 10, 0, 0, 0);
@@ -335,8 +316,7 @@ INSERT INTO MasterTable VALUES ('DisplayFormat', 'RemoveFromPrint', 'bit', NULL,
 INSERT INTO MasterTable VALUES ('DisplayFormat', 'SortColumnName', 'varchar', 50, NULL, NULL, 0, 0);
 INSERT INTO MasterTable VALUES ('DisplayFormat', 'TotalRequired', 'bit', NULL, NULL, NULL, 0, 0);
 
--- TempFormatMaster: 001_ComUtility/src/Lite.cs:431,444 (read by UpdateDisplayFormat; nothing else creates it)
--- Same columns as FormatMaster: Lite.cs:444 copies TempFormatMaster into FormatMaster column by column.
+-- TempFormatMaster
 INSERT INTO MasterTable VALUES ('TempFormatMaster', 'FormatId', 'int', NULL, 10, 0, 1, 1);
 INSERT INTO MasterTable VALUES ('TempFormatMaster', 'FormatName', 'nvarchar', -1, NULL, NULL, 0, 0);
 INSERT INTO MasterTable VALUES ('TempFormatMaster', 'IsDefault', 'bit', NULL, NULL, NULL, 0, 0);
@@ -355,8 +335,7 @@ INSERT INTO MasterTable VALUES ('TempFormatMaster', 'NoCompanyType', 'varchar', 
 INSERT INTO MasterTable VALUES ('TempFormatMaster', 'TextFileName', 'varchar', 100, NULL, NULL, 0, 0);
 INSERT INTO MasterTable VALUES ('TempFormatMaster', 'FGUID', 'varchar', 50, NULL, NULL, 0, 0);
 
--- TempDisplayFormat: 001_ComUtility/src/Lite.cs:451 (read by UpdateDisplayFormat; nothing else creates it)
--- Same columns as DisplayFormat: Lite.cs:451 copies TempDisplayFormat into DisplayFormat column by column.
+-- TempDisplayFormat
 INSERT INTO MasterTable VALUES ('TempDisplayFormat', 'FormatId', 'int', NULL, 10, 0, 0, 0);
 INSERT INTO MasterTable VALUES ('TempDisplayFormat', 'FieldId', 'int', NULL, 10, 0, 0, 0);
 INSERT INTO MasterTable VALUES ('TempDisplayFormat', 'SeqNo', 'int', NULL, 10, 0, 0, 0);
@@ -370,7 +349,7 @@ INSERT INTO MasterTable VALUES ('TempDisplayFormat', 'RemoveFromPrint', 'bit', N
 INSERT INTO MasterTable VALUES ('TempDisplayFormat', 'SortColumnName', 'varchar', 50, NULL, NULL, 0, 0);
 INSERT INTO MasterTable VALUES ('TempDisplayFormat', 'TotalRequired', 'bit', NULL, NULL, NULL, 0, 0);
 
--- ResultMaster: valdaZa.cs:486 SaveResult, :356 SaveData, :435 GetMaxResultId, :939-942 ExecuteGrid ResultList, :688,694 deleteall; UserForm/frmResultScreen.xaml.cs:153-177; Header.xaml.cs:352-383 (import)
+-- ResultMaster
 INSERT INTO MasterTable VALUES ('ResultMaster', 'ResultId', 'int', NULL, 10, 0, 1, 1);
 INSERT INTO MasterTable VALUES ('ResultMaster', 'SubjectId', 'int', NULL, 10, 0, 0, 0);
 INSERT INTO MasterTable VALUES ('ResultMaster', 'ChapterId', 'varchar', -1, NULL, NULL, 0, 0);
@@ -392,7 +371,7 @@ INSERT INTO MasterTable VALUES ('ResultMaster', 'ChapterName', 'nvarchar', -1, N
 INSERT INTO MasterTable VALUES ('ResultMaster', 'SubjectName', 'nvarchar', -1, NULL, NULL, 0, 0);
 INSERT INTO MasterTable VALUES ('ResultMaster', 'StandardName', 'nvarchar', -1, NULL, NULL, 0, 0);
 
--- DetailResultMaster: valdaZa.cs:465 SaveDetailResult, :363 SaveData, :438 ExecuteData DetailResult, :696 deleteallmain; UserForm/frmResultScreen.xaml.cs:203-226; UserForm/frmDetailResultScreen.xaml.cs:116-144; Header.xaml.cs:384-414
+-- DetailResultMaster
 INSERT INTO MasterTable VALUES ('DetailResultMaster', 'Id', 'int', NULL, 10, 0, 1, 1);
 INSERT INTO MasterTable VALUES ('DetailResultMaster', 'ResultId', 'int', NULL, 10, 0, 0, 0);
 INSERT INTO MasterTable VALUES ('DetailResultMaster', 'StandardId', 'int', NULL, 10, 0, 0, 0);
@@ -416,7 +395,7 @@ INSERT INTO MasterTable VALUES ('DetailResultMaster', 'StandardName', 'nvarchar'
 INSERT INTO MasterTable VALUES ('DetailResultMaster', 'SubjectName', 'nvarchar', -1, NULL, NULL, 0, 0);
 INSERT INTO MasterTable VALUES ('DetailResultMaster', 'ChapterName', 'nvarchar', -1, NULL, NULL, 0, 0);
 
--- AnalysisMaster: valdaZa.cs:415 SaveAnalysisMaster, :349 SaveData, :943-946 AnimationList, :947-962 AssessmentList, :698 deleteallmain; Controls/frmPlayer.xaml.cs:131-148 (ConnectionString = BackUp.db); Header.xaml.cs:326-351
+-- AnalysisMaster
 INSERT INTO MasterTable VALUES ('AnalysisMaster', 'AnalysisId', 'int', NULL, 10, 0, 1, 1);
 INSERT INTO MasterTable VALUES ('AnalysisMaster', 'PageName', 'varchar', 50, NULL, NULL, 0, 0);
 INSERT INTO MasterTable VALUES ('AnalysisMaster', 'StandardId', 'int', NULL, 10, 0, 0, 0);
@@ -431,7 +410,7 @@ INSERT INTO MasterTable VALUES ('AnalysisMaster', 'SubjectName', 'nvarchar', -1,
 INSERT INTO MasterTable VALUES ('AnalysisMaster', 'ChapterName', 'nvarchar', -1, NULL, NULL, 0, 0);
 INSERT INTO MasterTable VALUES ('AnalysisMaster', 'TopicName', 'nvarchar', -1, NULL, NULL, 0, 0);
 
--- PaperMaster: valdaZa.cs:389-393 SavePaperMaster, :328 SaveData, :920-926 ExecuteGrid PaperMaster, :673-675 DeleteMe; UserForm/frmPaperGenrate.xaml.cs:145-152; UserForm/frmPaperView.xaml.cs:49-54,178-186; Header.xaml.cs:244-272
+-- PaperMaster
 INSERT INTO MasterTable VALUES ('PaperMaster', 'PaperId', 'int', NULL, 10, 0, 1, 1);
 INSERT INTO MasterTable VALUES ('PaperMaster', 'PaperDate', 'datetime', NULL, NULL, NULL, 0, 0);
 INSERT INTO MasterTable VALUES ('PaperMaster', 'LanguageName', 'varchar', 50, NULL, NULL, 0, 0);
@@ -441,7 +420,7 @@ INSERT INTO MasterTable VALUES ('PaperMaster', 'ChapterId', 'varchar', -1, NULL,
 INSERT INTO MasterTable VALUES ('PaperMaster', 'QuestionPaper', 'nvarchar', -1, NULL, NULL, 0, 0);
 INSERT INTO MasterTable VALUES ('PaperMaster', 'WithAnswer', 'bit', NULL, NULL, NULL, 0, 0);
 
--- TemplateMaster: valdaZa.cs:1613-1664 SavePaperTemplate, :335 SaveData, :441,447 ExecuteData, :914-919 ExecuteGrid, :996-1003 ExecuteRow, :677-681 DeleteMe; UserForm/frmPaperTemplate.xaml.cs:108-122,519; frmSelection.xaml.cs:197-202,275-284; Header.xaml.cs:273-294
+-- TemplateMaster
 INSERT INTO MasterTable VALUES ('TemplateMaster', 'TemplateId', 'int', NULL, 10, 0, 1, 1);
 INSERT INTO MasterTable VALUES ('TemplateMaster', 'TemplateName', 'nvarchar', -1, NULL, NULL, 0, 0);
 INSERT INTO MasterTable VALUES ('TemplateMaster', 'ETemplateName', 'nvarchar', -1, NULL, NULL, 0, 0);
@@ -452,7 +431,7 @@ INSERT INTO MasterTable VALUES ('TemplateMaster', 'StandardId', 'int', NULL, 10,
 INSERT INTO MasterTable VALUES ('TemplateMaster', 'SubjectId', 'int', NULL, 10, 0, 0, 0);
 INSERT INTO MasterTable VALUES ('TemplateMaster', 'ChapterId', 'varchar', -1, NULL, NULL, 0, 0);
 
--- TemplateITMMst: valdaZa.cs:1625-1657 SavePaperTemplate, :342 SaveData, :444,450 ExecuteData, :996-1003 ExecuteRow join, :1443-1446 MyQuery QTypeMasterManual, :678 DeleteMe; UserForm/frmPaperTemplate.xaml.cs:73-97,565-585; frmManualPaper.xaml.cs:170-176; Header.xaml.cs:295-325
+-- TemplateITMMst
 INSERT INTO MasterTable VALUES ('TemplateITMMst', 'Uniq_ID', 'int', NULL, 10, 0, 1, 1);
 INSERT INTO MasterTable VALUES ('TemplateITMMst', 'TemplateId', 'int', NULL, 10, 0, 0, 0);
 INSERT INTO MasterTable VALUES ('TemplateITMMst', 'QuestionNo', 'nvarchar', -1, NULL, NULL, 0, 0);
@@ -468,8 +447,5 @@ INSERT INTO MasterTable VALUES ('TemplateITMMst', 'TotalQS', 'int', NULL, 10, 0,
 INSERT INTO MasterTable VALUES ('TemplateITMMst', 'ITMTotalMarks', 'float', NULL, 53, NULL, 0, 0);
 INSERT INTO MasterTable VALUES ('TemplateITMMst', 'OptinalQS', 'int', NULL, 10, 0, 0, 0);
 
--- One ResourceMst row: Header.xaml.cs:89-92 shows its DbVersion, Modal/Home.xaml.cs:383-392 compares its DBVersion
--- with the server's (no local row -> "" -> always "different"), and ProductLic.xaml.cs:192-201 counts offline
--- launches in its Timing with an UPDATE that does nothing on an empty table. DBVersion must equal the
--- server's ResourceMst.DBVersion for the published /Data/Concept.db; '1' is a placeholder.
+-- ResourceMst
 INSERT INTO ResourceMst (DBVersion, CompanyName, Website, Timing) VALUES ('1', NULL, NULL, 0);
