@@ -109,10 +109,6 @@ namespace Telerik.Reporting.Drawing
     /// <summary>The four page margins. A class, because the program sets one side of the page's margins in place.</summary>
     public class MarginsU
     {
-        internal MarginsU()
-        {
-        }
-
         public MarginsU(Unit All)
         {
             Left = All;

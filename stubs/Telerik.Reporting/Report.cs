@@ -24,10 +24,6 @@ namespace Telerik.Reporting
 
     public class ReportParameter
     {
-        internal ReportParameter()
-        {
-        }
-
         public ReportParameter(string name, ReportParameterType type, object value)
         {
             Name = name;

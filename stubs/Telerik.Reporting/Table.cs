@@ -1,29 +1,17 @@
 // Stand-in for Telerik Reporting (outside code, a report renderer that can't be had): the table
 // item as the program builds it. It holds body rows and columns, the cell items, the column
-// header groups and the row group tree; ReportProcessor repeats the cells for the rows of the
-// table's DataSource along that tree.
+// header groups and the row group tree.
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Telerik.Reporting.Drawing;
 
 namespace Telerik.Reporting
 {
-    /// <summary>
-    /// A grouping of a row group by an expression, e.g. "=Fields.Class". A grouping with no
-    /// expression gives one group instance per data row: it marks the detail group.
-    /// </summary>
     public class Grouping
     {
-        internal Grouping()
-        {
-        }
-
         public Grouping(string expression)
         {
-            Expression = expression;
         }
-
-        internal string Expression { get; set; }
     }
 
     public class GroupingCollection : Collection<Grouping>
@@ -35,12 +23,7 @@ namespace Telerik.Reporting
         }
     }
 
-    /// <summary>
-    /// A row or column group. A row group with groupings repeats its child groups for each
-    /// distinct value (or, for the detail grouping, each row); one without groupings is static
-    /// and shows once. The leaf row groups, in order, stand for the body rows. ReportItem is the
-    /// group's header cell.
-    /// </summary>
+    /// <summary>A row or column group; ReportItem is the group's header cell.</summary>
     public class TableGroup
     {
         private readonly TableGroupCollection _ChildGroups = new TableGroupCollection();
@@ -67,10 +50,6 @@ namespace Telerik.Reporting
 
     public class TableBodyRow
     {
-        internal TableBodyRow()
-        {
-        }
-
         public TableBodyRow(Unit height)
         {
             Height = height;
@@ -81,10 +60,6 @@ namespace Telerik.Reporting
 
     public class TableBodyColumn
     {
-        internal TableBodyColumn()
-        {
-        }
-
         public TableBodyColumn(Unit width)
         {
             Width = width;
@@ -96,20 +71,20 @@ namespace Telerik.Reporting
     /// <summary>A grid of cells, each holding one item.</summary>
     public abstract class TableCells
     {
-        private readonly Dictionary<(int, int), ReportItem> _Cells = new Dictionary<(int, int), ReportItem>();
+        private readonly Dictionary<KeyValuePair<int, int>, ReportItem> _Cells = new Dictionary<KeyValuePair<int, int>, ReportItem>();
 
         internal Table Owner { get; set; }
 
         public void SetCellContent(int rowIndex, int columnIndex, ReportItem item)
         {
             item.Parent = Owner;
-            _Cells[(rowIndex, columnIndex)] = item;
+            _Cells[new KeyValuePair<int, int>(rowIndex, columnIndex)] = item;
         }
 
         internal ReportItem GetCellContent(int RowIndex, int ColumnIndex)
         {
             ReportItem Item;
-            return _Cells.TryGetValue((RowIndex, ColumnIndex), out Item) ? Item : null;
+            return _Cells.TryGetValue(new KeyValuePair<int, int>(RowIndex, ColumnIndex), out Item) ? Item : null;
         }
 
         internal int ColumnCount
@@ -117,9 +92,9 @@ namespace Telerik.Reporting
             get
             {
                 int Count = 0;
-                foreach ((int, int) Key in _Cells.Keys)
-                    if (Key.Item2 + 1 > Count)
-                        Count = Key.Item2 + 1;
+                foreach (KeyValuePair<int, int> Key in _Cells.Keys)
+                    if (Key.Value + 1 > Count)
+                        Count = Key.Value + 1;
                 return Count;
             }
         }
@@ -181,7 +156,6 @@ namespace Telerik.Reporting
             get { return _ColumnGroups; }
         }
 
-        /// <summary>The rows the body is repeated for: a list, a DataTable, a DataSet (its first table) or a DataView.</summary>
         public object DataSource { get; set; }
 
         public bool KeepTogether { get; set; }
