@@ -1,16 +1,12 @@
 // Stand-in for FormFlashLibrary: the Flash player is a renderer, not rebuilt here; the
-// control keeps the movie it is given. The decryption of the maker's movies is not known, so
+// control plays nothing. The decryption of the maker's movies is not known, so
 // AesBase64Wrapper hands the bytes on as they are.
 namespace FormFlashLibrary
 {
     public class FlashAxControl : System.Windows.Forms.Control
     {
-        /// <summary>The movie loaded.</summary>
-        public string Movie { get; private set; }
-
         public void LoadMovie(string Path)
         {
-            Movie = Path;
         }
 
         public void Play()

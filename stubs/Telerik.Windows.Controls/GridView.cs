@@ -47,44 +47,51 @@ namespace Telerik.Windows.Controls
 
     public struct GridViewLength
     {
+        private readonly double _Value;
+        private readonly GridViewLengthUnitType _Type;
+
         public GridViewLength(double value) : this(value, GridViewLengthUnitType.Pixel) { }
 
         public GridViewLength(double value, GridViewLengthUnitType type)
         {
-            Value = value;
-            UnitType = type;
+            _Value = value;
+            _Type = type;
         }
-
-        public double Value { get; private set; }
-        public GridViewLengthUnitType UnitType { get; private set; }
 
         internal DataGridLength ToDataGridLength()
         {
-            return new DataGridLength(Value, UnitType == GridViewLengthUnitType.Star ? DataGridLengthUnitType.Star : DataGridLengthUnitType.Pixel);
+            return new DataGridLength(_Value, _Type == GridViewLengthUnitType.Star ? DataGridLengthUnitType.Star : DataGridLengthUnitType.Pixel);
         }
     }
 
     /// <summary>A control that shows a list of items and tells which is chosen.</summary>
     public class DataControl : ContentControl
     {
-        public static readonly DependencyProperty ItemsSourceProperty =
-            DependencyProperty.Register("ItemsSource", typeof(object), typeof(DataControl),
-                new PropertyMetadata((d, e) => ((DataControl)d).OnItemsSourceChanged(e.NewValue)));
-
-        public static readonly DependencyProperty SelectedItemProperty =
-            DependencyProperty.Register("SelectedItem", typeof(object), typeof(DataControl),
-                new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((DataControl)d).OnSelectedItemChanged(e.NewValue)));
+        private object _ItemsSource;
+        private object _SelectedItem;
 
         public object ItemsSource
         {
-            get { return GetValue(ItemsSourceProperty); }
-            set { SetValue(ItemsSourceProperty, value); }
+            get { return _ItemsSource; }
+            set
+            {
+                if (ReferenceEquals(_ItemsSource, value))
+                    return;
+                _ItemsSource = value;
+                OnItemsSourceChanged(value);
+            }
         }
 
         public object SelectedItem
         {
-            get { return GetValue(SelectedItemProperty); }
-            set { SetValue(SelectedItemProperty, value); }
+            get { return _SelectedItem; }
+            set
+            {
+                if (ReferenceEquals(_SelectedItem, value))
+                    return;
+                _SelectedItem = value;
+                OnSelectedItemChanged(value);
+            }
         }
 
         protected virtual void OnItemsSourceChanged(object newValue) { }

@@ -1,6 +1,6 @@
 // Stand-in for Vlc.DotNet (VlcControl and its player): VLC is a video renderer, not rebuilt
-// here. The player keeps what it is told (the file to play, the position, the volume) and
-// reports that it is playing, so the program's player screen runs; it shows no picture.
+// here. The player keeps what it is told (the position, the volume) and reports that it is
+// playing, so the program's player screen runs; it shows no picture.
 using System;
 using System.IO;
 using System.Windows.Controls;
@@ -56,9 +56,6 @@ namespace Vlc.DotNet.Core
 
         public IAudioManagement Audio { get; private set; }
 
-        /// <summary>The file being played.</summary>
-        public Uri Source { get; private set; }
-
         /// <summary>How far into the media, from 0 to 1.</summary>
         public float Position { get; set; }
 
@@ -74,7 +71,6 @@ namespace Vlc.DotNet.Core
 
         public void Play(Uri Media)
         {
-            Source = Media;
             Position = 0;
             Play();
         }

@@ -14,24 +14,32 @@ namespace System.Windows.Controls
 
     public class AutoCompleteBox : Control
     {
-        public static readonly DependencyProperty TextProperty =
-            DependencyProperty.Register("Text", typeof(string), typeof(AutoCompleteBox),
-                new FrameworkPropertyMetadata("", FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((AutoCompleteBox)d).OnTextChanged()));
-
-        public static readonly DependencyProperty SelectedItemProperty =
-            DependencyProperty.Register("SelectedItem", typeof(object), typeof(AutoCompleteBox),
-                new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((AutoCompleteBox)d).OnSelectedItemChanged(e.OldValue, e.NewValue)));
+        private string _Text = "";
+        private object _SelectedItem;
 
         public string Text
         {
-            get { return (string)GetValue(TextProperty); }
-            set { SetValue(TextProperty, value); }
+            get { return _Text; }
+            set
+            {
+                if (_Text == value)
+                    return;
+                _Text = value;
+                OnTextChanged();
+            }
         }
 
         public object SelectedItem
         {
-            get { return GetValue(SelectedItemProperty); }
-            set { SetValue(SelectedItemProperty, value); }
+            get { return _SelectedItem; }
+            set
+            {
+                if (ReferenceEquals(_SelectedItem, value))
+                    return;
+                object OldValue = _SelectedItem;
+                _SelectedItem = value;
+                OnSelectedItemChanged(OldValue, value);
+            }
         }
 
         /// <summary>The text the items are filtered by.</summary>
