@@ -323,10 +323,17 @@ namespace Telerik.Windows.Controls
             }
         }
 
-        /// <summary>The stand-in's cells are DataGrid cells, so it has no Telerik cell to give.</summary>
-        public GridViewCell CurrentCell
+        /// <summary>The DataGrid cell the grid is on; null when there is none or it isn't shown.</summary>
+        public DataGridCell CurrentCell
         {
-            get { return null; }
+            get
+            {
+                DataGridCellInfo Cell = Grid.CurrentCell;
+                if (!Cell.IsValid)
+                    return null;
+                FrameworkElement Content = Cell.Column.GetCellContent(Cell.Item);
+                return Content == null ? null : Content.Parent as DataGridCell;
+            }
         }
 
         public ItemContainerGenerator ItemContainerGenerator
