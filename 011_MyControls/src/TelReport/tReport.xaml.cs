@@ -401,8 +401,8 @@ namespace MyControls.TelReport
                 else
                 {
                     Type _rptCode = new rptLoader().GetType();
-                    // _rptCode is not used. Creating rptLoader only makes sure the report assembly
-                    // is loaded before the type lookup.
+                    // _rptCode is not used, and creating rptLoader loads nothing: Type.GetType
+                    // loads the MyReport assembly the name points to, when it is beside the program.
                     Type oType = Type.GetType(_FullReportName);
                     r = (IReportDocument)Activator.CreateInstance(oType);
                     if (r != null)

@@ -244,8 +244,8 @@ namespace MyControls.TelReport
             }
             else
             {
-                // Creating a throwaway rptLoader references the MyReport assembly, so it is loaded
-                // before Type.GetType resolves the report class by name.
+                // The throwaway rptLoader loads nothing: Type.GetType loads the MyReport assembly
+                // the name points to, when it is beside the program.
                 Type rl = (new MyReport.rptLoader()).GetType();
                 Type objReport = System.Type.GetType(_FullReportName);
                 reportObj = (Telerik.Reporting.IReportDocument)Activator.CreateInstance(objReport);
