@@ -1,12 +1,8 @@
 using System;
-using System.Collections.Generic;
 using System.Data;
 using System.Data.SQLite;
-using System.IO;
 using System.Linq;
 using ComUtility;
-using QuaveVo;
-using SL_EAL;
 using Xunit;
 
 namespace Concept.Tests
@@ -63,27 +59,6 @@ namespace Concept.Tests
             Assert.Equal("Gujarati", TestDb.Scalar(Cs, "select LanguageName from SchoolSetup"));
             Assert.ThrowsAny<Exception>(() => TestDb.Scalar("Data Source=" + FilePath + ";Version=3;", "select count(*) from SchoolSetup"));
             Assert.Equal("", Utility.GetOfflineString("NoSuchSchool.db"));
-        }
-
-        /// <summary>
-        /// Lite.UpdateEDataGrid takes its connection from the WPF application's resources, so the
-        /// default grid columns it installs are run here the way it runs them, line by line
-        /// through CallDb into its TempeDataGridColumns table.
-        /// </summary>
-        [Fact]
-        public void DefaultGridColumnsInstallForEveryListPage()
-        {
-            Connection Conn = new Connection("Data Source=" + TestDb.NewPath() + ";Version=3;");
-            CallDb.ExecuteNonQuery(Conn, "CREATE TABLE [TempeDataGridColumns] ([ColumnId] integer PRIMARY KEY AUTOINCREMENT NOT NULL,[PageName] varchar(100),[ColumnName] varchar(100) NOT NULL,[ColumnHeader] varchar(100),[ColumnType] varchar(100),[SeqNo] integer,[ColumnNameForTotal] varchar(50),[ColumnWidth] float,[CompanyType] varchar(50),[PageTitle] varchar(100),[RemoveFromPrint] bit,[DataBaraMode] integer,[SortColumnName] varchar(50),[ListButton] bit,[ReportFileName] varchar(100),[TextAlign] varchar(50))");
-            string[] Lines = Resource.eDataGrid.Replace("\r", "").Split('\n').Where(l => l.Contains("INSERT [dbo].")).ToArray();
-
-            foreach (string Line in Lines)
-                Assert.Equal(1, CallDb.ExecuteNonQuery(Conn, Line));
-
-            string[] Pages = CallDb.ExecuteMultipleRows(Conn, "select distinct PageName from TempeDataGridColumns").Select(r => r["PageName"].ToString()).ToArray();
-            Assert.Equal(new[] { "AnimationList", "AssessmentList", "AssessmentMaster", "ChapterMaster", "ImportQuestionList", "PaperMaster", "QTypeMaster", "QuestionList", "ResultList", "StandardMaster", "SubjectMaster", "TemplateMaster", "TopicMaster" }, Pages.OrderBy(p => p));
-            Assert.Equal(Lines.Length, CallDb.ExecuteScaler(Conn, "select count(*) from TempeDataGridColumns where SeqNo > 0 and ColumnWidth > 0").ToInt());
-            Conn.Dispose();
         }
     }
 

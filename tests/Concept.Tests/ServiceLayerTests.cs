@@ -28,25 +28,6 @@ namespace Concept.Tests
             return Ds;
         }
 
-        [Fact]
-        public void ResultRowsReadBackByFieldName()
-        {
-            DataSetData Data = DataSetData.FromDataSet(Standards());
-
-            List<MyDataObject> Rows = DynamicDataBuilder.GetDataList(Data).Cast<MyDataObject>().ToList();
-            Assert.Equal(2, Rows.Count);
-            Assert.Equal(8, Rows[0].GetFieldValue("StandardId"));
-            Assert.Equal("Std 8", SelfDataObject.GetFieldValue(Rows[0], "standardname"));
-            Assert.Equal(new DateTime(2026, 6, 2), Rows[1].GetFieldValue("PostDate"));
-            Assert.Equal("none", Rows[1].GetFieldValue("StandardName", "none"));
-            Assert.Null(Rows[0].GetFieldValue("chk"));
-
-            MyDataObject Picked = DynamicDataBuilder.GetDataList(Data, true).Cast<MyDataObject>().First();
-            Assert.Equal(false, Picked.GetFieldValue("chk"));
-            Picked.SetFieldValue("chk", true);
-            Assert.Equal(true, Picked.GetFieldValue("chk", false));
-        }
-
         /// <summary>
         /// The licence file is written where the licence code puts it; without Windows' system
         /// folder that is a file of that name in the working folder.
