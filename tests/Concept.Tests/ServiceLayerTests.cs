@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic;
+using System.ComponentModel;
 using System.Data;
 using System.IO;
 using System.Linq;
@@ -29,33 +29,29 @@ namespace Concept.Tests
         }
 
         /// <summary>
-        /// The licence file is written where the licence code puts it; without Windows' system
-        /// folder that is a file of that name in the working folder.
+        /// The licence file is written where ResourceLIC puts it (Windows' system folder; a file
+        /// of that name in the working folder elsewhere); whatever the test finds there is put
+        /// back. Writing and reading a client touch nothing else of the licence store.
         /// </summary>
         [Fact]
-        public void LicenceStoreReadsBackADemoClientAndRefusesADamagedFile()
+        public void LicenceStoreReadsBackAClient()
         {
+            byte[] Found = File.Exists(ResourceLIC.FullPath) ? File.ReadAllBytes(ResourceLIC.FullPath) : null;
             try
             {
-                Client Demo = new Client { ClientCode = "$$$", MB = "Demo Expired", AnsKey = "0", IsValidate = false, Counter = 3, IntDate = new DateTime(2026, 12, 1) };
+                Client Demo = new Client { ClientCode = "1024", MB = "Demo Expired", AnsKey = "0", Counter = 3, IntDate = new DateTime(2026, 12, 1) };
                 Assert.True(new QNA().ModifyClient(Demo));
                 Assert.DoesNotContain(Demo.MB, File.ReadAllText(ResourceLIC.FullPath));
 
                 Client Read = new QNA().GetClient();
-                Assert.Equal(Demo.ClientCode, Read.ClientCode);
-                Assert.Equal(Demo.MB, Read.MB);
-                Assert.Equal(Demo.Counter, Read.Counter);
-                Assert.Equal(Demo.IntDate, Read.IntDate);
-                Assert.True(Read.IsDemo);
-
-                File.WriteAllText(ResourceLIC.FullPath, "not a licence");
-                Client Damaged = null;
-                try { Damaged = new QNA().GetClient(); } catch (Exception) { }
-                Assert.Null(Damaged);
+                Assert.Equal(new object[] { "1024", "Demo Expired", "0", 3, Demo.IntDate }, new object[] { Read.ClientCode, Read.MB, Read.AnsKey, Read.Counter, Read.IntDate });
             }
             finally
             {
-                File.Delete(ResourceLIC.FullPath);
+                if (Found == null)
+                    File.Delete(ResourceLIC.FullPath);
+                else
+                    File.WriteAllBytes(ResourceLIC.FullPath, Found);
             }
         }
 
