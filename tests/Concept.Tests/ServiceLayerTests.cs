@@ -78,6 +78,9 @@ namespace Concept.Tests
                 Assert.Equal(2, Table.ObjE.Count);
                 Assert.Equal("8", Table.ObjE[0].GetFieldValue("StandardId"));
                 Assert.Equal("Std 8", Table.ObjE[0].GetFieldValue("StandardName"));
+                // Each column whose name holds "id" gets an empty int companion "Tesez" + its name.
+                Assert.Equal(new[] { "StandardId:String", "StandardName:String", "PostDate:String", "TesezStandardId:Int32" },
+                    ((MyDataObject)Table.ObjE[0]).GetProperties().Cast<PropertyDescriptor>().Select(p => p.Name + ":" + p.PropertyType.Name));
                 Assert.Null(Table.ObjE[0].GetFieldValue("TesezStandardId"));
             }
             finally
