@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using EpicReporter;
 using SL_EAL;
@@ -58,6 +59,13 @@ namespace Concept.Tests
             Assert.Equal(197f * 40 / 80, Tab.Body.Columns[0].Width.Value, 3);
         }
 
+        /// <summary>
+        /// The subtotal and the grand total hold the same SUM, as in Telerik, where a cell sums
+        /// the rows of the group it sits in; the stand-in evaluates no expression, so what tells
+        /// them apart is the row group tree: the subtotal row is a static leaf inside the
+        /// grouping by Class (once per class, after its detail rows), the total row a static
+        /// group after it (once). Their top borders differ as well: dashed and double.
+        /// </summary>
         [Fact]
         public void DynamicTableGroupsRowsWithAFormulaColumnSubtotalsAndAGrandTotal()
         {
@@ -67,11 +75,22 @@ namespace Concept.Tests
             {
                 "Student\tQty\tRate\tAmount",
                 "=Fields.Name\t=Fields.Qty\t=Fields.Rate\t=Fields.Qty * Fields.Rate",
-                // The class subtotal, then the grand total.
                 "\t=SUM(Fields.Qty)\t\t=SUM(Fields.Qty * Fields.Rate)",
                 "\t=SUM(Fields.Qty)\t\t=SUM(Fields.Qty * Fields.Rate)"
             }, Render(Tab));
-            Assert.Equal("=Fields.Class", ((TextBox)Tab.RowGroups[0].ReportItem).Value);
+            // Leaf row groups stand for body rows 0 (detail), 1 (subtotal) and 2 (total).
+            Assert.Equal(2, Tab.RowGroups.Count);
+            TableGroup ByClass = Tab.RowGroups[0], Total = Tab.RowGroups[1];
+            Assert.Equal("=Fields.Class", ((TextBox)ByClass.ReportItem).Value);
+            Assert.Single(ByClass.Groupings);
+            // Under Class: the detail group (a row each), then the static subtotal.
+            Assert.Equal(new[] { 1, 0 }, ByClass.ChildGroups.Select(g => g.Groupings.Count));
+            Assert.Equal(new[] { 0, 1, 0 }, new[] { Total.Groupings.Count, Total.ChildGroups.Count, Total.ChildGroups[0].Groupings.Count });
+            foreach (string Column in new[] { "Qty", "Amount" })
+            {
+                Assert.Equal(Telerik.Reporting.Drawing.BorderType.Dashed, ((TextBox)Tab.Items["txtTotal" + Column]).Style.BorderStyle.Top);
+                Assert.Equal(Telerik.Reporting.Drawing.BorderType.Double, ((TextBox)Tab.Items["txtFinalTotal" + Column]).Style.BorderStyle.Top);
+            }
         }
     }
 }
