@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using alleVel;
@@ -51,6 +54,35 @@ namespace Concept.Tests
 
             Assert.Equal("1:Motion and rest:CH1:8:3,2:Force:CH2:8:3", TestDb.Scalar(Cs,
                 "select group_concat(ChapterId || ':' || ChapterName || ':' || ChapterCode || ':' || StandardId || ':' || SubjectId) from (select * from ChapterMaster order by ChapterId)"));
+        }
+
+        /// <summary>
+        /// A query too short or with no known route is refused with its own message; a query
+        /// route runs its SQL: here the viewing frmPlayer logs in BackUp.db, which the
+        /// AnimationList page then lists.
+        /// </summary>
+        [Fact]
+        public void UnroutedQueriesAreRefusedAndAQueryRouteRunsItsSql()
+        {
+            File.Copy(TestDb.Shipped("BackUp.db"), TestDb.ProgramFile("BackUp.db"), true);
+            string Cs = "Data Source=" + TestDb.ProgramFile("BackUp.db") + ";Version=3;Password=" + TestDb.Password;
+            eBAL Bal = EBalOn(Cs);
+
+            Assert.Equal("Define Query Properly: Query Length is not proper", Assert.Throws<Exception>(() => Bal.SavePageData(null, "table")).Message);
+            Assert.Equal("Define Query Properly: Query Length is not proper", Assert.Throws<Exception>(() => Bal.ExcuteDataSet(null, "query1")).Message);
+            Assert.Equal("Define Query Properly", Assert.Throws<Exception>(() => Bal.SavePageData(null, "sqlspAnalysisMaster")).Message);
+            Assert.Equal("Define Query Properly", Assert.Throws<Exception>(() => Bal.ExcuteDataSet(null, "AnalysisMaster")).Message);
+
+            List<EAL> Viewing = new List<EAL> { new EAL("PgName", "AnalysisMaster", EntityDataType.String), new EAL("StandardId", 8), new EAL("SubjectId", 0),
+                new EAL("ChapterId", 4), new EAL("TopicId", 12), new EAL("PostDate", DateTime.Now), new EAL("Duration", "00:02:30"),
+                new EAL("StandardName", "Eighth", EntityDataType.String), new EAL("SubjectName", "Science", EntityDataType.String),
+                new EAL("ChapterName", "Light", EntityDataType.String), new EAL("TopicName", "Mirrors", EntityDataType.String) };
+            Assert.Equal("1", Bal.SavePageData(Viewing, Comman.SetQuery(" insert into AnalysisMaster(PageName, StandardId,SubjectId,ChapterId,TopicId,PostDate,Duration,StandardName,SubjectName,ChapterName,TopicName)  values(@PgName,@StandardId,@SubjectId,@ChapterId,@TopicId,@PostDate,@Duration,@StandardName,@SubjectName,@ChapterName,@TopicName)", QueryFormat.SQL)));
+
+            QuaveVo.valdaZa Sp = DataLayerTests.ValdaZaOn(Cs);
+            DataRow Listed = Sp.ExecuteGrid(new List<EAL> { new EAL("PageName", "AnimationList") }).Tables[0].Rows.Cast<DataRow>().Single();
+            Sp.Dispose();
+            Assert.Equal(new object[] { "AnalysisMaster", 8L, "Mirrors", "00:02:30" }, new[] { Listed["PageName"], Listed["StandardId"], Listed["TopicName"], Listed["Duration"] });
         }
     }
 }

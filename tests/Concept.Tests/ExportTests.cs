@@ -35,21 +35,5 @@ namespace Concept.Tests
             Assert.Equal("Motion", TestDb.Scalar(Mcq, "select group_concat(ChapterName) from ChapterMaster"));
             Assert.Equal(0L, TestDb.Scalar(Mcq, "select count(*) from sqlite_master where name = 'MasterTable'"));
         }
-
-        /// <summary>A viewing logged by SaveAnalysisMaster is listed on the AnimationList page.</summary>
-        [Fact]
-        public void ALoggedViewingIsListed()
-        {
-            File.Copy(TestDb.Shipped("BackUp.db"), TestDb.ProgramFile("BackUp.db"), true);
-            QuaveVo.valdaZa Sp = DataLayerTests.ValdaZaOn("Data Source=" + TestDb.ProgramFile("BackUp.db") + ";Version=3;Password=" + TestDb.Password);
-
-            Sp.SaveAnalysisMaster(new List<EAL> { new EAL("PgName", "Assessment"), new EAL("TopicId", 12, EntityDataType.Int), new EAL("TopicName", "Light"),
-                new EAL("Duration", "00:02:30"), new EAL("PostDate", DateTime.Now, EntityDataType.DateTime) });
-            DataTable Listed = Sp.ExecuteGrid(new List<EAL> { new EAL("PageName", "AnimationList") }).Tables[0];
-            Sp.Dispose();
-
-            DataRow Viewing = Listed.Rows.Cast<DataRow>().Single();
-            Assert.Equal(new object[] { "Assessment", "Light", "00:02:30" }, new[] { Viewing["PageName"], Viewing["TopicName"], Viewing["Duration"] });
-        }
     }
 }
