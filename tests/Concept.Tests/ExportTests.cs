@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.IO;
-using System.Linq;
 using QuaveVo;
 using SL_EAL;
 using Xunit;
@@ -34,6 +32,31 @@ namespace Concept.Tests
             Assert.Equal("Science", TestDb.Scalar(Mcq, "select group_concat(SubjectName) from SubjectMaster"));
             Assert.Equal("Motion", TestDb.Scalar(Mcq, "select group_concat(ChapterName) from ChapterMaster"));
             Assert.Equal(0L, TestDb.Scalar(Mcq, "select count(*) from sqlite_master where name = 'MasterTable'"));
+        }
+
+        private static string BackUpDb()
+        {
+            File.Copy(TestDb.Shipped("BackUp.db"), TestDb.ProgramFile("BackUp.db"), true);
+            return "Data Source=" + TestDb.ProgramFile("BackUp.db") + ";Version=3;Password=" + TestDb.Password;
+        }
+
+        /// <summary>Home's Index copies the school's masters into BackUp.db, whose paper and result pages join them.</summary>
+        [Fact]
+        public void IndexCopiesTheSchoolsMastersIntoBackUpOnce()
+        {
+            QuaveVo.valdaZa Sp = DataLayerTests.ValdaZaOn(TestDb.School(TestDb.NewPath()));
+            CallDb.ExecuteNonQuery(Sp.MainConnection, @"insert into StandardMaster (StandardId, StandardName, LanguageName) values (8, 'Eighth', 'English'), (9, 'Navmu', 'Gujarati');
+                insert into SubjectMaster (SubjectId, SubjectName, StandardId) values (3, 'Science', 8);
+                insert into QuestionTypeMst (QTypeId, QTypeName, SubjectId, StandardId) values (1, 'Short answers', 3, 8), (2, 'Long answers', 3, 8);");
+            string BackUp = BackUpDb();
+
+            Sp.CheckAndInsertIfDataNotExistInBackUp(new List<EAL>());
+            Sp.CheckAndInsertIfDataNotExistInBackUp(new List<EAL>());
+            Sp.Dispose();
+
+            Assert.Equal("8:Eighth:English,9:Navmu:Gujarati", TestDb.Scalar(BackUp, "select group_concat(StandardId || ':' || StandardName || ':' || LanguageName) from (select * from StandardMaster order by StandardId)"));
+            Assert.Equal("3:Science:8", TestDb.Scalar(BackUp, "select group_concat(SubjectId || ':' || SubjectName || ':' || StandardId) from SubjectMaster"));
+            Assert.Equal("1:Short answers:3,2:Long answers:3", TestDb.Scalar(BackUp, "select group_concat(QTypeId || ':' || QTypeName || ':' || SubjectId) from (select * from QuestionTypeMst order by QTypeId)"));
         }
     }
 }
