@@ -58,5 +58,34 @@ namespace Concept.Tests
             Assert.Equal("3:Science:8", TestDb.Scalar(BackUp, "select group_concat(SubjectId || ':' || SubjectName || ':' || StandardId) from SubjectMaster"));
             Assert.Equal("1:Short answers:3,2:Long answers:3", TestDb.Scalar(BackUp, "select group_concat(QTypeId || ':' || QTypeName || ':' || SubjectId) from (select * from QuestionTypeMst order by QTypeId)"));
         }
+
+        /// <summary>
+        /// A restore as Header.ImportData sends it: each row of a backup's papers, templates and
+        /// template lines with its TableName, saved by SaveData under its own id.
+        /// </summary>
+        [Fact]
+        public void RestoredRowsLandInBackUpAndARowSentAgainReplacesIt()
+        {
+            string BackUp = BackUpDb();
+            QuaveVo.valdaZa Sp = DataLayerTests.ValdaZaOn(BackUp);
+            Func<string, List<EAL>> Paper = Text => new List<EAL> { new EAL("TableName", "PaperMaster", EntityDataType.String), new EAL("PaperId", 5, EntityDataType.Integer),
+                new EAL("PaperDate", new DateTime(2026, 6, 1), EntityDataType.DateTime), new EAL("LanguageName", "English", EntityDataType.String),
+                new EAL("StandardId", 8, EntityDataType.Integer), new EAL("SubjectId", 3, EntityDataType.Integer), new EAL("ChapterId", "1,2", EntityDataType.String),
+                new EAL("QuestionPaper", Text), new EAL("WithAnswer", true, EntityDataType.Boolean) };
+            Sp.SaveData(Paper("first"));
+            Sp.SaveData(new List<EAL> { new EAL("TableName", "TemplateMaster", EntityDataType.String), new EAL("TemplateId", 7), new EAL("TemplateName", "Unit test", EntityDataType.String),
+                new EAL("ETemplateName", "", EntityDataType.String), new EAL("TotalMarks", "11"), new EAL("TotalQuestion", "2"), new EAL("IsActive", true, EntityDataType.Boolean),
+                new EAL("StandardId", 8, EntityDataType.Integer), new EAL("SubjectId", 3, EntityDataType.Integer), new EAL("ChapterId", "1,2", EntityDataType.String) });
+            foreach (int Line in new[] { 20, 21 })
+                Sp.SaveData(new List<EAL> { new EAL("TableName", "TemplateITMMst"), new EAL("Uniq_ID", Line), new EAL("TemplateId", 7, EntityDataType.Integer),
+                    new EAL("QuestionNo", (Line - 19).ToString()), new EAL("SubQuestionNo", "A"), new EAL("SubjectId", 3, EntityDataType.Integer), new EAL("StandardId", 8, EntityDataType.Integer),
+                    new EAL("QTypeId", Line - 19), new EAL("Marks", "1"), new EAL("QSrno", "1"), new EAL("NoOfQuestion", "1"), new EAL("AvailableQs", "1"), new EAL("TotalQS", "1"),
+                    new EAL("ITMTotalMarks", "5"), new EAL("OptinalQS", "0") });
+            Sp.SaveData(Paper("second"));
+            Sp.Dispose();
+
+            Assert.Equal("5:second:1,2:1", TestDb.Scalar(BackUp, "select group_concat(PaperId || ':' || QuestionPaper || ':' || ChapterId || ':' || WithAnswer) from PaperMaster"));
+            Assert.Equal("7:Unit test:20,21", TestDb.Scalar(BackUp, "select TemplateId || ':' || TemplateName || ':' || (select group_concat(Uniq_ID) from TemplateITMMst where TemplateId = 7) from TemplateMaster"));
+        }
     }
 }
