@@ -39,12 +39,12 @@ namespace Concept.Tests
             byte[] Found = File.Exists(ResourceLIC.FullPath) ? File.ReadAllBytes(ResourceLIC.FullPath) : null;
             try
             {
-                Client Demo = new Client { ClientCode = "1024", MB = "Demo Expired", AnsKey = "0", Counter = 3, IntDate = new DateTime(2026, 12, 1) };
+                Client Demo = new Client { ClientCode = "$$$", MB = "Demo Expired", AnsKey = "0", Counter = 3, IntDate = new DateTime(2026, 12, 1) };
                 Assert.True(new QNA().ModifyClient(Demo));
                 Assert.DoesNotContain(Demo.MB, File.ReadAllText(ResourceLIC.FullPath));
 
                 Client Read = new QNA().GetClient();
-                Assert.Equal(new object[] { "1024", "Demo Expired", "0", 3, Demo.IntDate }, new object[] { Read.ClientCode, Read.MB, Read.AnsKey, Read.Counter, Read.IntDate });
+                Assert.Equal(new object[] { "$$$", "Demo Expired", "0", 3, Demo.IntDate }, new object[] { Read.ClientCode, Read.MB, Read.AnsKey, Read.Counter, Read.IntDate });
             }
             finally
             {
