@@ -30,7 +30,7 @@ namespace Concept
                 e.Handled = true;
             else if (Message.StartsWith("#valid# - "))
             {
-                MessageBox.Show(Message.Replace("#valid# - ", "").Replace("#warning#", "").Replace("#error#", ""));
+                MessageBox.Show(Message.Replace("#valid# - ", "").Replace("#warning#", "").Replace("#error#", "").Trim());
                 e.Handled = true;
             }
         }
