@@ -840,6 +840,7 @@ namespace ComUtility
             UpdateCompany(Cmp);
 
             ret = InstallDefaultData(Cmp);
+            if (!ret) return ret;
             ret = UpdateEDataGrid();
             ret = UpdateDisplayFormat();
             ret = InsertAutoDataBox();
