@@ -358,6 +358,7 @@ namespace Concept
             // The old template is cleared so that switching from Gujarati or Hindi to another
             // language goes back to plain DisplayMemberPath.
             this.ItemTemplate = null;
+            this.DisplayMemberPath = null;
 
             // Names are matched by exact case; any other value loads nothing and leaves the
             // display path empty.
