@@ -55,11 +55,11 @@ namespace Concept
             List<EAL> ObjE = new List<EAL>();
             ObjE.Clear();
             ObjE.Add(new EAL("OldPassword", txtOldPassword.Password.ToStringE (), EntityDataType.String));
-            WorkCompleted e1 = objADO.ExecuteDataSet(ObjE, "select Count(*) as Cnt from LoginMaster Where Password = @OldPassword", QueryFormat.SQL);
+            WorkCompleted e1 = objADO.ExecuteDataSet(ObjE, "select Count(*) as Cnt, Max(UID) as UID from LoginMaster Where Password = @OldPassword", QueryFormat.SQL);
             if (e1.ResultFirstRow != null)
             {
                 int cnt = SelfDataObject.GetFieldValue(e1.ResultFirstRow, "Cnt", 0).ToInt();
-                int UId = SelfDataObject.GetFieldValue(e1.ResultFirstRow, "Cnt", 0).ToInt();
+                int UId = SelfDataObject.GetFieldValue(e1.ResultFirstRow, "UID", 0).ToInt();
                 if (cnt == 0)
                 {
                     Microsoft.Windows.Controls.MessageBox.Show("Wrong Old Password.", "Warning", MessageBoxButton.OK, MessageBoxImage.Warning);
