@@ -126,8 +126,8 @@ namespace Concept.Controls
 
 
                 // The watch record goes to BackUp.db. The shared connection string is switched to
-                // it here and switched back to Concept.db after the insert; an exception in
-                // between skips the switch back.
+                // it here and switched back to Concept.db after the insert, even when an
+                // exception is thrown in between.
                 ResourceEntity.MSQString = Utility.GetOfflineString("BackUp.db");
                 Resource.IsOnlineServer = false;
                 ADO a = new ADO();
@@ -148,11 +148,12 @@ namespace Concept.Controls
                 a.ExecuteNonQuery(ObjE, Query, QueryFormat.SQL);
 
                 // The decrypted copy is removed once the player has been disposed.
-                if (File.Exists(Environment.SystemDirectory + tempFileName)) File.Delete(Environment.SystemDirectory + tempFileName);
+                if (File.Exists(decreptedPath)) File.Delete(decreptedPath);
 
                 ResourceEntity.MSQString = Utility.GetOfflineString("Concept.db");
             }
             catch(Exception ev) { }
+            finally { ResourceEntity.MSQString = Utility.GetOfflineString("Concept.db"); }
         }
         /// <summary>
         /// Looks up the neighbouring topics in the same chapter by OrderNo, hides a button when
@@ -216,7 +217,8 @@ namespace Concept.Controls
                 PlatForm.Title = "Tutorial Video";
                 tbVideoFileName.Text = TopicName;
                 // Clears any leftover file under the same name before writing the decrypted bytes.
-                if (File.Exists(Environment.SystemDirectory + tempFileName)) File.Delete(Environment.SystemDirectory + tempFileName);
+                decreptedPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), tempFileName.TrimStart('/'));
+                if (File.Exists(decreptedPath)) File.Delete(decreptedPath);
                 byte[] discrptedData = File.ReadAllBytes(AppDomain.CurrentDomain.BaseDirectory + orgVideoPath);
 
                 var assembly = Assembly.GetEntryAssembly();
@@ -225,7 +227,6 @@ namespace Concept.Controls
 
                 byte[] bytes = crypto.Decrypt(discrptedData);
 
-                decreptedPath = Environment.SystemDirectory + tempFileName;
                 File.WriteAllBytes(decreptedPath, bytes);
 
                 var libDirectory = new DirectoryInfo(System.IO.Path.Combine(directory, "libvlc", "win-x86"));
