@@ -26,6 +26,7 @@ namespace Concept
         public string _BackId2 = "";
         bool _isVideo = false;
         int i = 2;
+        Storyboard _rotator;
         public Dashboard()
         {
             InitializeComponent();
@@ -79,8 +80,19 @@ namespace Concept
             Storyboard.SetTargetProperty(da, new PropertyPath(UIElement.OpacityProperty));
             var storyboard = new Storyboard();
             storyboard.Children.Add(da);
+            StopRotator();
             storyboard.Completed += Sb_Completed;
+            _rotator = storyboard;
             storyboard.Begin();
+        }
+        private void StopRotator()
+        {
+            if (_rotator != null)
+            {
+                _rotator.Completed -= Sb_Completed;
+                _rotator.Stop();
+                _rotator = null;
+            }
         }
         private void Sb_Completed(object sender, EventArgs e)
         {
@@ -247,6 +259,7 @@ namespace Concept
 
         void Dashboard_Unloaded(object sender, RoutedEventArgs e)
         {
+            StopRotator();
 
         }
     }
