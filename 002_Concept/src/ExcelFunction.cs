@@ -33,10 +33,13 @@ namespace Concept
             List<string> retlist = new List<string>();
             string conStr;
             conStr = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + FileName.ToString() + ";Extended Properties=Excel 8.0;";
-            OleDbConnection objConnection = new OleDbConnection(conStr);
-            objConnection.Open();
-            DataTable dtSheet = objConnection.GetOleDbSchemaTable(
-              OleDbSchemaGuid.Tables, null);
+            DataTable dtSheet;
+            using (OleDbConnection objConnection = new OleDbConnection(conStr))
+            {
+                objConnection.Open();
+                dtSheet = objConnection.GetOleDbSchemaTable(
+                  OleDbSchemaGuid.Tables, null);
+            }
             // A workbook exposing no tables throws instead of returning an empty list.
             if (dtSheet == null || dtSheet.Rows.Count < 1)
             {
@@ -64,10 +67,13 @@ namespace Concept
             List<string> retlist = new List<string>();
             string conStr;
             conStr = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + FileName.ToString() + ";Extended Properties=Excel 8.0;";
-            OleDbConnection objConnection = new OleDbConnection(conStr);
-            objConnection.Open();
-            DataTable dtSheet = objConnection.GetOleDbSchemaTable(
-              OleDbSchemaGuid.Tables, null);
+            DataTable dtSheet;
+            using (OleDbConnection objConnection = new OleDbConnection(conStr))
+            {
+                objConnection.Open();
+                dtSheet = objConnection.GetOleDbSchemaTable(
+                  OleDbSchemaGuid.Tables, null);
+            }
             if (dtSheet == null || dtSheet.Rows.Count < 1)
             {
                 throw new Exception("Error: Could not determine the name of the first worksheet.");
