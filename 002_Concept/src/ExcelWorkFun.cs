@@ -78,8 +78,8 @@ namespace Concept
             }
         }
         /// <summary>
-        /// Compares while ignoring case, spaces and quotes, but returns SheetName as passed, not
-        /// Excel's spelling: "feelist" matching "Fee List" returns "feelist".
+        /// Compares while ignoring case, spaces and quotes, and returns Excel's spelling of the
+        /// name: "feelist" matching "Fee List" returns "Fee List".
         /// </summary>
         public static List<string> ExcelConnectionSheetName(Workbook workbook_,string SheetName)
         {
@@ -92,7 +92,7 @@ namespace Concept
                 var n2 = SheetName.Replace(" ", "").Trim().ToLower();
                 if (n == n2)
                 {
-                    retlist.Add(SheetName);
+                    retlist.Add(oWSheet.Name);
                     break;
                 }
             }
