@@ -228,6 +228,7 @@ namespace Concept
 
             List<EAL> ObjE = new List<EAL>();
             WorkCompleted work = null;
+            bool hasFailure = false;
             // The names here must match both the table names in the source file and the case
             // labels below. A name that has no case is read but not saved.
             String Query = "PaperMaster,TemplateMaster,TemplateITMMst,AnalysisMaster,ResultMaster,DetailResultMaster";
@@ -261,11 +262,12 @@ namespace Concept
 
                             work = AdoSave.Save(ObjE, "SaveData", QueryFormat.StoreProcedure);
 
-                            // A failed row is only logged and the loop moves on. The restore can
-                            // therefore finish partly applied and still report success.
+                            // A failed row is logged and the loop moves on. The restore can
+                            // therefore finish partly applied, and it is then reported as failed.
                             if (work.HasError)
                             {
                                 LogHandler.Write("ImportData: " + DataEntity[i].ToStringE() + " <br />" + work.ErrorMessage.ToStringE() + " ");
+                                hasFailure = true;
 
                             }
                         }
@@ -288,6 +290,7 @@ namespace Concept
                             if (work.HasError)
                             {
                                 LogHandler.Write("ImportData: " + DataEntity[i].ToStringE() + " <br />" + work.ErrorMessage.ToStringE() + " ");
+                                hasFailure = true;
 
                             }
                         }
@@ -318,6 +321,7 @@ namespace Concept
                             if (work.HasError)
                             {
                                 LogHandler.Write("ImportData: " + DataEntity[i].ToStringE() + " <br />" + work.ErrorMessage.ToStringE() + " ");
+                                hasFailure = true;
 
                             }
 
@@ -345,6 +349,7 @@ namespace Concept
                             if (work.HasError)
                             {
                                 LogHandler.Write("ImportData: " + DataEntity[i].ToStringE() + " <br />" + work.ErrorMessage.ToStringE() + " ");
+                                hasFailure = true;
 
                             }
                         }
@@ -377,6 +382,7 @@ namespace Concept
                             if (work.HasError)
                             {
                                 LogHandler.Write("ImportData: " + DataEntity[i].ToStringE() + " <br />" + work.ErrorMessage.ToStringE() + " ");
+                                hasFailure = true;
 
                             }
                         }
@@ -411,12 +417,16 @@ namespace Concept
                             if (work.HasError)
                             {
                     LogHandler.Write("ImportData: " + DataEntity[i].ToStringE() + " <br />" + work.ErrorMessage.ToStringE() + " ");
+                                hasFailure = true;
 
                             }
                         }
                         break;
                 }
             }
+
+            if (hasFailure)
+                throw new Exception("Some rows could not be restored. See the log for details.");
 
         }
         /// <summary>
