@@ -30,15 +30,14 @@ namespace Concept
             }
         }
         /// <summary>
-        /// Only the first element of dataList is written, using a serializer built for
-        /// List&lt;object&gt;; an empty list throws before anything is written.
+        /// Every element of dataList is written as a List&lt;T&gt;, the same form LoadList reads back.
         /// </summary>
         public static void SaveList<T>(string filename, List<object> dataList) where T : class
         {
             using (IsolatedStorageFileStream iso = new IsolatedStorageFileStream(filename, System.IO.FileMode.Create, IsoStore))
             {
-                var serializer = new DataContractSerializer(typeof(List<object>));
-                serializer.WriteObject(iso, dataList[0]);
+                var serializer = new DataContractSerializer(typeof(List<T>));
+                serializer.WriteObject(iso, dataList.ConvertAll(o => (T)o));
                 iso.Close();
             }
         }
