@@ -108,11 +108,10 @@ namespace Concept.Modal
                     }
                     catch (Exception ex)
                     {
-                        // Errors are passed back through Result with Cancel set, so the completion
-                        // handler shows the message under its Cancelled branch instead of through
+                        // Errors are rethrown so the completion handler shows the message through
                         // Error.
                         ee.Result = ex.Message;
-                        ee.Cancel = true;
+                        throw;
                     }
                 };
                 ucLoading.LoadHeader = "Indexing";
@@ -157,15 +156,16 @@ namespace Concept.Modal
                 Sch.Index = 0;
                 Sch.IsLoginReq = false;
 
-                // Name is "E0" + SchoolNo + the school name with spaces removed, e.g. "My School"
-                // gives "E01MySchool.db".
-                string fileName = "E0" + Sch.SchoolNo + Sch.SchoolName.Replace(" ", "").Trim() + ".db";
+                // Name is "E0" + SchoolNo + the school name with spaces and characters not allowed
+                // in file names removed, e.g. "My School" gives "E01MySchool.db".
+                string safeName = string.Concat(Sch.SchoolName.Replace(" ", "").Trim().Split(System.IO.Path.GetInvalidFileNameChars()));
+                string fileName = "E0" + Sch.SchoolNo + safeName + ".db";
                 int keys = 1;
                 // On a clash a counter goes after "E0", so the next tries are "E011MySchool.db",
                 // then "E021MySchool.db", until no file with that name exists in Data.
                 while (System.IO.File.Exists(System.AppDomain.CurrentDomain.BaseDirectory + "Data/" + fileName))
                 {
-                    fileName = "E0" +keys.ToString()+ Sch.SchoolNo + Sch.SchoolName.Replace(" ", "").Trim() + ".db";
+                    fileName = "E0" +keys.ToString()+ Sch.SchoolNo + safeName + ".db";
                     keys++;
                 }
 
