@@ -161,9 +161,13 @@ namespace Concept.Modal
                 if (e.Error.ToString().Contains("connect"))
                 {
                     System.Windows.MessageBox.Show("Please Connect Internet !!");
-                    ucLoading.Visibility = Visibility.Hidden;
-                    this.IsEnabled = true;
                 }
+                else
+                {
+                    System.Windows.MessageBox.Show("Error : " + e.Error.Message);
+                }
+                ucLoading.Visibility = Visibility.Hidden;
+                this.IsEnabled = true;
             }
             else
             {
@@ -237,6 +241,8 @@ namespace Concept.Modal
                 else
                 {
                     System.Windows.MessageBox.Show("Error : " + e.ErrorMessage.ToString());
+                    ucLoading.Visibility = Visibility.Hidden;
+                    this.IsEnabled = true;
                 }
             };
             sr.ExecuteDataSet(param, Query, TalmeRix.QueryFormat.StoredProcedure);
@@ -308,7 +314,6 @@ namespace Concept.Modal
                 catch (Exception ex)
                 {
                     we.Result = ex.Message;
-                    we.Cancel = true;
                 }
 
             };
@@ -324,7 +329,7 @@ namespace Concept.Modal
 
                 System.Windows.MessageBox.Show(e.Error.Message);
             }
-            else if (e.Cancelled)
+            else if (e.Result != null)
             {
                 System.Windows.MessageBox.Show(Convert.ToString(e.Result));
             }
@@ -388,9 +393,9 @@ namespace Concept.Modal
                             OldVersion = SelfDataObject.GetFieldValue(f2, "DBVersion", "").ToString();
                         }
 
-                        if (OldVersion != NewVersion)
+                        if (OldVersion != NewVersion && !_FromSignUp)
                         {
-                            _FromSignUp = true;
+                            this.Dispatcher.BeginInvoke(new Action(DownloadAllData));
                         }
                     }
 
@@ -405,6 +410,7 @@ namespace Concept.Modal
             if (eProjectLib.ResourceEntity.CurrentClient != null)
                 tbClientId.Text = eProjectLib.ResourceEntity.CurrentClient.ClientCode.ToStringE();
 
+            if (CN == null) return;
             string LogoPath = "";
             string FileName = "";
             int count = SchoolCode.Count() + 13;
