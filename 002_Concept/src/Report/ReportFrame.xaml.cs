@@ -516,7 +516,8 @@ namespace Concept.Report
                 if (PageName == "AssetStocksheet")
                 {
                     GroupDescriptor desc = new GroupDescriptor() { Member = "AssetType", MemberType = GroupDescriptor.MemberProperty.PropertyType };
-                    this.dgGrid.GroupDescriptors.Add(desc);
+                    if (!this.dgGrid.GroupDescriptors.OfType<GroupDescriptor>().Any(g => g.Member == "AssetType"))
+                        this.dgGrid.GroupDescriptors.Add(desc);
 
                 }
 
