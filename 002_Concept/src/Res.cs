@@ -104,8 +104,9 @@ namespace Concept
         public static bool ResportDatabase(string DbName, string ResportPath)
         {
             List<School> CompanyList = LoadList();
-            // If no school has this DataBaseName, cmp is null when passed on.
+            // If no school has this DataBaseName, cmp is null and nothing is tested.
             School cmp = CompanyList.Where(p => p.DataBaseName == DbName).FirstOrDefault();
+            if (cmp == null) return false;
             TestAndIntConnection(cmp);
             return false;
         }
