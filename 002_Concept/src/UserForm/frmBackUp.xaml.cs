@@ -83,8 +83,8 @@ namespace Concept.UserForm
         {
             System.Windows.Forms.OpenFileDialog _Open = new System.Windows.Forms.OpenFileDialog();
             _Open.Filter = "Data Sources (*.db)|*.db*";
-            _Open.ShowDialog();
-            txtBackUp.Text = _Open.FileName.ToString();
+            if (_Open.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                txtBackUp.Text = _Open.FileName.ToString();
         }
         void btnSave_Click(object sender, RoutedEventArgs e)
         {
@@ -94,6 +94,8 @@ namespace Concept.UserForm
                 // Needs a School whose SchoolName equals the CompanyName resource. Its
                 // DataBasePath is taken relative to the application folder, and the chosen file
                 // overwrites that database file.
+                if (string.IsNullOrEmpty(txtBackUp.Text))
+                    return;
                 School _SchoolDetail = Res.LoadList().Where(w => w.SchoolName == System.Windows.Application.Current.Resources["CompanyName"].ToString()).FirstOrDefault();
                 System.IO.File.Copy(txtBackUp.Text, System.AppDomain.CurrentDomain.BaseDirectory + _SchoolDetail.DataBasePath, true);
                 MessageBox.Show("Restore Successfully");
@@ -101,6 +103,9 @@ namespace Concept.UserForm
             else
             {
                 School _SchoolDetail = Res.LoadList().Where(w => w.SchoolName == System.Windows.Application.Current.Resources["CompanyName"].ToString()).FirstOrDefault();
+                string BackUpDir = System.IO.Path.GetDirectoryName(txtBackUp.Text);
+                if (!string.IsNullOrEmpty(BackUpDir))
+                    System.IO.Directory.CreateDirectory(BackUpDir);
                 System.IO.File.Copy(System.AppDomain.CurrentDomain.BaseDirectory + _SchoolDetail.DataBasePath, txtBackUp.Text, true);
 
                 MessageBox.Show("Back Up Saved Successfully");
