@@ -347,15 +347,15 @@ namespace Concept.UserForm
 			string sec = stopWatch.Elapsed.Seconds.ToStringE();
 			// Compares only the whole minutes of Elapsed with the exam length. The exam ends on
 			// the first tick where they are equal, e.g. at 30:00 for a 30-minute exam.
-			if (stopWatch.Elapsed.Minutes.ToInt() < Minutes.ToInt())
+			if ((int)stopWatch.Elapsed.TotalMinutes < Minutes.ToInt())
 			{
-				this.txtTesttimerMinute.Text = stopWatch.Elapsed.Minutes.ToStringE();
+				this.txtTesttimerMinute.Text = ((int)stopWatch.Elapsed.TotalMinutes).ToStringE();
 				if (sec.ToInt() < Interval)
 				{
 					this.txtTesttimerSecond.Text = sec;
 				}
 			}
-			else if (stopWatch.Elapsed.Minutes.ToInt() == Minutes.ToInt())
+			else if ((int)stopWatch.Elapsed.TotalMinutes == Minutes.ToInt())
 			{
 				this.Loaded -= frmExamScreen_Loaded;
 				this.timer.Stop();
