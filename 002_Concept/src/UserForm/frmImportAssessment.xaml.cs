@@ -182,7 +182,10 @@ namespace Concept.UserForm
             }
             ExcelFunction.ExcelConnectionAllSheetName(Path, 0);
 
-            OleDbDataReader dr = cmd.ExecuteReader();
+            using (OleDbConnection con = cmd.Connection)
+            using (cmd)
+            using (OleDbDataReader dr = cmd.ExecuteReader())
+            {
 
 
             ADO _Ado = new ADO();
@@ -241,6 +244,7 @@ namespace Concept.UserForm
                         }
                     }
                 }
+            }
             }
         }
         #endregion
