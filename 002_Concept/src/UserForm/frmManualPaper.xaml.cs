@@ -198,6 +198,8 @@ namespace Concept.UserForm
         {
             // Standard and subject come from the first row of the template data filled by the
             // page-load query, so that query must have answered before the paper can be generated.
+            if (LcvTemplateData == null || LcvTemplateData.Count == 0)
+                return;
             int StandardId = LcvTemplateData.GetItemAt(0).GetFieldValue("StandardId").ToInt();
             int SubjectId = LcvTemplateData.GetItemAt(0).GetFieldValue("SubjectId").ToInt();
 
@@ -333,7 +335,7 @@ namespace Concept.UserForm
 
                 bool chk = true;
                 string val = (dgQsList.SelectedItem).GetFieldValue("chk", false).ToString();
-                if (val == "0" || val == "false")
+                if (val == "0" || string.Equals(val, "false", StringComparison.OrdinalIgnoreCase))
                     chk = true;
                 else
                     chk = false;
@@ -354,7 +356,7 @@ namespace Concept.UserForm
 
                     bool chk = true;
                     string val = (dgQsList.SelectedItem).GetFieldValue("chk", false).ToString();
-                    if (val == "0" || val == "false")
+                    if (val == "0" || string.Equals(val, "false", StringComparison.OrdinalIgnoreCase))
                         chk = true;
                     else
                         chk = false;
@@ -458,8 +460,9 @@ namespace Concept.UserForm
                     }
                 });
 
-                // The same service object and list are reused for the template item query.
-                lst.Clear();
+                // A separate service object and list are used for the template item query.
+                lst = new List<EAL>();
+                ws = new Service();
                 lst.Add(new EAL("PageName", "GetTemplateITM"));
                 lst.Add(new EAL("TemplateId", SelectedTemplateId));
 
