@@ -261,9 +261,10 @@ namespace Concept.UserForm
                 QuestionMaster IsQuestionExist = ListOfQuestion.Where(w => w.MainQuestionNo == txtQuestion.Text).FirstOrDefault();
                 if (IsQuestionExist != null)
                 {
-                    // Only the question list is replaced on an existing group. Its mark, type and
-                    // TotalMarks stay as they were when the group was first added.
+                    // Only the question list and TotalMarks are updated on an existing group. Its
+                    // mark and type stay as they were when the group was first added.
                     IsQuestionExist.ListOfQuestion = new ListCollectionView(GetLisOfSelectedData());
+                    IsQuestionExist.TotalMarks = IsQuestionExist.IndivisualMark * IsQuestionExist.ListOfQuestion.Count;
                 }
                 else
                 {
@@ -288,6 +289,7 @@ namespace Concept.UserForm
                 if (IsQuestionExist != null)
                 {
                     IsQuestionExist.ListOfQuestion = new ListCollectionView(GetLisOfSelectedData());
+                    IsQuestionExist.TotalMarks = IsQuestionExist.IndivisualMark * IsQuestionExist.ListOfQuestion.Count;
                 }
                 else
                 {
@@ -317,7 +319,7 @@ namespace Concept.UserForm
             {
                 bool Result = true;
                 string oValue = (dgQsList.SelectedItem.GetFieldValue("chk", false)).ToString();
-                if (oValue == "0" || oValue == "false")
+                if (oValue == "0" || string.Equals(oValue, "false", StringComparison.OrdinalIgnoreCase))
                     Result = true;
                 else
                     Result = false;
@@ -335,7 +337,7 @@ namespace Concept.UserForm
                 {
                     bool Result = true;
                     string oValue = (dgQsList.SelectedItem.GetFieldValue("chk", false)).ToString();
-                    if (oValue == "0" || oValue == "false")
+                    if (oValue == "0" || string.Equals(oValue, "false", StringComparison.OrdinalIgnoreCase))
                         Result = true;
                     else
                         Result = false;
