@@ -276,7 +276,7 @@ namespace Concept.UserForm
             txtPaper.Document.Blocks.Clear();
             if (ListOfQuestion.Count > 0)
                 LoadDataFromSelected();
-            else
+            else if (OldLvc != null)
             {
                 List<object> Lvc = new List<object>();
                 foreach (object obj in OldLvc)
@@ -316,7 +316,7 @@ namespace Concept.UserForm
                 if ((e1.HasError == false))
                 {
                     // An empty result leaves OldLvc as it was. On first load it stays null, and a
-                    // later Generate would then throw while enumerating it.
+                    // later Generate then only clears the box.
                     if (e1.ResultFirstRow != null)
                     {
                         // If Result is not a ListCollectionView, OldLvc becomes null and the
