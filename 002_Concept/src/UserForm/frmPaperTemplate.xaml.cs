@@ -508,7 +508,7 @@ namespace Concept.UserForm
             if (CreatedTime == DateTime.MinValue) CreatedTime = DateTime.Now;
             _Lst1.AddRange(CollactSaveData());
 
-            if (_Lst1.Count == 0)
+            if (_Lst1.Count == 0 || !(dgGrid.ItemsSource as System.Collections.IEnumerable).Cast<MyDataObject>().Any(o => o.GetFieldValue("QTypeId", "0").ToInt() != 0))
             {
                 Microsoft.Windows.Controls.MessageBox.Show
                     ("Please Add At Least One Question Type.", "Warning"
