@@ -174,6 +174,7 @@ namespace Concept.UserForm
             ((System.Windows.Window)PlatForm).Title = "Practice Test";
             // Handlers are wired on Loaded, once the form is shown, not in the constructor.
             this.ChkTimer.Checked += new RoutedEventHandler(ChkTimer_Checked);
+            this.ChkTimer.Unchecked += new RoutedEventHandler(ChkTimer_Checked);
             btnNext.Click += new RoutedEventHandler(btnNext_Click);
             btnPrev.Click += new RoutedEventHandler(btnPrev_Click);
             btnA.Click += new RoutedEventHandler(btnA_Click);
@@ -236,6 +237,11 @@ namespace Concept.UserForm
                 if (ts.ToInt() == Interval + 5)
                 {
                     stopWatch.Stop();
+                    if (Items.CurrentPosition + 1 >= Items.Count)
+                    {
+                        timer.Stop();
+                        return;
+                    }
                     btnNext_Click(null, null);
                     // The timer restarts only while the box is still ticked.
                     if (ChkTimer.IsChecked.Value)
