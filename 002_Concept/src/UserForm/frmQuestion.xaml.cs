@@ -112,7 +112,10 @@ namespace Concept.UserForm
             // This loops over a snapshot of the answer blocks, so it never runs over the live
             // collection while blocks are being added to the paste area.
             foreach (Block paragraph in txtAns.Document.Blocks.ToList())
+            {
+                txtAns.Document.Blocks.Remove(paragraph);
                 txtContentArea.Document.Blocks.Add(paragraph);
+            }
         }
 
         private void btnCancelQes_Click(object sender, RoutedEventArgs e)
@@ -125,7 +128,10 @@ namespace Concept.UserForm
             // Same snapshot loop as for the answer box, taking the question blocks into the paste
             // area.
             foreach (Block paragraph in txtQues.Document.Blocks.ToList())
+            {
+                txtQues.Document.Blocks.Remove(paragraph);
                 txtContentArea.Document.Blocks.Add(paragraph);
+            }
         }
 
         private void btnAns_Click(object sender, RoutedEventArgs e)
