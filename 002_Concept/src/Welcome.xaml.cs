@@ -58,9 +58,9 @@ namespace Concept
                         Application.Current.Resources.Add("CompanyName", sel.SchoolName);
                         Application.Current.Resources.Add("CurrentCompany", sel);
 
-                        // "GUIDCMP" is added without a prior remove, so a second open in the same
-                        // run throws on the duplicate key.
-                        Application.Current.Resources.Add("GUIDCMP", Guid.NewGuid().ToString());
+                        // "GUIDCMP" is set through the indexer, so a second open in the same run
+                        // replaces the earlier value.
+                        Application.Current.Resources["GUIDCMP"] = Guid.NewGuid().ToString();
 
 
                         // Hiding this control is the only signal in this file that a workspace was
