@@ -164,7 +164,7 @@ namespace Concept
                                     if (lCollection == null && nDg.ItemsSource != null)
                                         lCollection = new ListCollectionView(
 
-                                                                              nDg.ItemsSource as List<object>);
+                                                                              nDg.ItemsSource as System.Collections.IList);
                                     if (lCollection == null)
                                         break;
                                     while (lCollection.Count != 0)
@@ -175,14 +175,16 @@ namespace Concept
                                         {
                                             if (lCollection.CanCancelEdit)
                                                 lCollection.CancelEdit();
-                                            else
+                                            else if (lCollection.IsAddingNew)
                                                 lCollection.CancelNew();
+                                            else
+                                                break;
                                         }
                                     }
                                     int MinimumRows = 10;
                                     if (nDg.MinRows.HasValue())
                                         MinimumRows = nDg.MinRows;
-                                    for (int r = 0; r < MinimumRows; r++)
+                                    for (int r = 0; r < MinimumRows && lCollection.CanAddNew; r++)
                                     {
                                         lCollection.AddNew();
                                         lCollection.CommitNew();
@@ -249,14 +251,16 @@ namespace Concept
                                         {
                                             if (lCollection.CanCancelEdit)
                                                 lCollection.CancelEdit();
-                                            else
+                                            else if (lCollection.IsAddingNew)
                                                 lCollection.CancelNew();
+                                            else
+                                                break;
                                         }
                                     }
                                     int MinimumRows = 10;
                                     if (nTdg.MinRows.HasValue())
                                         MinimumRows = nTdg.MinRows;
-                                    for (int r = 0; r < MinimumRows; r++)
+                                    for (int r = 0; r < MinimumRows && lCollection.CanAddNew; r++)
                                     {
                                         lCollection.AddNew();
                                         lCollection.CommitNew();
