@@ -98,10 +98,11 @@ namespace Concept
                             string tblName = ReaderDataSet.Name.ToString();
                             if (tblName != "")
                             {
-                                ReaderDataSet.Read(); 
+                                bool isEmpty = ReaderDataSet.IsEmptyElement;
+                                if (!isEmpty) ReaderDataSet.Read(); 
                                 if (Application.Current.Resources.Contains(tblName)) Application.Current.Resources.Remove(tblName);
-                                Application.Current.Resources.Add(tblName, ReaderDataSet.Value);
-                                ReaderDataSet.Read();
+                                Application.Current.Resources.Add(tblName, isEmpty ? "" : ReaderDataSet.Value);
+                                if (!isEmpty) ReaderDataSet.Read();
                             }
                         }
                     }
