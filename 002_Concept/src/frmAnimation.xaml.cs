@@ -193,12 +193,20 @@ namespace Concept
             WebClient wcd = new WebClient();
             wcd.DownloadProgressChanged += new DownloadProgressChangedEventHandler(Wcd_DownloadProgressChanged);
             wcd.DownloadFileCompleted += new System.ComponentModel.AsyncCompletedEventHandler(Wcd_DownloadFileCompleted);
-            wcd.DownloadFileAsync(new Uri(url), AppDomain.CurrentDomain.BaseDirectory + "/Video/" + SubjectCode.Replace("1529", "") + "/" + VideoPath);
+            string target = AppDomain.CurrentDomain.BaseDirectory + "/Video/" + SubjectCode.Replace("1529", "") + "/" + VideoPath;
+            wcd.DownloadFileAsync(new Uri(url), target, target);
         }
 
 
         private void Wcd_DownloadFileCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
         {
+            if (e.Error != null || e.Cancelled)
+            {
+                string target = e.UserState as string;
+                if (target != null && File.Exists(target)) File.Delete(target);
+                MessageBox.Show("Download failed" + (e.Error != null ? " - " + e.Error.Message : ""));
+                return;
+            }
             MessageBox.Show("Downloaded");
         }
 
@@ -218,6 +226,7 @@ namespace Concept
             // An empty FullPath means the search starts at the application base directory plus
             // _Path; recursive calls pass a folder so that a subfolder is searched.
             string searchRoot = FullPath.Trim() != "" ? FullPath : AppDomain.CurrentDomain.BaseDirectory + "/" + _Path;
+            if (!Directory.Exists(searchRoot)) return VideoPath;
             List<string> folders = Directory.GetDirectories(searchRoot).ToList();
             foreach (string folder in folders)
             {
