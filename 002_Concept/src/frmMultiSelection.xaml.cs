@@ -160,7 +160,7 @@ namespace Concept
         {
             MyDataObject row = this.dgGrid.SelectedItem as MyDataObject;
             if (row != null) row.SetFieldValue("chk", !Convert.ToBoolean(row.GetFieldValue("chk", false)));
-            bool bValue = Convert.ToBoolean(row.GetFieldValue("chk", "false"));
+            bool bValue = row != null && Convert.ToBoolean(row.GetFieldValue("chk", "false"));
             int SeqNo = 0;
             if (dgGrid.ItemsSource != null)
             {
@@ -359,7 +359,7 @@ namespace Concept
             }
             // Drops the trailing comma. If the only ticked values were blank, nothing was
             // appended, and the string is returned as it is.
-            if(bhasvalue)return ReturnString.Remove(ReturnString.Length-1);
+            if(bhasvalue && ReturnString.Length > 0)return ReturnString.Remove(ReturnString.Length-1);
             return ReturnString;
         }
 
@@ -394,7 +394,7 @@ namespace Concept
                     }
                 }
             }
-            if(bhasvalue)return ReturnString.Remove(ReturnString.Length-1);
+            if(bhasvalue && ReturnString.Length > 0)return ReturnString.Remove(ReturnString.Length-1);
             return ReturnString;
         }
       
