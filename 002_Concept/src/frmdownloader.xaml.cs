@@ -22,6 +22,8 @@ namespace Concept
         private string VideoPath = "";
         private string SubjectCode = "";
         private string MainUrl = "";
+        private string DownloadFolder = "";
+        private WebClient Client;
         #endregion
 
         #region [ Constractor ]
@@ -97,6 +99,8 @@ namespace Concept
             // Downloads to a "-downloading" name so a partial file never sits at the final path;
             // the completed handler moves it into place. WebClient raises its events on the
             // starting UI thread's context, so the handlers touch controls directly.
+            this.DownloadFolder = "";
+            this.Client = wcd;
             wcd.DownloadFileAsync(new Uri(MainUrl), System.AppDomain.CurrentDomain.BaseDirectory + VideoPath + "-downloading");
         }
         public void AddToDownloadImage(String _VideoPath, string _subjectCode)
@@ -131,6 +135,8 @@ namespace Concept
             WebClient wcd = new WebClient();
             wcd.DownloadProgressChanged += wcd_DownloadProgressChanged;
             wcd.DownloadFileCompleted += wcd_DownloadFileCompleted;
+            this.DownloadFolder = "/Photo/SchoolLogo/";
+            this.Client = wcd;
             wcd.DownloadFileAsync(new Uri(MainUrl), System.AppDomain.CurrentDomain.BaseDirectory + "/Photo/SchoolLogo/" + VideoPath + "-downloading");
         }
         public void AddToDownloadAssessment(String _VideoPath, string _subjectCode)
@@ -160,6 +166,8 @@ namespace Concept
             WebClient wcd = new WebClient();
             wcd.DownloadProgressChanged += wcd_DownloadProgressChanged;
             wcd.DownloadFileCompleted += wcd_DownloadFileCompleted;
+            this.DownloadFolder = "";
+            this.Client = wcd;
             wcd.DownloadFileAsync(new Uri(MainUrl), System.AppDomain.CurrentDomain.BaseDirectory + VideoPath + "-downloading");
         }
         #endregion
@@ -173,23 +181,23 @@ namespace Concept
         {
             // On failure the partial file is removed, so no half-downloaded file is left beside
             // the target.
-            if (e.Error != null)
+            if (e.Error != null || e.Cancelled)
             {
                 this.tbHeader.Text = "Download Not Completed !!";
                 this.txtMsg.Text = MainUrl;
                 this.btnStop.Content = "Close";
 
-                if (System.IO.File.Exists(System.AppDomain.CurrentDomain.BaseDirectory + VideoPath + "-downloading"))
-                    System.IO.File.Delete(System.AppDomain.CurrentDomain.BaseDirectory + VideoPath + "-downloading");
+                if (System.IO.File.Exists(System.AppDomain.CurrentDomain.BaseDirectory + DownloadFolder + VideoPath + "-downloading"))
+                    System.IO.File.Delete(System.AppDomain.CurrentDomain.BaseDirectory + DownloadFolder + VideoPath + "-downloading");
             }
             else
             {
-                if (System.IO.File.Exists(System.AppDomain.CurrentDomain.BaseDirectory + VideoPath + "-downloading"))
+                if (System.IO.File.Exists(System.AppDomain.CurrentDomain.BaseDirectory + DownloadFolder + VideoPath + "-downloading"))
                 {
                     // Copy followed by delete acts as a rename of the finished file to its final
                     // name.
-                    System.IO.File.Copy(System.AppDomain.CurrentDomain.BaseDirectory + VideoPath + "-downloading", System.AppDomain.CurrentDomain.BaseDirectory + VideoPath);
-                    System.IO.File.Delete(System.AppDomain.CurrentDomain.BaseDirectory + VideoPath + "-downloading");
+                    System.IO.File.Copy(System.AppDomain.CurrentDomain.BaseDirectory + DownloadFolder + VideoPath + "-downloading", System.AppDomain.CurrentDomain.BaseDirectory + DownloadFolder + VideoPath);
+                    System.IO.File.Delete(System.AppDomain.CurrentDomain.BaseDirectory + DownloadFolder + VideoPath + "-downloading");
                 }
                 this.DialogResult = true;
             }
@@ -205,6 +213,8 @@ namespace Concept
         {
             // Closes the host with a false result. The same button serves as Close after a failed
             // download.
+            if (this.Client != null)
+                this.Client.CancelAsync();
             this.PlatForm.DialogResult = false;
         }
         #endregion
