@@ -6,6 +6,7 @@ using System.Data;
 using System.IO;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Json;
+using System.Text.RegularExpressions;
 using Telerik.Windows.Zip;
 using SL_EAL;
 
@@ -50,6 +51,7 @@ namespace eDF_BAL
                         sData = sData.Replace("\\", "\\\\");
                         sData = sData.Replace("/", "\\/");
                         sData = sData.Replace("\"", "\\\"");
+                        sData = Regex.Replace(sData, @"[\x00-\x1F]", m => "\\u" + ((int)m.Value[0]).ToString("x4"));
                         colIndex++;
                         jsonString.Append("\"" + col.ColumnName + "\":\"" + sData + "\"");
                         if (colIndex != colsLength)
