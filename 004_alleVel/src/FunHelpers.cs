@@ -27,7 +27,7 @@ namespace alleVel
             {
                 string pattern1 = @"IsNull\(";
                 First = Regex.Replace(m1.Value, pattern1, "", RegexOptions.IgnoreCase);
-                First = First.Replace(",", "").Trim();
+                First = First.Substring(0, First.Length - 1).Trim();
             }
             // Every comma is stripped from the captured text, so a default value that itself
             // contains commas comes out joined together.
