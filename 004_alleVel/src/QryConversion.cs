@@ -236,7 +236,7 @@ namespace alleVel
             Query = Regex.Replace(Query, pattern, ", '", RegexOptions.IgnoreCase);
             pattern = @"SUBSTRING\(";
             Query = Regex.Replace(Query, pattern, "SUBSTR(", RegexOptions.IgnoreCase);
-            pattern = @"dbo\.";
+            pattern = @"\[?dbo\]?\.";
             // Applied after the INSERT rewrite, which already removed the "[dbo]." there.
             Query = Regex.Replace(Query, pattern, "", RegexOptions.IgnoreCase);
             pattern = @"Top\s+[0-9]+";
