@@ -560,6 +560,8 @@ namespace alleVel
                     return Ds; 
                 }
 
+                if (ObjE != null && ObjE.Count == 1) return SQLHelper.SqlHelper.ExecuteDataset(ConnectionString, CommandType.Text, Qry, new SqlParameter("@" + ObjE[0].ColumnName, ObjE[0].ColumnData));
+
                 return SQLHelper.SqlHelper.ExecuteDataset(ConnectionString, CommandType.Text, Qry);
             }
             catch (Exception ex)
@@ -585,6 +587,8 @@ namespace alleVel
                     Qry = DefineQueryForDataSet(null, Table);
                 }
 
+
+                if (ObjE != null && ObjE.Count == 1) return SQLHelper.SqlHelper.ExecuteReader(ConnectionString, CommandType.Text, Qry, new SqlParameter("@" + ObjE[0].ColumnName, ObjE[0].ColumnData));
 
                 return SQLHelper.SqlHelper.ExecuteReader(ConnectionString, CommandType.Text, Qry);
             }
@@ -832,13 +836,14 @@ namespace alleVel
             if (IsLiteDatabase)
             { 
                 SQLiteDataReader Dr = null;
+                SQLiteConnection Conn = null;
 
                 try
                 {
                     StringBuilder Qry = new StringBuilder(ObjE.UniqueKeyConditions);
                     Qry.Append(" and " + ObjE.ColumnName.ToString().Trim() + " = @" + ObjE.ColumnName.ToString().Trim() + "");
 
-                    SQLiteConnection Conn = new SQLiteConnection(ConnectionString);
+                    Conn = new SQLiteConnection(ConnectionString);
 
                     if (ObjE.ExtraPara == null) ObjE.ExtraPara = new List<EAL>();
 
@@ -876,6 +881,7 @@ namespace alleVel
                         if (!Dr.IsClosed) Dr.Close();
                         Dr.Dispose();
                     }
+                    if (Conn != null) Conn.Dispose();
                 } 
             }
             else
