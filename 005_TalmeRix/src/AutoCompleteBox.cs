@@ -212,6 +212,12 @@ namespace TalmeRix
             counter = 0;
         }
 
+        protected override void OnPropertyChanged(DependencyPropertyChangedEventArgs e)
+        {
+            if (e.Property == ItemsSourceProperty) counter = 0;
+            base.OnPropertyChanged(e);
+        }
+
         private void AutoCompleteBox_KeyUp(object sender, KeyEventArgs e)
         {
             if (e.Key == Key.Down)

@@ -48,7 +48,14 @@ namespace System.Windows.Controls
             get { return Text; }
         }
 
-        public IEnumerable ItemsSource { get; set; }
+        public static readonly DependencyProperty ItemsSourceProperty =
+            DependencyProperty.Register("ItemsSource", typeof(IEnumerable), typeof(AutoCompleteBox));
+
+        public IEnumerable ItemsSource
+        {
+            get { return (IEnumerable)GetValue(ItemsSourceProperty); }
+            set { SetValue(ItemsSourceProperty, value); }
+        }
         public string ValueMemberPath { get; set; }
         public bool IsDropDownOpen { get; set; }
         public bool IsTextCompletionEnabled { get; set; }
