@@ -74,6 +74,12 @@ namespace TalmeRix.ComponentModel
           OnCollectionRemove( item );
       }
     }
+    protected override void OnClear()
+    {
+      foreach ( T item in InnerList )
+        RemoveEvent( item );
+      base.OnClear();
+    }
     /// <summary>
     /// Clear all objects in the collection
     /// </summary>
