@@ -43,21 +43,23 @@ namespace TalmeRix
 
                 button.Content = img;
                 button.Style = Application.Current.Resources["TransparentButton"] as Style;
-
-                // The file check runs only when a new button is built; a reused button keeps the
-                // icon chosen for its earlier row.
-                var PPath = GetVideoPath("Video", SelfDataObject.GetFieldValue(dataItem, "VideoPath", "").ToString(),"");
-                if (File.Exists(PPath))
-                    img.Source = new BitmapImage(new Uri(Environment.CurrentDirectory + "/play.png"));
-                else
-                    img.Source = new BitmapImage(new Uri(Environment.CurrentDirectory + "/MemoReceive.png"));
             }
+
+            // The file check runs on every call, so a reused button shows the icon for its
+            // current row.
+            Image icon = button.Content as Image;
+            var PPath = GetVideoPath("Video", SelfDataObject.GetFieldValue(dataItem, "VideoPath", "").ToString(),"");
+            if (File.Exists(PPath))
+                icon.Source = new BitmapImage(new Uri(Environment.CurrentDirectory + "/play.png"));
+            else
+                icon.Source = new BitmapImage(new Uri(Environment.CurrentDirectory + "/MemoReceive.png"));
 
             // CommandParameter carries the row's item so click handlers can read it from the
             // sender button.
             button.CommandParameter = dataItem;
-            // Handlers are added on every call, reused buttons included, so a recycled cell raises
-            // ButtonClick once per time it was prepared.
+            // The handler is removed before being added, so a recycled cell raises ButtonClick
+            // once per click.
+            button.Click -= new RoutedEventHandler(button_Click);
             button.Click += new RoutedEventHandler(button_Click);
 
             return button;
@@ -125,6 +127,7 @@ namespace TalmeRix
             }
 
             button.CommandParameter = dataItem;
+            button.Click -= new RoutedEventHandler(button1_Click);
             button.Click += new RoutedEventHandler(button1_Click);
 
             return button;
