@@ -308,11 +308,11 @@ namespace TalmeRix
 
                         if (this.ItemsSource != null) {
 
-                            foreach (object item in this.ItemsSource) {
+                            foreach (object item in this.Items) {
                                 if (item != null) {
                                     if (CurrentColumn != null && CurrentColumn.ClipboardContentBinding != null) {
                                         string Path = ( CurrentColumn.ClipboardContentBinding as System.Windows.Data.Binding ).Path.Path;
-                                        // The first matching row in ItemsSource order wins, so
+                                        // The first matching row in display order wins, so
                                         // repeated letters do not cycle through duplicate matches.
                                         if (SelfDataObject.GetFieldValue(item, Path,"").ToString().ToLower().StartsWith(SearchText.ToLower())) {
                                             this.SelectedIndex = Index;
@@ -323,9 +323,9 @@ namespace TalmeRix
                                             Found = true;
                                             break;
                                         }
-                                        Index++;
                                     }
                                 }
+                                Index++;
                             }
                         }
                         // When nothing matches, the text is cleared, so the next key starts a
@@ -423,10 +423,9 @@ namespace TalmeRix
                             break;
                         case "cl_qty":
                         case "clqty":
-                            // A negative quantity is red and zero is green. Positive rows keep
-                            // their existing foreground, which under recycling may be a colour set
-                            // for an earlier item.
-                            if ( Comman.ToFloat(Value) < 0 ) { e.Row.Foreground = Brushes.Red; } else if ( Comman.ToFloat(Value) == 0 ) e.Row.Foreground = Brushes.Green;
+                            // A negative quantity is red and zero is green. Positive rows return
+                            // to the default foreground.
+                            if ( Comman.ToFloat(Value) < 0 ) { e.Row.Foreground = Brushes.Red; } else if ( Comman.ToFloat(Value) == 0 ) e.Row.Foreground = Brushes.Green; else e.Row.ClearValue(DataGridRow.ForegroundProperty);
                             break;
                     }
                 }
@@ -451,11 +450,10 @@ namespace TalmeRix
             this.Columns.Add(nw);
         }
         /// <summary>
-        /// IsOnReport is accepted, but this overload always passes false, so the column is never
-        /// added to ListOfColumn.
+        /// IsOnReport decides whether the column is added to ListOfColumn.
         /// </summary>
         public void AddColumnsPara(string ColumnName, string ColumnHeader,bool IsOnReport) {
-            AddColumnsPara(ColumnName, ColumnHeader, 100, EntityDataType.String, BindingMode.OneWay, HorizontalAlignment.Left, false, "",false);
+            AddColumnsPara(ColumnName, ColumnHeader, 100, EntityDataType.String, BindingMode.OneWay, HorizontalAlignment.Left, false, "",IsOnReport);
         }
         public void AddColumnsPara(string ColumnName, string ColumnHeader) {
             AddColumnsPara(ColumnName, ColumnHeader, 100, EntityDataType.String, BindingMode.OneWay, HorizontalAlignment.Left, false,"");
@@ -476,7 +474,7 @@ namespace TalmeRix
             AddColumnsPara(ColumnName, ColumnHeader, 100, DataType, BindingMode.OneWay,HorizontalAlignment.Left, false,"");
         }
         public void AddColumnsPara(string ColumnName, string ColumnHeader, EntityDataType DataType,bool IsOnReport) {
-            AddColumnsPara(ColumnName, ColumnHeader, 100, DataType, BindingMode.OneWay, HorizontalAlignment.Left,false, "",false);
+            AddColumnsPara(ColumnName, ColumnHeader, 100, DataType, BindingMode.OneWay, HorizontalAlignment.Left,false, "",IsOnReport);
         }
         public void AddColumnsPara(string ColumnName, string ColumnHeader, double ColumnWidth, EntityDataType DataType) {
             AddColumnsPara(ColumnName, ColumnHeader, ColumnWidth, DataType, BindingMode.OneWay,HorizontalAlignment.Left,false, "" );
@@ -579,9 +577,9 @@ namespace TalmeRix
                 this.Dispatcher.BeginInvoke(new Action(() => {
                     try {
                         ListCollectionView SLV = this.ItemsSource as ListCollectionView;
-                        // Assumes ItemsSource is a ListCollectionView. Any exception here is
-                        // swallowed.
-                        SLV.CommitEdit();
+                        // The view is committed only when ItemsSource is a ListCollectionView. Any
+                        // exception here is swallowed.
+                        if (SLV != null) SLV.CommitEdit();
                         DataGridCellEditEndedEventArgs dge = new DataGridCellEditEndedEventArgs();
                         dge.Column = e.Column;
                         if (CellEditEnded != null) CellEditEnded(this, dge);
@@ -640,6 +638,7 @@ namespace TalmeRix
                             }
                             if (SLV.CanRemove) {
                                 MessageBoxResult result = Microsoft.Windows.Controls.MessageBox.Show("Do You Want to Delete Current Row. Once It Deleted,can't Retrive back?", "Warning?", MessageBoxButton.YesNo,MessageBoxImage.Question,MessageBoxResult.Yes);
+                                e.Handled = true;
                                 if ((result == MessageBoxResult.Yes)) {
                                     if (SLV != null) {
 
