@@ -142,7 +142,7 @@ namespace TalmeRix
                         // Day only, completed with DisplayDate's month and year: "2", "2/" or "2."
                         // all become "02/MM/yyyy" (for example 02/03/2024), passing through the
                         // padding step below.
-                        if (val.Length <= 3) /// only day enter 2/ 
+                        if (val.Length <= 3 && !val.TrimEnd('/').Contains("/")) /// only day enter 2/ 
                         {                            
                             if (val.Contains("/"))
                             {
@@ -155,7 +155,7 @@ namespace TalmeRix
                         }
                         else if (val.Length <= 6) /// only day & month enter 2/10 
                         {
-                            if (val.Contains("/"))
+                            if (val.Contains("/") && val.TrimEnd('/').Split('/').Length < 3)
                             {
                                 string[] vals = val.Split('/');
                                 int mm = DisplayDate.Month;
@@ -199,7 +199,7 @@ namespace TalmeRix
 
                     // Only an exact dd/MM/yyyy date is accepted. On failure the typed text stays
                     // and SelectedDate does not change.
-                    if (DateTime.TryParseExact(val, "dd/MM/yyyy", System.Globalization.CultureInfo.CurrentCulture, System.Globalization.DateTimeStyles.None, out m))
+                    if (DateTime.TryParseExact(val, "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out m))
                     {
                         (sender as TextBox).Text = val;
                         this.Text = val;
