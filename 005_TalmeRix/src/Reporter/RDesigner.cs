@@ -101,7 +101,7 @@ namespace TalmeRix.Reporter
 
                 // Now iterate for Sub Grid
                 ListCollectionView SubData = SubDataGrid as ListCollectionView;
-                int i = 1;
+                int i = 0;
                 if (SubData != null)
                 {
                     foreach (Object oo in SubData)
@@ -119,8 +119,8 @@ namespace TalmeRix.Reporter
 
 
                         // Rows beyond the page size are dropped.
-                        if (i == dataToDisplay) break;
                         i++;
+                        if (i == dataToDisplay) break;
                         // End Valuding for Every Row.....                    
                     }
                 }
@@ -518,8 +518,14 @@ namespace TalmeRix.Reporter
                 File.WriteAllText(DefaultDrive + "\\Concept.txt", xamlCode, Encoding.UTF8);
                 if (!IsSafeCommandValue(DefaultDrive) || !IsSafeCommandValue(PORT)) throw new Exception("Invalid printer port or drive");
                 // The filled text goes through a file in DefaultDrive and is copied to the port
-                // with cmd's type.
-                Process.Start("cmd", "/C type " + DefaultDrive + "\\Concept.txt >" + PORT);
+                // with cmd's type, once per copy.
+                for (int copy = 0; copy < Math.Max(1, NumberOfCopy); copy++)
+                {
+                    Process TypeToPort = Process.Start("cmd", "/C type " + DefaultDrive + "\\Concept.txt >" + PORT);
+                    // Each copy but the last is waited for, so the copies reach the port in turn
+                    // and a single copy does not hold up the screen.
+                    if (copy < NumberOfCopy - 1) TypeToPort.WaitForExit();
+                }
             }
             catch (Exception e)
             {
@@ -598,7 +604,13 @@ namespace TalmeRix.Reporter
                                 
                 File.WriteAllText(DefaultDrive + "\\Concept.txt", xamlCode, Encoding.UTF8);
                 if (!IsSafeCommandValue(DefaultDrive) || !IsSafeCommandValue(PORT)) throw new Exception("Invalid printer port or drive");
-                Process.Start("cmd", "/C type " + DefaultDrive + "\\Concept.txt >" + PORT);
+                for (int copy = 0; copy < Math.Max(1, NumberOfCopy); copy++)
+                {
+                    Process TypeToPort = Process.Start("cmd", "/C type " + DefaultDrive + "\\Concept.txt >" + PORT);
+                    // Each copy but the last is waited for, so the copies reach the port in turn
+                    // and a single copy does not hold up the screen.
+                    if (copy < NumberOfCopy - 1) TypeToPort.WaitForExit();
+                }
             }
             catch (Exception e)
             {
