@@ -186,10 +186,12 @@ namespace TalmeRix
         public void AddNewLine()
         {
             var sValue = this.FallbackValue;
-            // Needs at least two characters of text, otherwise Substring throws. A newline is
-            // appended only when the text does not already end in CR LF.
-            var sNewLine = sValue.Substring(sValue.Length - 2);
-            if (sNewLine != "\r\n")
+            // The whole-document text always ends with the last paragraph's break, so that break
+            // is set aside first. A newline is appended only when the remaining text is not empty
+            // and does not already end in CR LF.
+            if (sValue.EndsWith("\r\n"))
+                sValue = sValue.Substring(0, sValue.Length - 2);
+            if (sValue.Length > 0 && !sValue.EndsWith("\r\n"))
             {
                 this.AppendText(Environment.NewLine);
             }
