@@ -21,12 +21,17 @@ namespace TalmeRix
             obj.SetValue(DocumentXamlProperty, value);
         }
 
+        // True while a document edit is being written back to the property.
+        private static bool isUpdatingSource;
+
         // Using a DependencyProperty as the backing store for DocumentXaml.  This enables animation, styling, binding, etc...
         public static readonly DependencyProperty DocumentXamlProperty = DependencyProperty.RegisterAttached("DocumentXaml", typeof(string), typeof(RichTextBoxHelper), new FrameworkPropertyMetadata
         {
             BindsTwoWayByDefault = true,
             PropertyChangedCallback = new PropertyChangedCallback((obj, e) =>
             {
+                if (isUpdatingSource)
+                    return;
                 // Throws if the property is attached to any other element type.
                 RichTextBox richTextBox = (RichTextBox)obj;
 
@@ -48,12 +53,20 @@ namespace TalmeRix
                     {
                         // Handlers on replaced documents stay attached, so only the current
                         // document writes back. Writing a changed string raises this callback
-                        // again and reloads the document.
+                        // again, which leaves the current document in place.
                         if (richTextBox.Document == doc)
                         {
                             MemoryStream buffer = new MemoryStream();
                             range.Save(buffer, DataFormats.Rtf);
-                            SetDocumentXaml(richTextBox, Encoding.UTF8.GetString(buffer.ToArray()));
+                            isUpdatingSource = true;
+                            try
+                            {
+                                SetDocumentXaml(richTextBox, Encoding.UTF8.GetString(buffer.ToArray()));
+                            }
+                            finally
+                            {
+                                isUpdatingSource = false;
+                            }
                         }
                     };
                 }
