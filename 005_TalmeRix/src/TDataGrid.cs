@@ -396,7 +396,7 @@ namespace TalmeRix
 					if (listCollectionView != null)
 					{
 						listCollectionView.AddNew();
-						listCollectionView.Refresh();
+						listCollectionView.CommitNew();
 						this.SelectedIndex = base.Items.TotalItemCount - 1;
 						base.CurrentColumn = base.Columns[0];
 					}
@@ -473,7 +473,7 @@ namespace TalmeRix
 					bool flag = false;
 					if (base.ItemsSource != null)
 					{
-						foreach (object current in (base.ItemsSource as IEnumerable))
+						foreach (object current in base.Items)
 						{
 							if (current != null)
 							{

@@ -59,7 +59,7 @@ namespace Telerik.Windows.Data
     }
 
     /// <summary>The rows a grid shows, in its order.</summary>
-    public class DataItemCollection
+    public class DataItemCollection : System.Collections.IEnumerable
     {
         private readonly System.Windows.Controls.ItemCollection Items;
 
@@ -87,6 +87,11 @@ namespace Telerik.Windows.Data
         public int IndexOf(object item)
         {
             return Items.IndexOf(item);
+        }
+
+        public System.Collections.IEnumerator GetEnumerator()
+        {
+            return ((System.Collections.IEnumerable)Items).GetEnumerator();
         }
     }
 
