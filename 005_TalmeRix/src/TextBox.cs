@@ -480,7 +480,7 @@ namespace TalmeRix
                                 {
                                     // This is a plain substring match, so a column name that is
                                     // part of a longer name also triggers the formula.
-                                    if (SelfDataObject.GetFieldValue(UFOItems[i], "PreEquation", "").ToString().Contains(this.ColumnName))
+                                    if (this.ColumnName != null && SelfDataObject.GetFieldValue(UFOItems[i], "PreEquation", "").ToString().Contains(this.ColumnName))
                                     {
 
                                         List<TextBox> AllBoxes = ParentCon.GetChildrenByType<TextBox>();
@@ -494,8 +494,8 @@ namespace TalmeRix
                                         {
                                             string ColumnName = PreEqua.Substring(PreEqua.IndexOf("#") + 1, PreEqua.IndexOf("@") - PreEqua.IndexOf("#") - 1);
                                             // Names match case-insensitively; a box whose
-                                            // ColumnName is null throws on ToLower.
-                                            TextBox ColumnValue = AllBoxes.Where(tt => tt.ColumnName.ToLower() == ColumnName.ToLower()).FirstOrDefault ();
+                                            // ColumnName is null is skipped.
+                                            TextBox ColumnValue = AllBoxes.Where(tt => tt.ColumnName != null && tt.ColumnName.ToLower() == ColumnName.ToLower()).FirstOrDefault ();
                                             string GetColumnvalue = "0";
                                             if (ColumnValue != null)
                                             {
@@ -504,7 +504,7 @@ namespace TalmeRix
                                             }
                                             PreEqua = PreEqua.Replace("#" + ColumnName + "@", GetColumnvalue);
                                         }
-                                        TextBox TextColumnName = AllBoxes.Where(tt => tt.ColumnName.ToLower() == SelfDataObject.GetFieldValue(UFOItems[i], "FieldName").ToString().ToLower()).FirstOrDefault ();
+                                        TextBox TextColumnName = AllBoxes.Where(tt => tt.ColumnName != null && tt.ColumnName.ToLower() == SelfDataObject.GetFieldValue(UFOItems[i], "FieldName").ToString().ToLower()).FirstOrDefault ();
 
 
                                          if (TextColumnName != null)
