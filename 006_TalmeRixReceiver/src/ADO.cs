@@ -134,10 +134,7 @@ namespace TalmeRix.Receiver
             }
             ObjW.HasError = false;
             if (ObjB == null)
-            {
-                DataSet Ds = ObjW.Result as DataSet;
-                ObjW.Result = Ds;
-            }
+                ObjW.Result = ToDataSet(ObjW.Result as localhostservices.DataSetData);
             ObjW.DataObject = MyDataService.DataSetData.FromDataSet(ObjW.Result as System.Data.DataSet);
             IEnumerable Dview = MyDataService.DynamicDataBuilder.GetDataList(ObjW.DataObject);
             ListCollectionView View = System.Windows.Data.CollectionViewSource.GetDefaultView(Dview) as ListCollectionView;
@@ -176,65 +173,70 @@ namespace TalmeRix.Receiver
             }
             ObjW.HasError = false;
             if (ObjB == null)
-            {
-                DataSet Ds = new DataSet();
-                localhostservices.DataSetData Dt = ObjW.Result as localhostservices.DataSetData;
-                if (!Dt.DataXML.ToLower().Contains("newdataset"))
-                {
-                    MemoryStream Memoryfile = new MemoryStream(Convert.FromBase64String(Dt.DataXML));
-                    ZipInputStream zipinputContext = new ZipInputStream(Memoryfile);
-                    StreamReader sr = new StreamReader(zipinputContext, System.Text.Encoding.UTF8);
-                    zipinputContext.BaseStream.Position = 0;
-                    Dt.DataXML = sr.ReadToEnd();
-                    sr.Dispose();
-                }
-                DataTable table = new DataTable();
-                int TCount = Dt.Tables[0].Columns.Count();
-                for (int i = 0; i < TCount; i++)
-                {
-                    localhostservices.DataColumnInfo Col = Dt.Tables[0].Columns[i];
-                    System.Type ColType = typeof(string);
-                    switch (Col.DataTypeName)
-                    {
-                        case "System.String":
-                            ColType = typeof(string);
-                            break;
-                        case "System.Int32":
-                            ColType = typeof(Int32);
-                            break;
-                        case "System.Double":
-                            ColType = typeof(Decimal);
-                            break;
-                        case "System.Decimal":
-                            ColType = typeof(Decimal);
-                            break;
-                        case "System.Float":
-                            ColType = typeof(float);
-                            break;
-                        case "System.DateTime":
-                            ColType = typeof(DateTime);
-                            break;
-                        case "System.Boolean":
-                            ColType = typeof(Boolean);
-                            break;
-                        default:
-                            ColType = typeof(string);
-                            break;
-                    }
-                    table.Columns.Add(Col.ColumnName, ColType);
-                }
-                table.TableName = "Table";
-                Ds.Tables.Add(table);
-                System.IO.StringReader sReder = null;
-                XmlTextReader xreader = null;
-                sReder = new System.IO.StringReader(Dt.DataXML);
-                xreader = new XmlTextReader(sReder);
-                xreader.XmlResolver = null;
-                Ds.Tables[0].ReadXml(xreader);
-                ObjW.Result = Ds;
-            }
+                ObjW.Result = ToDataSet(ObjW.Result as localhostservices.DataSetData);
             ObjW.Result = (ObjW.Result as System.Data.DataSet).GetXml();
             return ObjW;
+        }
+        /// <summary>
+        /// Reads the data centre's answer (its XML, compressed unless it is plain "NewDataSet" XML,
+        /// and its column types) into a DataSet.
+        /// </summary>
+        internal static DataSet ToDataSet(localhostservices.DataSetData Dt)
+        {
+            DataSet Ds = new DataSet();
+            if (!Dt.DataXML.ToLower().Contains("newdataset"))
+            {
+                MemoryStream Memoryfile = new MemoryStream(Convert.FromBase64String(Dt.DataXML));
+                ZipInputStream zipinputContext = new ZipInputStream(Memoryfile);
+                StreamReader sr = new StreamReader(zipinputContext, System.Text.Encoding.UTF8);
+                zipinputContext.BaseStream.Position = 0;
+                Dt.DataXML = sr.ReadToEnd();
+                sr.Dispose();
+            }
+            DataTable table = new DataTable();
+            int TCount = Dt.Tables[0].Columns.Count();
+            for (int i = 0; i < TCount; i++)
+            {
+                localhostservices.DataColumnInfo Col = Dt.Tables[0].Columns[i];
+                System.Type ColType = typeof(string);
+                switch (Col.DataTypeName)
+                {
+                    case "System.String":
+                        ColType = typeof(string);
+                        break;
+                    case "System.Int32":
+                        ColType = typeof(Int32);
+                        break;
+                    case "System.Double":
+                        ColType = typeof(Decimal);
+                        break;
+                    case "System.Decimal":
+                        ColType = typeof(Decimal);
+                        break;
+                    case "System.Float":
+                        ColType = typeof(float);
+                        break;
+                    case "System.DateTime":
+                        ColType = typeof(DateTime);
+                        break;
+                    case "System.Boolean":
+                        ColType = typeof(Boolean);
+                        break;
+                    default:
+                        ColType = typeof(string);
+                        break;
+                }
+                table.Columns.Add(Col.ColumnName, ColType);
+            }
+            table.TableName = "Table";
+            Ds.Tables.Add(table);
+            System.IO.StringReader sReder = null;
+            XmlTextReader xreader = null;
+            sReder = new System.IO.StringReader(Dt.DataXML);
+            xreader = new XmlTextReader(sReder);
+            xreader.XmlResolver = null;
+            Ds.Tables[0].ReadXml(xreader);
+            return Ds;
         }
         protected virtual void Dispose(bool disposing)
         {
