@@ -290,8 +290,8 @@ namespace EpicReporter
 
                     // "companycenter" has already right-aligned every line in the branch above.
                     // Here only the company name is recentred and enlarged. Its right padding is
-                    // set to 1.6 whatever the logo side. TopHeight drops to 0.1 so Line1 starts
-                    // directly under it.
+                    // set to 1.6 whatever the logo side. TopHeight drops to 0.1 so the right-aligned
+                    // lines start at the top, beside the centred name.
                     if (TextAlign.ToLower() == "companycenter")
                     {
                         CompanyName.Style.TextAlign = HorizontalAlign.Center;
@@ -384,9 +384,9 @@ namespace EpicReporter
                 if (pnltitle != null)
                 {
                     // The panel is placed relative to the final address-block height. With
-                    // TopHeight 0.9 it sits at 0.2in. With TopHeight below 0.7, the Y value is
-                    // negative.
-                    pnltitle.Location = GetLocation(0, TopHeight - 0.7);
+                    // TopHeight 0.9 it sits at 0.2in. With TopHeight below 0.7, it sits at the
+                    // top.
+                    pnltitle.Location = GetLocation(0, Math.Max(0, TopHeight - 0.7));
 
                     var ReportTitle = pnltitle.Items["txtReportTitle"] as Telerik.Reporting.TextBox;
                     if (ReportTitle != null)
