@@ -87,7 +87,7 @@ namespace EpicReporter
 
                 DataSet ds = new eBAL().ExcuteDataSet(entSQLPara, entDbQuery);
                 ComTab.DataSource = FillDataSource = ds;
-                DataRow Dr = ds.Tables[0].Rows[0];
+                DataRow Dr = ds.Tables[0].Rows.Count > 0 ? ds.Tables[0].Rows[0] : null;
                 MyDataObject = DataSource = Dr;
                 DetailSection det = Items["detail"] as DetailSection;
                 det.Items.Add(ComTab);
