@@ -137,9 +137,9 @@ namespace QuaveVo
 
         public static DataSet GetInvNo(this DataSet Ds, string InvColumName, string AllInvColumnName)
         {
-            // Here the target column is AllInvColumnName itself, so the blank rows copy that value
-            // onto itself.
-            return GetInvNo(Ds, InvColumName, AllInvColumnName, AllInvColumnName);
+            // Here the target column is InvColumName itself, so the blank rows are filled from
+            // AllInvColumnName.
+            return GetInvNo(Ds, InvColumName, AllInvColumnName, InvColumName);
         }
 
         /// <summary>
