@@ -1163,7 +1163,7 @@ LEFT OUTER JOIN SubjectMaster ON PaperMaster.SubjectId = SubjectMaster.SubjectId
                     if (MemberId == Id) Fa.Add(Id);
                     else
                     {
-                        Id = Extensions.ToInt(ds.Tables[0].Rows[k]["Ref"]);
+                        Id = Extensions.ToInt(ds.Tables[0].Rows[k]["ContactId"]);
                         Fa.Add(Id);
                         Fa.AddRange(GetSibling(Id));
                     }
