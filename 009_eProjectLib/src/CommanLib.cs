@@ -41,6 +41,7 @@ namespace eProjectLib
             IsolatedStorageFile savefile = IsolatedStorageFile.GetUserStoreForDomain();
             IsolatedStorageFileStream savestream = savefile.CreateFile("foo.txt");
             savestream.Write(contents, 0, contents.Length);
+            savestream.Position = 0;
             return savestream;
         }
 
