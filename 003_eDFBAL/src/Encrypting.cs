@@ -36,6 +36,7 @@ namespace eProjectLib
             StreamWriter writer = new StreamWriter(gzipOS);
             writer.Write(serialized);
             writer.Flush();
+            writer.Dispose();
             string sCipher = Convert.ToBase64String(CipherStream.ToArray())+"..rar";
             return sCipher;
         }
