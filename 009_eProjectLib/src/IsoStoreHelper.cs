@@ -30,8 +30,8 @@ namespace eProjectLib
                 new IsolatedStorageFileStream(filename, System.IO.FileMode.Create, IsoStore))
             {
                 DataContractSerializer settingsDCS =
-                new DataContractSerializer(typeof(List<object>));
-                settingsDCS.WriteObject(isoStream, dataList[0]);
+                new DataContractSerializer(typeof(List<T>));
+                settingsDCS.WriteObject(isoStream, dataList.Cast<T>().ToList());
                 isoStream.Close();
             }
         }
