@@ -1387,11 +1387,11 @@ namespace eProjectLib
                     // range comparison below works on whole dates.
                     DateTime Dt = DateTime.Parse(DateTime.Now.ToShortDateString());
                     // Example with a year from 2024-04-01 to 2025-03-31: today 2024-10-05 is
-                    // returned as is. Today 2025-06-10 shares Fyrtodt's year, so 2025-03-31 is
+                    // returned as is. Today 2025-06-10 lies after Fyrtodt, so 2025-03-31 is
                     // returned. Today 2023-12-01 gives Fyrfrdt, 2024-04-01.
                     if (Dt >= ResourceEntity.Fyrfrdt && Dt <= ResourceEntity.Fyrtodt)
                         return Dt;
-                    else if (Dt.Year == ResourceEntity.Fyrtodt.Year)
+                    else if (Dt > ResourceEntity.Fyrtodt)
                         return ResourceEntity.Fyrtodt;
                     else
                         return ResourceEntity.Fyrfrdt;
