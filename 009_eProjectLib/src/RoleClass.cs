@@ -39,9 +39,9 @@ namespace eProjectLib
 					allowInner.Add("IsEnable", Convert.ToBoolean(SelfDataObject.GetFieldValue(di, "IsEnable").ToString())); 
 
                     // The first row for a page name wins and later duplicates are skipped. Keys
-                    // are stored as given, but IsEnableOnRole looks them up lower-cased, so only
-                    // lower-case PageName values are found.
-                    if (!PageSet.ContainsKey(SelfDataObject.GetFieldValue(di, "PageName", "").ToString())) PageSet.Add(SelfDataObject.GetFieldValue(di, "PageName", "").ToString(), allowInner);
+                    // are stored lower-cased, matching how IsEnableOnRole looks them up.
+                    string pageKey = SelfDataObject.GetFieldValue(di, "PageName", "").ToString().ToLower();
+                    if (!PageSet.ContainsKey(pageKey)) PageSet.Add(pageKey, allowInner);
                 }
             }
         }
