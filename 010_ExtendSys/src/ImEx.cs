@@ -52,7 +52,7 @@ namespace ExtendSys
                     StreamWriter w = new StreamWriter(zipStream);
                    
                     w.Write(System.Convert.ToString(work.Result));
-                    w.Flush();
+                    w.Close();
 
                     // The compressed bytes are stored as Base64 text so they can sit in the XML
                     // DataX field; Import reverses this before unzipping.
