@@ -111,7 +111,7 @@ namespace MyControls
             // The row template is cut from the shortened string, from three characters before
             // where the first "$#" stood up to the end marker. The final Replace looks for exactly
             // this text.
-            string strHeaderContent = strDataFile.Substring(intRepoetNameEndIndex - 3, intHeaderStartIndex - intRepoetNameEndIndex);
+            string strHeaderContent = strDataFile.Substring(intRepoetNameEndIndex - 3, intHeaderStartIndex - intRepoetNameEndIndex + 3);
             string strFooterContent = strDataFile.Substring(intHeaderEndIndex + 2);
             strDataFile = strDataFile.Replace("@#" + strHeaderEndIndex + "$#", "");
             int intRecordStartIndex = SL_EAL.Extensions.ToInt(strReportNameStartIndex);
@@ -196,7 +196,7 @@ namespace MyControls
                 StrRSum = StrRSum + StrR + "\r";
             }
             // When end is below start no row is built, the string is empty and Remove throws.
-            StrRSum = StrRSum.Remove(StrRSum.Length - 2);
+            StrRSum = StrRSum.Remove(StrRSum.Length - 1);
             if (FirstRec != null)
             {
                 // Totals cover every item in the list, not just the rows written. "##.#0" always
