@@ -25,7 +25,7 @@ namespace MyControls.Converter
         }
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            // Null input parses as an empty string, which fails TryParse and yields "".
+            // Null input parses as an empty string, which fails TryParse and yields DateTime.MinValue.
             string theDateStr = "";
             if (value.IsNotNull())
                 theDateStr = value.ToString();
@@ -33,11 +33,10 @@ namespace MyControls.Converter
             DateTime temp;
             if (DateTime.TryParse(theDateStr, out temp))
             {
-                // Returns text, not a DateTime, so the source receives a string with any time part
-                // dropped.
-                return temp.ToShortDateString();
+                // Returns the parsed DateTime for the source property.
+                return temp;
             }
-            else return "";
+            else return DateTime.MinValue;
         }
     }
 }
