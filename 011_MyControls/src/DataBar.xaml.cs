@@ -289,9 +289,9 @@ namespace MyControls
             else
             {
                 if (Query.ToLower().Contains("where"))
-                    Query = Query + " and " + FieldName + " >= '" + StartDate + "' and " + FieldName + " <= '" + DEndDate.AddDays(1).ToString("yyyy-MM-dd")+"' ";
+                    Query = Query + " and " + FieldName + " >= '" + StartDate + "' and " + FieldName + " < '" + DEndDate.AddDays(1).ToString("yyyy-MM-dd")+"' ";
                 else
-                    Query = Query + " where " + FieldName + " >= '" + StartDate + "' and " + FieldName + " <= '" + DEndDate.AddDays(1).ToString("yyyy-MM-dd") + "' ";                    
+                    Query = Query + " where " + FieldName + " >= '" + StartDate + "' and " + FieldName + " < '" + DEndDate.AddDays(1).ToString("yyyy-MM-dd") + "' ";                    
             }
 
             // Ordering is always appended last, so the query passed in must not already end with
