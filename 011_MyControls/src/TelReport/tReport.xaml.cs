@@ -39,8 +39,8 @@ namespace MyControls.TelReport
             get
             {
                 // Takes the "Copies" entry from the operation parameters. If there is no such
-                // entry, FirstOrDefault gives null and reading ColumnData throws.
-                string cp = rptOperationPara.Where(ab => ab.ColumnName == "Copies").FirstOrDefault().ColumnData.ToStringE();
+                // entry, the text is empty.
+                string cp = rptOperationPara.Where(ab => ab.ColumnName == "Copies").FirstOrDefault()?.ColumnData.ToStringE() ?? "";
                 // Matching ignores case and surrounding spaces. Positive results print copies 1
                 // through N. Negative results print only that single copy. For example, -2 prints
                 // the second copy and nothing else.
@@ -503,9 +503,9 @@ namespace MyControls.TelReport
                     if (NumberOfCopy == 4)
                     {
                         Telerik.Reporting.ReportBook textReport2 = new Telerik.Reporting.ReportBook();
-                        // This looks up "FourCopy", while Export looks up "FourthCopy". Each path
-                        // passes whichever entry it finds, or null, to GenerateReport.
-                        EAL FourthCopy = rptOperationPara.Where(rp1 => rp1.ColumnName == "FourCopy").FirstOrDefault();
+                        // This looks up "FourthCopy", as Export does, and passes the entry it
+                        // finds, or null, to GenerateReport.
+                        EAL FourthCopy = rptOperationPara.Where(rp1 => rp1.ColumnName == "FourthCopy").FirstOrDefault();
                         textReport2.Reports.Add(rp.GenerateReport(ReportName, _Query, rptOperationPara, rptReportSetupPara, rptSqlQueryPara, rptExtraPara, rptColumnList, FourthCopy));
                         Telerik.Reporting.InstanceReportSource irs2 = new Telerik.Reporting.InstanceReportSource();
                         irs2.ReportDocument = (IReportDocument)textReport2;
