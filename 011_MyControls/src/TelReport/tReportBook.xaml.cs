@@ -116,7 +116,7 @@ namespace MyControls.TelReport
                 }
                 else
                 {
-                    IReportDocument reportObj = (IReportDocument)Activator.CreateInstance(objReport);
+                    IReportDocument reportObj = objReport == null ? null : (IReportDocument)Activator.CreateInstance(objReport);
                     if (reportObj != null)
                     {
                         // set the report parameters
@@ -248,25 +248,30 @@ namespace MyControls.TelReport
                 // the name points to, when it is beside the program.
                 Type rl = (new MyReport.rptLoader()).GetType();
                 Type objReport = System.Type.GetType(_FullReportName);
-                reportObj = (Telerik.Reporting.IReportDocument)Activator.CreateInstance(objReport);
-                if (reportObj != null)
+                foreach (string Ref in _Ref)
                 {
-                    // set the report parameters
-                    reportObj.Reports.ToList()[0].ReportParameters["OP"].Value = Encrypting.EncryptObject(rptOperationPara.ToList());
-                    reportObj.Reports.ToList()[0].ReportParameters["rptHeader"].Value = Encrypting.EncryptObject(rptReportSetupPara);
-                    reportObj.Reports.ToList()[0].ReportParameters["ColumnList"].Value = Encrypting.EncryptObject(rptColumnList);
-                    reportObj.Reports.ToList()[0].ReportParameters["SQLPara"].Value = Encrypting.EncryptObject(rptSqlQueryPara);
-                    reportObj.Reports.ToList()[0].ReportParameters["Extra"].Value = Encrypting.EncryptObject(rptExtraPara);
-                    reportObj.Reports.ToList()[0].ReportParameters["Query"].Value = Encrypting.EncryptObject(_Query);
+                    reportObj = objReport == null ? null : (Telerik.Reporting.IReportDocument)Activator.CreateInstance(objReport);
+                    if (reportObj != null)
+                    {
+                        // set the report parameters
+                        reportObj.Reports.ToList()[0].ReportParameters["OP"].Value = Encrypting.EncryptObject(rptOperationPara.ToList());
+                        reportObj.Reports.ToList()[0].ReportParameters["rptHeader"].Value = Encrypting.EncryptObject(rptReportSetupPara);
+                        reportObj.Reports.ToList()[0].ReportParameters["ColumnList"].Value = Encrypting.EncryptObject(rptColumnList);
+                        reportObj.Reports.ToList()[0].ReportParameters["SQLPara"].Value = Encrypting.EncryptObject(rptSqlQueryPara);
+                        reportObj.Reports.ToList()[0].ReportParameters["Extra"].Value = Encrypting.EncryptObject(rptExtraPara);
+                        reportObj.Reports.ToList()[0].ReportParameters["Query"].Value = Encrypting.EncryptObject(_Query);
 
+                        EpicReporter.Report nR = reportObj as EpicReporter.Report;
+                        nR.RefChanged = new EAL("Ref", Ref);
+                    }
+
+                    rBook.Reports.Add(reportObj as Telerik.Reporting.Report);
                 }
-
-                rBook.Reports.Add(reportObj as Telerik.Reporting.Report);
             }
 
-            // On the .trdx path, reportObj holds the result for the last reference, so it is null
-            // only when _Ref is empty or that last call returned null. On the other path it is
-            // null when the type could not be created.
+            // On both paths reportObj holds the result for the last reference, so it is null when
+            // _Ref is empty; on the .trdx path also when that last call returned null, on the
+            // other when the type could not be created.
             if (reportObj == null)
             {
                 MessageBox.Show("Report Not Found");
