@@ -172,7 +172,7 @@ namespace MyControls
                     style = "Advance";   
                     break;
                 default:
-                    style = "DeafultButton";   
+                    style = "DefaultButton";   
                     break;
 
             }
