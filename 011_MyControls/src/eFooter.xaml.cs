@@ -144,6 +144,11 @@ namespace MyControls
         }
         private void DefineEvents()
         {
+            btnCSV.MouseLeftButtonDown -= new MouseButtonEventHandler(btnCSV_MouseLeftButtonDown);
+            btnPrint.MouseLeftButtonDown -= new MouseButtonEventHandler(btnPrint_MouseLeftButtonDown);
+            btnPriview.MouseLeftButtonDown -= new MouseButtonEventHandler(btnPriview_MouseLeftButtonDown);
+            this.Unloaded -= new RoutedEventHandler(eFooter_Unloaded);
+            btnDotPrint.MouseLeftButtonUp -= new MouseButtonEventHandler(btnDotPrint_MouseLeftButtonUp);
             btnCSV.MouseLeftButtonDown += new MouseButtonEventHandler(btnCSV_MouseLeftButtonDown);
             btnPrint.MouseLeftButtonDown += new MouseButtonEventHandler(btnPrint_MouseLeftButtonDown);
             btnPriview.MouseLeftButtonDown += new MouseButtonEventHandler(btnPriview_MouseLeftButtonDown);
