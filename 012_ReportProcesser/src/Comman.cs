@@ -258,9 +258,10 @@ namespace ReportProcesser
                     }
 
 
-                    // The logo is rescaled to the final text block height at twice that width and
-                    // stretched, e.g. three lines give _lpos 0.9 and a 1.8 × 0.9 inch logo.
-                    pcReportHeaderLogo.Size = Comman.GetSize(_lpos * 2, _lpos);
+                    // The logo is rescaled to the final text block height at twice that width, at
+                    // most 1.4 inch wide, and stretched, e.g. three lines give _lpos 0.9 and a
+                    // 1.4 × 0.9 inch logo.
+                    pcReportHeaderLogo.Size = Comman.GetSize(Math.Min(_lpos * 2, 1.4), _lpos);
                     
                     pcReportHeaderLogo.Sizing = ImageSizeMode.Stretch;
                     // Adds 0.1 inch below the last line.
@@ -287,13 +288,13 @@ namespace ReportProcesser
 
                 float DHH = 0f;
                 // Only the first panel whose DocumentMapText is not "default" is moved just below
-                // the default panel. Note that it is positioned using the raw Height.Value of the
-                // panel.
+                // the default panel. Note that it is positioned using the default panel's height
+                // converted to inches.
                 foreach (Panel pnl in _PH.Items.Find(typeof(Panel), false))
                 {
                     if (Convert.ToString(pnl.DocumentMapText).Trim().ToLower() != "default")
                     {
-                        pnl.Location = GetLocation        (pnl.Location.X.Value,      Pn.Height.Value);
+                        pnl.Location = GetLocation        (pnl.Location.X.Value,      Pn.Height.ToMm() / 25.4);
                         DHH = pnl.Height.ToMm();
                         break;
                     }
