@@ -121,7 +121,8 @@ namespace ReportProcesser
 
                 try
                 {
-                    // If the result has no Vch_id, the value from FillValue is kept.
+                    // If the result has no Vch_id, "0" (no voucher) is used, so a previous report's
+                    // id does not carry over.
                     ExtraPara.Vch_id = SelfDataObject.GetFieldValue(WC.ResultFirstRow, "Vch_id", 0).ToString();
                 }
                 catch (Exception)
@@ -572,14 +573,15 @@ namespace ReportProcesser
                         // margins plus report header, page header and page footer.
                         float totPageHeaderFooter = Comman.ToMm(report.PageSettings.Margins.Top) + Comman.ToMm(_ReportHeader.Height) + Comman.ToMm(_PageHeader.Height) + Comman.ToMm(_PageFooter.Height) + Comman.ToMm(report.PageSettings.Margins.Bottom);
                         float FooterHeight = totPageHeaderFooter + tbHeight;
-                        float ShowHeight = Comman.ToMm(report.PageSettings.PaperSize.Height) - FooterHeight;
+                        float PaperHeight = report.PageSettings.Landscape ? Comman.ToMm(report.PageSettings.PaperSize.Width) : Comman.ToMm(report.PageSettings.PaperSize.Height);
+                        float ShowHeight = PaperHeight - FooterHeight;
 
                         if (ShowHeight < 0)
                         {
                             // When the table overflows the page, ShowHeight is recomputed for a
                             // following page without the page header and less two rows. It stays 2
                             // pages unless that is still negative, then 3.
-                            ShowHeight = Comman.ToMm(report.PageSettings.PaperSize.Height) - (totPageHeaderFooter - Comman.ToMm(_PageHeader.Height)) + ShowHeight - Comman.ToMm(ResTable.Body.Rows[0].Height) * 2;
+                            ShowHeight = PaperHeight - (totPageHeaderFooter - Comman.ToMm(_PageHeader.Height)) + ShowHeight - Comman.ToMm(ResTable.Body.Rows[0].Height) * 2;
                             PageCount = 2;
                             if (ShowHeight < 0)
                                 PageCount = 3;
