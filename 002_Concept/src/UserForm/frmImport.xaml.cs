@@ -154,11 +154,13 @@ namespace Concept.UserForm
             ExcelFunction.ExcelConnectionAllSheetName(Path, 0);
 
 
-            OleDbDataReader OleDbDr = OleDbCom.ExecuteReader();
             ADO _Ado = new ADO();
             int NullCount = 0;
             // Stays false when no row has a chapter code, so an empty sheet also reports "error".
             bool IsSuccess = false;
+            using (OleDbConnection OleDbCon = OleDbCom.Connection)
+            using (OleDbCom)
+            using (OleDbDataReader OleDbDr = OleDbCom.ExecuteReader())
             while (OleDbDr.Read()) // The First Column Useful For Which Conatian The Chapter Code
             {
                 string ChapterCode16 = ExcelFunction.GetValueFromReader(OleDbDr, 0);//--chPter code
