@@ -122,7 +122,7 @@ namespace Concept
                 if (SelectedRow != null) FileName = SelectedRow.GetFieldValue("VideoPath", "").ToString();
                 // Removes any leftover decrypted copy before a new one is written, so a stale
                 // animation from an earlier topic is never loaded if decryption below fails.
-                if (File.Exists(Environment.SystemDirectory + "/bllhost.dll")) File.Delete(Environment.SystemDirectory + "/bllhost.dll");
+                if (File.Exists(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "bllhost.dll"))) File.Delete(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "bllhost.dll"));
                 AesBase64Wrapper _aesWrap = new AesBase64Wrapper(EncryptionKey);
                 // The lookup walks every subfolder under the Video directory; if no file matches,
                 // it returns the bare FileName, so File.Exists then tests a path relative to the
@@ -143,7 +143,7 @@ namespace Concept
 
                 // Every animation is decrypted to this one fixed path, so only one decrypted movie
                 // exists at a time, and the close handler deletes it.
-                string fileSave = Environment.SystemDirectory + "/bllhost.dll";
+                string fileSave = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "bllhost.dll");
                 File.WriteAllBytes(fileSave, DecData);
                 File.SetAttributes(fileSave, FileAttributes.Hidden);
                 File.SetAttributes(fileSave, FileAttributes.Encrypted);
@@ -293,7 +293,7 @@ namespace Concept
             }
 
 
-            if (File.Exists(Environment.SystemDirectory + "/bllhost.dll")) File.Delete(Environment.SystemDirectory + "/bllhost.dll");
+            if (File.Exists(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "bllhost.dll"))) File.Delete(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "bllhost.dll"));
             DialogResult = true;
         }
 
