@@ -260,9 +260,9 @@ namespace Concept.Modal
                                 Application.Current.Resources.Remove("CurrentCompany");
                             Application.Current.Resources.Add("CompanyName", Cmp.SchoolName);
                             Application.Current.Resources.Add("CurrentCompany", Cmp);
-                            // "GUIDCMP" is added without first removing it, unlike the two keys
-                            // above; Add throws if the key is already present.
-                            Application.Current.Resources.Add("GUIDCMP", Guid.NewGuid().ToString());
+                            // "GUIDCMP" is set through the indexer, so an earlier value is
+                            // replaced.
+                            Application.Current.Resources["GUIDCMP"] = Guid.NewGuid().ToString();
                             TalmeRix.Receiver.ADO adoo = new TalmeRix.Receiver.ADO();
                             // The window is hidden rather than closed, and the next window is
                             // shown after it.
@@ -287,7 +287,7 @@ namespace Concept.Modal
                             Application.Current.Resources.Remove("CurrentCompany");
                         Application.Current.Resources.Add("CompanyName", Cmp.SchoolName);
                         Application.Current.Resources.Add("CurrentCompany", Cmp);
-                        Application.Current.Resources.Add("GUIDCMP", Guid.NewGuid().ToString());
+                        Application.Current.Resources["GUIDCMP"] = Guid.NewGuid().ToString();
                         TalmeRix.Receiver.ADO adoo = new TalmeRix.Receiver.ADO();
                         this.Visibility = System.Windows.Visibility.Collapsed;
                         // Automatic start opens Home, while a clicked entry opens MasterWindow.
