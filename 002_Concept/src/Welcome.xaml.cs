@@ -87,9 +87,10 @@ namespace Concept
                 newSchool.Index = 0;
                 newSchool.IsLoginReq = false;
 
-                // File name is "E0" + SchoolNo + name without spaces + ".db"; for "Green Valley"
-                // this is "E01GreenValley.db".
-                var connName = "E0" + newSchool.SchoolNo + newSchool.SchoolName.Replace(" ", "").Trim() + ".db";
+                // File name is "E0" + SchoolNo + name without spaces and characters not allowed in
+                // file names + ".db"; for "Green Valley" this is "E01GreenValley.db".
+                string safeName = string.Concat(newSchool.SchoolName.Replace(" ", "").Trim().Split(System.IO.Path.GetInvalidFileNameChars()));
+                var connName = "E0" + newSchool.SchoolNo + safeName + ".db";
 
                 int i = 1;
 
@@ -97,7 +98,7 @@ namespace Concept
                 // "E021GreenValley.db", until a free name turns up.
                 while (System.IO.File.Exists(AppDomain.CurrentDomain.BaseDirectory + "Data/" + connName))
                 {
-                    connName = "E0" + i.ToString() + newSchool.SchoolNo + newSchool.SchoolName.Replace(" ", "").Trim() + ".db";
+                    connName = "E0" + i.ToString() + newSchool.SchoolNo + safeName + ".db";
                     i++;
                 }
 
