@@ -1157,7 +1157,7 @@ namespace TalmeRix
 
 		public void AddColumnsPara(string ColumnName, string ColumnHeader, bool IsOnReport)
 		{
-			this.AddColumnsPara(ColumnName, ColumnHeader, 100.0, EntityDataType.Custom, BindingMode.OneWay, HorizontalAlignment.Left, false, "", false, 0, "English", false);
+			this.AddColumnsPara(ColumnName, ColumnHeader, 100.0, EntityDataType.Custom, BindingMode.OneWay, HorizontalAlignment.Left, false, "", IsOnReport, 0, "English", false);
 		}
 
 		public void AddColumnsPara(string ColumnName, string ColumnHeader)
@@ -1192,7 +1192,7 @@ namespace TalmeRix
 
 		public void AddColumnsPara(string ColumnName, string ColumnHeader, EntityDataType DataType, bool IsOnReport)
 		{
-			this.AddColumnsPara(ColumnName, ColumnHeader, 100.0, DataType, BindingMode.OneWay, HorizontalAlignment.Left, false, "", false, 0, "English", false);
+			this.AddColumnsPara(ColumnName, ColumnHeader, 100.0, DataType, BindingMode.OneWay, HorizontalAlignment.Left, false, "", IsOnReport, 0, "English", false);
 		}
 
 		public void AddColumnsPara(string ColumnName, string ColumnHeader, double ColumnWidth, EntityDataType DataType)
