@@ -217,11 +217,7 @@ namespace TalmeRix.Receiver
                     o.HasError = false;
                     o.Result = Result;
                     if (Resource.IsOnlineServer)
-                    {
-                         DataSet set1 = new DataSet();
-                        set1 = Result as DataSet;
-                        o.Result = set1;
-                    }
+                        o.Result = ADO.ToDataSet(Result as localhostservices.DataSetData);
                     o.DataObject = DataSetData.FromDataSet(o.Result as DataSet);
                     try
                     {
