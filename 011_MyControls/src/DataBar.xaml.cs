@@ -251,8 +251,7 @@ namespace MyControls
         {
             InitializeComponent();
             // Click handlers are attached on Loaded, so clicks made before the control loads do
-            // nothing; a control loaded more than once attaches them again and would refresh more
-            // than once per click.
+            // nothing; a control loaded more than once does not attach them twice.
             this.Loaded += new RoutedEventHandler(DataBar_Loaded);
             SetHyParaMeters();
             ResetAllHyLinks();
@@ -347,6 +346,13 @@ namespace MyControls
 
         void DataBar_Loaded(object sender, RoutedEventArgs e)
         {
+            btnGo.Click -= new RoutedEventHandler(btnGo_Click);
+            hyAE.Click -= new RoutedEventHandler(hy_Click);
+            hyALL.Click -= new RoutedEventHandler(hy_Click);
+            hyFJ.Click -= new RoutedEventHandler(hy_Click);
+            hyKO.Click -= new RoutedEventHandler(hy_Click);
+            hyPT.Click -= new RoutedEventHandler(hy_Click);
+            hyUZ.Click -= new RoutedEventHandler(hy_Click);
             btnGo.Click += new RoutedEventHandler(btnGo_Click);
                         
             hyAE.Click += new RoutedEventHandler(hy_Click);
