@@ -32,6 +32,7 @@ namespace Concept.Tests
             Assert.Equal(new[] { "Name", "Marks" }, Row.Select(e => e.ColumnName));
             Assert.Equal(DBNull.Value, Row[1].ColumnData);
             Assert.Equal(2, CallDb.ExecuteMultipleRows(Conn, "select * from Student").Length);
+            Assert.Equal(2, CallDb.ExecuteMultipleRows(Conn, "select * from [dbo].[Student]").Length);
             DataSet Ds = CallDb.ExecuteDataSet(Conn, "select SUBSTRING(Name, 1, 2) as Short from Student order by Id");
             Assert.Equal("As", Ds.Tables[0].Rows[0]["Short"]);
             Conn.Dispose();
