@@ -100,7 +100,7 @@ namespace Telerik.Reporting.Drawing
             get { return _X; }
         }
 
-        internal Unit Y
+        public Unit Y
         {
             get { return _Y; }
         }

@@ -92,5 +92,26 @@ namespace Concept.Tests
                 Assert.Equal(Telerik.Reporting.Drawing.BorderType.Double, ((TextBox)Tab.Items["txtFinalTotal" + Column]).Style.BorderStyle.Top);
             }
         }
+
+        /// <summary>
+        /// A "Blank Header" page header: the default panel takes the height asked for, in
+        /// millimetres, and the report's own panel is moved just below it.
+        /// </summary>
+        [Fact]
+        public void BlankHeaderMovesTheReportsPanelBelowTheHeightAskedFor()
+        {
+            Telerik.Reporting.Report Rpt = new Telerik.Reporting.Report { Width = Telerik.Reporting.Drawing.Unit.Mm(190) };
+            PageHeaderSection Header = new PageHeaderSection();
+            Panel Default = new Panel { DocumentMapText = "default" };
+            Panel Title = new Panel { DocumentMapText = "title", Height = Telerik.Reporting.Drawing.Unit.Mm(10) };
+            Header.Items.AddRange(new ReportItemBase[] { Default, Title });
+            Rpt.Items.Add(Header);
+            List<EAL> Operation = new List<EAL> { new EAL("PrintHeader", "Blank Header"), new EAL("ReportHeaderSize", "25.4") };
+
+            ReportProcesser.Comman.LoadDefaultPageHeader(Default, Header, Operation, new List<EAL>());
+
+            Assert.Equal(25.4f, ReportProcesser.Comman.ToMm(Title.Location.Y), 3);
+            Assert.Equal(35.4f, ReportProcesser.Comman.ToMm(Header.Height), 3);
+        }
     }
 }
