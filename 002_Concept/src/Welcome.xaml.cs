@@ -58,9 +58,9 @@ namespace Concept
                         Application.Current.Resources.Add("CompanyName", sel.SchoolName);
                         Application.Current.Resources.Add("CurrentCompany", sel);
 
-                        // "GUIDCMP" is added without a prior remove, so a second open in the same
-                        // run throws on the duplicate key.
-                        Application.Current.Resources.Add("GUIDCMP", Guid.NewGuid().ToString());
+                        // "GUIDCMP" is set through the indexer, so a second open in the same run
+                        // replaces the earlier value.
+                        Application.Current.Resources["GUIDCMP"] = Guid.NewGuid().ToString();
 
 
                         // Hiding this control is the only signal in this file that a workspace was
@@ -87,9 +87,10 @@ namespace Concept
                 newSchool.Index = 0;
                 newSchool.IsLoginReq = false;
 
-                // File name is "E0" + SchoolNo + name without spaces + ".db"; for "Green Valley"
-                // this is "E01GreenValley.db".
-                var connName = "E0" + newSchool.SchoolNo + newSchool.SchoolName.Replace(" ", "").Trim() + ".db";
+                // File name is "E0" + SchoolNo + name without spaces and characters not allowed in
+                // file names + ".db"; for "Green Valley" this is "E01GreenValley.db".
+                string safeName = string.Concat(newSchool.SchoolName.Replace(" ", "").Trim().Split(System.IO.Path.GetInvalidFileNameChars()));
+                var connName = "E0" + newSchool.SchoolNo + safeName + ".db";
 
                 int i = 1;
 
@@ -97,7 +98,7 @@ namespace Concept
                 // "E021GreenValley.db", until a free name turns up.
                 while (System.IO.File.Exists(AppDomain.CurrentDomain.BaseDirectory + "Data/" + connName))
                 {
-                    connName = "E0" + i.ToString() + newSchool.SchoolNo + newSchool.SchoolName.Replace(" ", "").Trim() + ".db";
+                    connName = "E0" + i.ToString() + newSchool.SchoolNo + safeName + ".db";
                     i++;
                 }
 

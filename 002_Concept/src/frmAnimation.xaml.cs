@@ -122,7 +122,7 @@ namespace Concept
                 if (SelectedRow != null) FileName = SelectedRow.GetFieldValue("VideoPath", "").ToString();
                 // Removes any leftover decrypted copy before a new one is written, so a stale
                 // animation from an earlier topic is never loaded if decryption below fails.
-                if (File.Exists(Environment.SystemDirectory + "/bllhost.dll")) File.Delete(Environment.SystemDirectory + "/bllhost.dll");
+                if (File.Exists(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "bllhost.dll"))) File.Delete(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "bllhost.dll"));
                 AesBase64Wrapper _aesWrap = new AesBase64Wrapper(EncryptionKey);
                 // The lookup walks every subfolder under the Video directory; if no file matches,
                 // it returns the bare FileName, so File.Exists then tests a path relative to the
@@ -143,7 +143,7 @@ namespace Concept
 
                 // Every animation is decrypted to this one fixed path, so only one decrypted movie
                 // exists at a time, and the close handler deletes it.
-                string fileSave = Environment.SystemDirectory + "/bllhost.dll";
+                string fileSave = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "bllhost.dll");
                 File.WriteAllBytes(fileSave, DecData);
                 File.SetAttributes(fileSave, FileAttributes.Hidden);
                 File.SetAttributes(fileSave, FileAttributes.Encrypted);
@@ -193,12 +193,20 @@ namespace Concept
             WebClient wcd = new WebClient();
             wcd.DownloadProgressChanged += new DownloadProgressChangedEventHandler(Wcd_DownloadProgressChanged);
             wcd.DownloadFileCompleted += new System.ComponentModel.AsyncCompletedEventHandler(Wcd_DownloadFileCompleted);
-            wcd.DownloadFileAsync(new Uri(url), AppDomain.CurrentDomain.BaseDirectory + "/Video/" + SubjectCode.Replace("1529", "") + "/" + VideoPath);
+            string target = AppDomain.CurrentDomain.BaseDirectory + "/Video/" + SubjectCode.Replace("1529", "") + "/" + VideoPath;
+            wcd.DownloadFileAsync(new Uri(url), target, target);
         }
 
 
         private void Wcd_DownloadFileCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
         {
+            if (e.Error != null || e.Cancelled)
+            {
+                string target = e.UserState as string;
+                if (target != null && File.Exists(target)) File.Delete(target);
+                MessageBox.Show("Download failed" + (e.Error != null ? " - " + e.Error.Message : ""));
+                return;
+            }
             MessageBox.Show("Downloaded");
         }
 
@@ -218,6 +226,7 @@ namespace Concept
             // An empty FullPath means the search starts at the application base directory plus
             // _Path; recursive calls pass a folder so that a subfolder is searched.
             string searchRoot = FullPath.Trim() != "" ? FullPath : AppDomain.CurrentDomain.BaseDirectory + "/" + _Path;
+            if (!Directory.Exists(searchRoot)) return VideoPath;
             List<string> folders = Directory.GetDirectories(searchRoot).ToList();
             foreach (string folder in folders)
             {
@@ -284,7 +293,7 @@ namespace Concept
             }
 
 
-            if (File.Exists(Environment.SystemDirectory + "/bllhost.dll")) File.Delete(Environment.SystemDirectory + "/bllhost.dll");
+            if (File.Exists(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "bllhost.dll"))) File.Delete(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "bllhost.dll"));
             DialogResult = true;
         }
 

@@ -396,7 +396,7 @@ namespace TalmeRix
 					if (listCollectionView != null)
 					{
 						listCollectionView.AddNew();
-						listCollectionView.Refresh();
+						listCollectionView.CommitNew();
 						this.SelectedIndex = base.Items.TotalItemCount - 1;
 						base.CurrentColumn = base.Columns[0];
 					}
@@ -473,7 +473,7 @@ namespace TalmeRix
 					bool flag = false;
 					if (base.ItemsSource != null)
 					{
-						foreach (object current in (base.ItemsSource as IEnumerable))
+						foreach (object current in base.Items)
 						{
 							if (current != null)
 							{
@@ -1157,7 +1157,7 @@ namespace TalmeRix
 
 		public void AddColumnsPara(string ColumnName, string ColumnHeader, bool IsOnReport)
 		{
-			this.AddColumnsPara(ColumnName, ColumnHeader, 100.0, EntityDataType.Custom, BindingMode.OneWay, HorizontalAlignment.Left, false, "", false, 0, "English", false);
+			this.AddColumnsPara(ColumnName, ColumnHeader, 100.0, EntityDataType.Custom, BindingMode.OneWay, HorizontalAlignment.Left, false, "", IsOnReport, 0, "English", false);
 		}
 
 		public void AddColumnsPara(string ColumnName, string ColumnHeader)
@@ -1192,7 +1192,7 @@ namespace TalmeRix
 
 		public void AddColumnsPara(string ColumnName, string ColumnHeader, EntityDataType DataType, bool IsOnReport)
 		{
-			this.AddColumnsPara(ColumnName, ColumnHeader, 100.0, DataType, BindingMode.OneWay, HorizontalAlignment.Left, false, "", false, 0, "English", false);
+			this.AddColumnsPara(ColumnName, ColumnHeader, 100.0, DataType, BindingMode.OneWay, HorizontalAlignment.Left, false, "", IsOnReport, 0, "English", false);
 		}
 
 		public void AddColumnsPara(string ColumnName, string ColumnHeader, double ColumnWidth, EntityDataType DataType)

@@ -108,11 +108,10 @@ namespace Concept.Modal
                     }
                     catch (Exception ex)
                     {
-                        // Errors are passed back through Result with Cancel set, so the completion
-                        // handler shows the message under its Cancelled branch instead of through
+                        // Errors are rethrown so the completion handler shows the message through
                         // Error.
                         ee.Result = ex.Message;
-                        ee.Cancel = true;
+                        throw;
                     }
                 };
                 ucLoading.LoadHeader = "Indexing";
@@ -157,15 +156,16 @@ namespace Concept.Modal
                 Sch.Index = 0;
                 Sch.IsLoginReq = false;
 
-                // Name is "E0" + SchoolNo + the school name with spaces removed, e.g. "My School"
-                // gives "E01MySchool.db".
-                string fileName = "E0" + Sch.SchoolNo + Sch.SchoolName.Replace(" ", "").Trim() + ".db";
+                // Name is "E0" + SchoolNo + the school name with spaces and characters not allowed
+                // in file names removed, e.g. "My School" gives "E01MySchool.db".
+                string safeName = string.Concat(Sch.SchoolName.Replace(" ", "").Trim().Split(System.IO.Path.GetInvalidFileNameChars()));
+                string fileName = "E0" + Sch.SchoolNo + safeName + ".db";
                 int keys = 1;
                 // On a clash a counter goes after "E0", so the next tries are "E011MySchool.db",
                 // then "E021MySchool.db", until no file with that name exists in Data.
                 while (System.IO.File.Exists(System.AppDomain.CurrentDomain.BaseDirectory + "Data/" + fileName))
                 {
-                    fileName = "E0" +keys.ToString()+ Sch.SchoolNo + Sch.SchoolName.Replace(" ", "").Trim() + ".db";
+                    fileName = "E0" +keys.ToString()+ Sch.SchoolNo + safeName + ".db";
                     keys++;
                 }
 
@@ -260,9 +260,9 @@ namespace Concept.Modal
                                 Application.Current.Resources.Remove("CurrentCompany");
                             Application.Current.Resources.Add("CompanyName", Cmp.SchoolName);
                             Application.Current.Resources.Add("CurrentCompany", Cmp);
-                            // "GUIDCMP" is added without first removing it, unlike the two keys
-                            // above; Add throws if the key is already present.
-                            Application.Current.Resources.Add("GUIDCMP", Guid.NewGuid().ToString());
+                            // "GUIDCMP" is set through the indexer, so an earlier value is
+                            // replaced.
+                            Application.Current.Resources["GUIDCMP"] = Guid.NewGuid().ToString();
                             TalmeRix.Receiver.ADO adoo = new TalmeRix.Receiver.ADO();
                             // The window is hidden rather than closed, and the next window is
                             // shown after it.
@@ -287,7 +287,7 @@ namespace Concept.Modal
                             Application.Current.Resources.Remove("CurrentCompany");
                         Application.Current.Resources.Add("CompanyName", Cmp.SchoolName);
                         Application.Current.Resources.Add("CurrentCompany", Cmp);
-                        Application.Current.Resources.Add("GUIDCMP", Guid.NewGuid().ToString());
+                        Application.Current.Resources["GUIDCMP"] = Guid.NewGuid().ToString();
                         TalmeRix.Receiver.ADO adoo = new TalmeRix.Receiver.ADO();
                         this.Visibility = System.Windows.Visibility.Collapsed;
                         // Automatic start opens Home, while a clicked entry opens MasterWindow.
