@@ -205,18 +205,18 @@ namespace TalmeRix
 				return this.SetFoucsToNewRow();
 			}
 			// Starts at 1 so the current column itself is never chosen again.
-			int num = 1;
-			while (base.Columns[base.CurrentColumn.DisplayIndex + num].IsReadOnly)
+			int offset = 1;
+			while (base.Columns[base.CurrentColumn.DisplayIndex + offset].IsReadOnly)
 			{
-				num++;
-				if (base.Columns.Count <= base.CurrentColumn.DisplayIndex + num)
+				offset++;
+				if (base.Columns.Count <= base.CurrentColumn.DisplayIndex + offset)
 				{
 					return this.SetFoucsToNewRow();
 				}
 			}
-			if (num != 0)
+			if (offset != 0)
 			{
-				base.CurrentColumn = base.ColumnFromDisplayIndex(base.CurrentColumn.DisplayIndex + num);
+				base.CurrentColumn = base.ColumnFromDisplayIndex(base.CurrentColumn.DisplayIndex + offset);
 				return true;
 			}
 			return false;
@@ -229,17 +229,17 @@ namespace TalmeRix
 		/// </summary>
 		public int GetIndexOfHeader(string Header)
 		{
-			int num = 0;
-			foreach (GridViewColumn current in base.Columns)
+			int index = 0;
+			foreach (GridViewColumn column in base.Columns)
 			{
-				if (current.Header != null)
+				if (column.Header != null)
 				{
-					if (current.Header.ToString().ToLower().Trim() == Header.ToString().Trim().ToLower())
+					if (column.Header.ToString().ToLower().Trim() == Header.ToString().Trim().ToLower())
 					{
-						return num;
+						return index;
 					}
 				}
-				num++;
+				index++;
 			}
 			throw new Exception("Header Not Found :-" + Header);
 		}
@@ -267,17 +267,17 @@ namespace TalmeRix
 		/// </summary>
 		public bool SetFoucsToNewRow()
 		{
-			// num is 2 unless the last row is selected. The "end" is therefore the second-to-last
+			// endOffset is 2 unless the last row is selected. The "end" is therefore the second-to-last
 			// row, or the last row when that one is selected. Example with 5 items: selected 3
-			// gives num 2 and 3 == 5 - 2 counts as the end; selected 4 gives num 1 and 4 == 5 - 1
+			// gives endOffset 2 and 3 == 5 - 2 counts as the end; selected 4 gives endOffset 1 and 4 == 5 - 1
 			// counts as the end.
-			int num = 2;
+			int endOffset = 2;
 			if (this.SelectedIndex == base.Items.TotalItemCount - 1)
 			{
-				num = 1;
+				endOffset = 1;
 			}
 			bool result;
-			if (this.SelectedIndex == base.Items.TotalItemCount - num)
+			if (this.SelectedIndex == base.Items.TotalItemCount - endOffset)
 			{
 				ListCollectionView listCollectionView = base.ItemsSource as ListCollectionView;
 				if (listCollectionView != null)
@@ -285,11 +285,11 @@ namespace TalmeRix
 					if (base.CanUserInsertRows)
 					{
 						// The new row is committed right away so that it is counted in
-						// TotalItemCount. Example: 5 items become 6, and with num 2 the selection
+						// TotalItemCount. Example: 5 items become 6, and with endOffset 2 the selection
 						// goes to index 4.
 						listCollectionView.AddNew();
 						listCollectionView.CommitNew();
-						this.SelectedIndex = base.Items.TotalItemCount - num;
+						this.SelectedIndex = base.Items.TotalItemCount - endOffset;
 						if (this.SelectedItem != null)
 						{
 							base.ScrollIntoView(this.SelectedItem);
@@ -297,11 +297,11 @@ namespace TalmeRix
 						}
 						result = true;
 					}
-					else if (num == 2)
+					else if (endOffset == 2)
 					{
-						// Without insert rights and with num 2 this selects the real last row.
+						// Without insert rights and with endOffset 2 this selects the real last row.
 						// Example: 5 + 1 - 2 = 4.
-						this.SelectedIndex = base.Items.TotalItemCount + 1 - num;
+						this.SelectedIndex = base.Items.TotalItemCount + 1 - endOffset;
 						if (this.SelectedItem != null)
 						{
 							base.ScrollIntoView(this.SelectedItem);
@@ -376,13 +376,13 @@ namespace TalmeRix
 				{
 					// Enter commits the cell, moves to the next editable cell and opens it for
 					// editing. If MoveToNext let focus leave the grid, no new edit is started.
-					bool flag = true;
+					bool staysInGrid = true;
 					if (this.IsGridEditing)
 					{
 						base.CommitEdit();
-						flag = this.MoveToNext();
+						staysInGrid = this.MoveToNext();
 					}
-					if (flag)
+					if (staysInGrid)
 					{
 						base.BeginEdit();
 					}
@@ -463,19 +463,19 @@ namespace TalmeRix
 			}
 			if (this.SetSearch)
 			{
-				string value = Comman.KeyConvertToString(e.Key);
+				string keyText = Comman.KeyConvertToString(e.Key);
 				// Characters accumulate. Example: typing "a" then "b" searches for values starting
 				// with "ab", ignoring case.
-				this.SearchText += value;
+				this.SearchText += keyText;
 				if (this.SearchText.Trim() != "")
 				{
-					int num = 0;
-					bool flag = false;
+					int index = 0;
+					bool found = false;
 					if (base.ItemsSource != null)
 					{
-						foreach (object current in base.Items)
+						foreach (object item in base.Items)
 						{
-							if (current != null)
+							if (item != null)
 							{
 								// The search needs a current column. It reads that column's
 								// UniqueName field from each item.
@@ -486,26 +486,26 @@ namespace TalmeRix
 								if (base.CurrentColumn.UniqueName != null)
 								{
 									string tFieldName = base.CurrentColumn.UniqueName;
-									if (SelfDataObject.GetFieldValue(current, tFieldName, "").ToString().ToLower().StartsWith(this.SearchText.ToLower()))
+									if (SelfDataObject.GetFieldValue(item, tFieldName, "").ToString().ToLower().StartsWith(this.SearchText.ToLower()))
 									{
-										this.SelectedIndex = num;
+										this.SelectedIndex = index;
 										this.LastSearchIndex++;
 										base.ScrollIntoView(base.SelectedItem, base.CurrentColumn);
 										this.SetFoucs();
-										flag = true;
+										found = true;
 										break;
 									}
-									// num only advances for non-null items in a column with a
+									// index only advances for non-null items in a column with a
 									// UniqueName. It is used directly as the SelectedIndex of the
 									// match.
-									num++;
+									index++;
 								}
 							}
 						}
 					}
 					// With no match the buffer is cleared, so the next key starts a new search
 					// instead of extending a prefix that cannot match.
-					if (!flag)
+					if (!found)
 					{
 						this.LastSearchIndex = 0;
 						this.SearchText = "";
@@ -666,10 +666,10 @@ namespace TalmeRix
 				object dataContext = e.Row.DataContext;
 				if (dataContext != null)
 				{
-					string text = SelfDataObject.GetFieldValue(dataContext, this._ColorConvrsionColumn, "").ToString().ToLower();
-					if (text != null)
+					string colorValue = SelfDataObject.GetFieldValue(dataContext, this._ColorConvrsionColumn, "").ToString().ToLower();
+					if (colorValue != null)
 					{
-						text = text.Trim();
+						colorValue = colorValue.Trim();
 					}
 					switch (this._ColorConvrsionColumn.ToLower())
 					{
@@ -679,7 +679,7 @@ namespace TalmeRix
 					case "clcrdb":
 						// For credit/debit columns a value of "cr" (case and surrounding spaces
 						// ignored) is red and anything else is dark green.
-						if (text == "cr")
+						if (colorValue == "cr")
 						{
 							e.Row.Foreground = Brushes.Red;
 						}
@@ -692,13 +692,13 @@ namespace TalmeRix
 					case "clqty":
 						// For stock columns, negative quantities are red, zero is dark green and
 						// positive is black.
-						if (Comman.ToFloat(text) < 0f)
+						if (Comman.ToFloat(colorValue) < 0f)
 						{
 							e.Row.Foreground = Brushes.Red;
 						}
 						else
 						{
-							if (Comman.ToFloat(text) == 0f)
+							if (Comman.ToFloat(colorValue) == 0f)
 							{
 								e.Row.Foreground = Brushes.DarkGreen;
 							}
@@ -857,8 +857,8 @@ namespace TalmeRix
 		/// </summary>
 		private DataTemplate CellTemplate(string DisplayName)
 		{
-			string s = "<DataTemplate xmlns='http://schemas.microsoft.com/winfx/2006/xaml/presentation' xmlns:x='http://schemas.microsoft.com/winfx/2006/xaml' >  <TextBlock Height=\"20\" Text=\"{Binding " + DisplayName + ", Mode=TwoWay}\"   VerticalAlignment=\"Center\"   Margin=\"4\" />    </DataTemplate>";
-			StringReader input = new StringReader(s);
+			string templateXaml = "<DataTemplate xmlns='http://schemas.microsoft.com/winfx/2006/xaml/presentation' xmlns:x='http://schemas.microsoft.com/winfx/2006/xaml' >  <TextBlock Height=\"20\" Text=\"{Binding " + DisplayName + ", Mode=TwoWay}\"   VerticalAlignment=\"Center\"   Margin=\"4\" />    </DataTemplate>";
+			StringReader input = new StringReader(templateXaml);
 			XmlReader reader = XmlReader.Create(input);
 			return (DataTemplate)XamlReader.Load(reader);
 		}
@@ -867,9 +867,9 @@ namespace TalmeRix
 		{
 			// The converter key is prefixed with DisplayName so each column's template declares
 			// its own resource key.
-			string text = " <DataTemplate.Resources> <local:DateTimeConverter x:Key=\"" + DisplayName + "DateP\" /> </DataTemplate.Resources> ";
-			string s = "<DataTemplate xmlns='http://schemas.microsoft.com/winfx/2006/xaml/presentation' xmlns:x='http://schemas.microsoft.com/winfx/2006/xaml'  xmlns:local='clr-namespace:TalmeRix;assembly=TalmeRix'> " + text + " <TextBlock Height=\"20\" Text=\"{Binding " + DisplayName + ", Converter={StaticResource " + DisplayName + "DateP},ConverterParameter=DD-MM-YYYY, Mode=TwoWay}\"   VerticalAlignment=\"Center\"   Margin=\"4\" />    </DataTemplate>";
-			StringReader input = new StringReader(s);
+			string resourcesXaml = " <DataTemplate.Resources> <local:DateTimeConverter x:Key=\"" + DisplayName + "DateP\" /> </DataTemplate.Resources> ";
+			string templateXaml = "<DataTemplate xmlns='http://schemas.microsoft.com/winfx/2006/xaml/presentation' xmlns:x='http://schemas.microsoft.com/winfx/2006/xaml'  xmlns:local='clr-namespace:TalmeRix;assembly=TalmeRix'> " + resourcesXaml + " <TextBlock Height=\"20\" Text=\"{Binding " + DisplayName + ", Converter={StaticResource " + DisplayName + "DateP},ConverterParameter=DD-MM-YYYY, Mode=TwoWay}\"   VerticalAlignment=\"Center\"   Margin=\"4\" />    </DataTemplate>";
+			StringReader input = new StringReader(templateXaml);
 			XmlReader reader = XmlReader.Create(input);
 			return (DataTemplate)XamlReader.Load(reader);
 		}
@@ -1060,16 +1060,16 @@ namespace TalmeRix
 
 		private DataTemplate CellTemplateGuj(string DisplayName)
 		{
-			string s = "<DataTemplate xmlns='http://schemas.microsoft.com/winfx/2006/xaml/presentation' xmlns:x='http://schemas.microsoft.com/winfx/2006/xaml' >  <DataTemplate.Resources> <FontFamily x:Key=\"NKFonts\">/Fonts/#NILKANTH</FontFamily> </DataTemplate.Resources>  <TextBlock Height=\"20\" FontSize = \"20\" Text=\"{Binding " + DisplayName + ", Mode=TwoWay}\"   VerticalAlignment=\"Center\"   Margin=\"4\" FontFamily=\"{StaticResource NKFonts}\" />    </DataTemplate>";
-			StringReader input = new StringReader(s);
+			string templateXaml = "<DataTemplate xmlns='http://schemas.microsoft.com/winfx/2006/xaml/presentation' xmlns:x='http://schemas.microsoft.com/winfx/2006/xaml' >  <DataTemplate.Resources> <FontFamily x:Key=\"NKFonts\">/Fonts/#NILKANTH</FontFamily> </DataTemplate.Resources>  <TextBlock Height=\"20\" FontSize = \"20\" Text=\"{Binding " + DisplayName + ", Mode=TwoWay}\"   VerticalAlignment=\"Center\"   Margin=\"4\" FontFamily=\"{StaticResource NKFonts}\" />    </DataTemplate>";
+			StringReader input = new StringReader(templateXaml);
 			XmlReader reader = XmlReader.Create(input);
 			return (DataTemplate)XamlReader.Load(reader);
 		}
 
 		private DataTemplate CellTemplateHindi(string DisplayName)
 		{
-			string s = "<DataTemplate xmlns='http://schemas.microsoft.com/winfx/2006/xaml/presentation' xmlns:x='http://schemas.microsoft.com/winfx/2006/xaml' >  <DataTemplate.Resources> <FontFamily x:Key=\"NKFonts\">/Fonts/#Hindi Saral-1</FontFamily> </DataTemplate.Resources>  <TextBlock Height=\"20\" FontSize = \"15\" Text=\"{Binding " + DisplayName + ", Mode=TwoWay}\"   VerticalAlignment=\"Center\"   Margin=\"4\" FontFamily=\"{StaticResource NKFonts}\" />    </DataTemplate>";
-			StringReader input = new StringReader(s);
+			string templateXaml = "<DataTemplate xmlns='http://schemas.microsoft.com/winfx/2006/xaml/presentation' xmlns:x='http://schemas.microsoft.com/winfx/2006/xaml' >  <DataTemplate.Resources> <FontFamily x:Key=\"NKFonts\">/Fonts/#Hindi Saral-1</FontFamily> </DataTemplate.Resources>  <TextBlock Height=\"20\" FontSize = \"15\" Text=\"{Binding " + DisplayName + ", Mode=TwoWay}\"   VerticalAlignment=\"Center\"   Margin=\"4\" FontFamily=\"{StaticResource NKFonts}\" />    </DataTemplate>";
+			StringReader input = new StringReader(templateXaml);
 			XmlReader reader = XmlReader.Create(input);
 			return (DataTemplate)XamlReader.Load(reader);
 		}
@@ -1080,23 +1080,23 @@ namespace TalmeRix
 		/// </summary>
 		private DataTemplate CellTemplateRich(string DisplayName, string LangName)
 		{
-			string s = "<DataTemplate xmlns='http://schemas.microsoft.com/winfx/2006/xaml/presentation' xmlns:x='http://schemas.microsoft.com/winfx/2006/xaml' xmlns:custom=\"clr-namespace:TalmeRix;assembly=TalmeRix\" xmlns:doc=\"clr-namespace:System.Windows.Documents;assembly=PresentationFramework\" >  <DataTemplate.Resources> <FontFamily x:Key=\"NKFonts\">/Fonts/#NILKANTH</FontFamily> </DataTemplate.Resources>  <custom:RichTextBox Width=\"500\" IsReadOnly=\"True\" IsEnabled=\"False\" FontSize = \"20\"   VerticalAlignment=\"Center\" x:Name = \"My_RTB\"   Margin=\"4\" FontFamily=\"{StaticResource NKFonts}\" custom:RichTextBoxHelper.DocumentXaml=\"{Binding " + DisplayName + "}\" >   </custom:RichTextBox>   </DataTemplate>";
+			string templateXaml = "<DataTemplate xmlns='http://schemas.microsoft.com/winfx/2006/xaml/presentation' xmlns:x='http://schemas.microsoft.com/winfx/2006/xaml' xmlns:custom=\"clr-namespace:TalmeRix;assembly=TalmeRix\" xmlns:doc=\"clr-namespace:System.Windows.Documents;assembly=PresentationFramework\" >  <DataTemplate.Resources> <FontFamily x:Key=\"NKFonts\">/Fonts/#NILKANTH</FontFamily> </DataTemplate.Resources>  <custom:RichTextBox Width=\"500\" IsReadOnly=\"True\" IsEnabled=\"False\" FontSize = \"20\"   VerticalAlignment=\"Center\" x:Name = \"My_RTB\"   Margin=\"4\" FontFamily=\"{StaticResource NKFonts}\" custom:RichTextBoxHelper.DocumentXaml=\"{Binding " + DisplayName + "}\" >   </custom:RichTextBox>   </DataTemplate>";
 			if (LangName.In(new string[]
 			{
 				"Hindi",
 				"Sanskrit"
 			}))
 			{
-				s = "<DataTemplate xmlns='http://schemas.microsoft.com/winfx/2006/xaml/presentation' xmlns:x='http://schemas.microsoft.com/winfx/2006/xaml' xmlns:custom=\"clr-namespace:TalmeRix;assembly=TalmeRix\" xmlns:doc=\"clr-namespace:System.Windows.Documents;assembly=PresentationFramework\" >  <DataTemplate.Resources> <FontFamily x:Key=\"NKFonts\">/Fonts/#Hindi Saral-1</FontFamily> </DataTemplate.Resources>  <custom:RichTextBox Width=\"500\" IsReadOnly=\"True\" IsEnabled=\"False\" FontSize = \"20\"   VerticalAlignment=\"Center\" x:Name = \"My_RTB\"   Margin=\"4\" FontFamily=\"{StaticResource NKFonts}\" custom:RichTextBoxHelper.DocumentXaml=\"{Binding " + DisplayName + "}\" >   </custom:RichTextBox>   </DataTemplate>";
+				templateXaml = "<DataTemplate xmlns='http://schemas.microsoft.com/winfx/2006/xaml/presentation' xmlns:x='http://schemas.microsoft.com/winfx/2006/xaml' xmlns:custom=\"clr-namespace:TalmeRix;assembly=TalmeRix\" xmlns:doc=\"clr-namespace:System.Windows.Documents;assembly=PresentationFramework\" >  <DataTemplate.Resources> <FontFamily x:Key=\"NKFonts\">/Fonts/#Hindi Saral-1</FontFamily> </DataTemplate.Resources>  <custom:RichTextBox Width=\"500\" IsReadOnly=\"True\" IsEnabled=\"False\" FontSize = \"20\"   VerticalAlignment=\"Center\" x:Name = \"My_RTB\"   Margin=\"4\" FontFamily=\"{StaticResource NKFonts}\" custom:RichTextBoxHelper.DocumentXaml=\"{Binding " + DisplayName + "}\" >   </custom:RichTextBox>   </DataTemplate>";
 			}
 			else
 			{
 				if (LangName == "English")
 				{
-					s = "<DataTemplate xmlns='http://schemas.microsoft.com/winfx/2006/xaml/presentation' xmlns:x='http://schemas.microsoft.com/winfx/2006/xaml' xmlns:custom=\"clr-namespace:TalmeRix;assembly=TalmeRix\" xmlns:doc=\"clr-namespace:System.Windows.Documents;assembly=PresentationFramework\" >  <DataTemplate.Resources>  </DataTemplate.Resources>  <custom:RichTextBox Width=\"500\" IsReadOnly=\"True\" IsEnabled=\"False\" FontSize = \"20\"   VerticalAlignment=\"Center\" x:Name = \"My_RTB\"   Margin=\"4\" custom:RichTextBoxHelper.DocumentXaml=\"{Binding " + DisplayName + "}\" >   </custom:RichTextBox>   </DataTemplate>";
+					templateXaml = "<DataTemplate xmlns='http://schemas.microsoft.com/winfx/2006/xaml/presentation' xmlns:x='http://schemas.microsoft.com/winfx/2006/xaml' xmlns:custom=\"clr-namespace:TalmeRix;assembly=TalmeRix\" xmlns:doc=\"clr-namespace:System.Windows.Documents;assembly=PresentationFramework\" >  <DataTemplate.Resources>  </DataTemplate.Resources>  <custom:RichTextBox Width=\"500\" IsReadOnly=\"True\" IsEnabled=\"False\" FontSize = \"20\"   VerticalAlignment=\"Center\" x:Name = \"My_RTB\"   Margin=\"4\" custom:RichTextBoxHelper.DocumentXaml=\"{Binding " + DisplayName + "}\" >   </custom:RichTextBox>   </DataTemplate>";
 				}
 			}
-			StringReader input = new StringReader(s);
+			StringReader input = new StringReader(templateXaml);
 			XmlReader reader = XmlReader.Create(input);
 			return (DataTemplate)XamlReader.Load(reader);
 		}
@@ -1117,9 +1117,9 @@ namespace TalmeRix
 		/// </summary>
 		public void AddImage(string ColumnName, string ColumnHeader, int ColumnWidth, string LocalResource)
 		{
-			string text = "<DataTemplate.Resources>" + LocalResource + "</DataTemplate.Resources>";
-			string s = "<DataTemplate xmlns='http://schemas.microsoft.com/winfx/2006/xaml/presentation' xmlns:XI='clr-namespace:System.Windows.Controls;assembly=PresentationFramework' xmlns:x='http://schemas.microsoft.com/winfx/2006/xaml'  xmlns:local='clr-namespace:Concept;assembly=Concept'>" + text + "<Image x:Name='ImgIcon' Width='" + ColumnWidth.ToString() + "' Source='{Binding " + ColumnName + ", Converter={StaticResource ImageConverterFromString}}' /></DataTemplate>";
-			StringReader input = new StringReader(s);
+			string resourcesXaml = "<DataTemplate.Resources>" + LocalResource + "</DataTemplate.Resources>";
+			string templateXaml = "<DataTemplate xmlns='http://schemas.microsoft.com/winfx/2006/xaml/presentation' xmlns:XI='clr-namespace:System.Windows.Controls;assembly=PresentationFramework' xmlns:x='http://schemas.microsoft.com/winfx/2006/xaml'  xmlns:local='clr-namespace:Concept;assembly=Concept'>" + resourcesXaml + "<Image x:Name='ImgIcon' Width='" + ColumnWidth.ToString() + "' Source='{Binding " + ColumnName + ", Converter={StaticResource ImageConverterFromString}}' /></DataTemplate>";
+			StringReader input = new StringReader(templateXaml);
 			XmlReader reader = XmlReader.Create(input);
 			GridViewDataColumn gridViewDataColumn = new GridViewDataColumn();
 			gridViewDataColumn.CellTemplate = (DataTemplate)XamlReader.Load(reader);
@@ -1129,9 +1129,9 @@ namespace TalmeRix
 
 		public void SetImage(string ColumnName, string ColumnHeader, int ColumnWidth, string LocalResource)
 		{
-			string text = "<DataTemplate.Resources>" + LocalResource + "</DataTemplate.Resources>";
-			string s = "<DataTemplate xmlns='http://schemas.microsoft.com/winfx/2006/xaml/presentation' xmlns:XI='clr-namespace:System.Windows.Controls;assembly=PresentationFramework' xmlns:x='http://schemas.microsoft.com/winfx/2006/xaml'  xmlns:local='clr-namespace:Concept;assembly=Concept'>" + text + "<Image x:Name='ImgIcon' Width='" + ColumnWidth.ToString() + "' Source='{Binding " + ColumnName + ", Converter={StaticResource ImageConverterFromString}}' /></DataTemplate>";
-			StringReader input = new StringReader(s);
+			string resourcesXaml = "<DataTemplate.Resources>" + LocalResource + "</DataTemplate.Resources>";
+			string templateXaml = "<DataTemplate xmlns='http://schemas.microsoft.com/winfx/2006/xaml/presentation' xmlns:XI='clr-namespace:System.Windows.Controls;assembly=PresentationFramework' xmlns:x='http://schemas.microsoft.com/winfx/2006/xaml'  xmlns:local='clr-namespace:Concept;assembly=Concept'>" + resourcesXaml + "<Image x:Name='ImgIcon' Width='" + ColumnWidth.ToString() + "' Source='{Binding " + ColumnName + ", Converter={StaticResource ImageConverterFromString}}' /></DataTemplate>";
+			StringReader input = new StringReader(templateXaml);
 			XmlReader reader = XmlReader.Create(input);
 			GridViewDataColumn gridViewDataColumn = new GridViewDataColumn();
 			gridViewDataColumn.CellTemplate = (DataTemplate)XamlReader.Load(reader);
@@ -1145,9 +1145,9 @@ namespace TalmeRix
 		/// </summary>
 		public void AddButton(string ColumnName, string ColumnHeader, int ColumnWidth, string LocalResource)
 		{
-			string text = "<DataTemplate.Resources>" + LocalResource + "</DataTemplate.Resources>";
-			string s = "<DataTemplate xmlns='http://schemas.microsoft.com/winfx/2006/xaml/presentation' xmlns:XI='clr-namespace:System.Windows.Controls;assembly=PresentationFramework' xmlns:x='http://schemas.microsoft.com/winfx/2006/xaml'  xmlns:local='clr-namespace:Concept;assembly=valdaZa'>" + text + "<Button x:Name='btnSwf' Width='100' CommandParameter='{Binding " + ColumnName + "}' Content=\"" + ColumnHeader + "\" /></DataTemplate>";
-			StringReader input = new StringReader(s);
+			string resourcesXaml = "<DataTemplate.Resources>" + LocalResource + "</DataTemplate.Resources>";
+			string templateXaml = "<DataTemplate xmlns='http://schemas.microsoft.com/winfx/2006/xaml/presentation' xmlns:XI='clr-namespace:System.Windows.Controls;assembly=PresentationFramework' xmlns:x='http://schemas.microsoft.com/winfx/2006/xaml'  xmlns:local='clr-namespace:Concept;assembly=valdaZa'>" + resourcesXaml + "<Button x:Name='btnSwf' Width='100' CommandParameter='{Binding " + ColumnName + "}' Content=\"" + ColumnHeader + "\" /></DataTemplate>";
+			StringReader input = new StringReader(templateXaml);
 			XmlReader reader = XmlReader.Create(input);
 			GridViewDataColumn gridViewDataColumn = new GridViewDataColumn();
 			gridViewDataColumn.CellTemplate = (DataTemplate)XamlReader.Load(reader);
