@@ -338,7 +338,7 @@ namespace Concept
 
                         stack.Orientation = Orientation.Vertical;
                         stack.Children.Add(tb);
-                        string orgVideoPath = ((object)SelfDataObject.GetFieldValue(item, "VideoPath", "")).ToString();
+                        string orgVideoPath = SelfDataObject.GetFieldValue(item, "VideoPath", "").ToString();
                         string videoPath = CommanFunction.GetVideoPath("Videos",orgVideoPath,"");
 
                         if (SelfDataObject.GetFieldValue(item, "VSize").ToStringE() != "" && _isVideo )
@@ -585,7 +585,7 @@ namespace Concept
 
                     if (_isVideo)
                     {
-                        string orgVideoPath = ((object)SelfDataObject.GetFieldValue(wc.ResultFirstRow, "VideoPath", "")).ToString();
+                        string orgVideoPath = SelfDataObject.GetFieldValue(wc.ResultFirstRow, "VideoPath", "").ToString();
                         string videoPath = CommanFunction.GetVideoPath("Videos", orgVideoPath , "");
 
                         // A missing file is queued and the downloader dialog is shown modally. The
@@ -627,7 +627,7 @@ namespace Concept
                     }
                     else
                     {
-                        string videoPath = ((object)SelfDataObject.GetFieldValue(wc.ResultFirstRow, "ThumbPath", "")).ToString();
+                        string videoPath = SelfDataObject.GetFieldValue(wc.ResultFirstRow, "ThumbPath", "").ToString();
                         string orgVideoPath = CommanFunction.GetVideoPath("", videoPath , "");
 
                         if (File.Exists(AppDomain.CurrentDomain.BaseDirectory + orgVideoPath) == false)

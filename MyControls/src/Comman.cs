@@ -130,36 +130,36 @@ namespace MyControls
                     // Without it the "#`" total placeholders stay in the output unreplaced.
                     FirstRec = Lst.GetItemAt(0);
                     object CurdData = Lst.GetItemAt(j - intRecordStartIndex);
-                    StrR = StrR.Replace("#Vch_no#", ((object)CurdData.GetFieldValue("Vch_no", "")).ToString());
-                    StrR = StrR.Replace("#BVch_no#", ((object)CurdData.GetFieldValue("BVch_no", "")).ToString());
-                    StrR = StrR.Replace("#Vch_date#", ((object)CurdData.GetFieldValue("Vch_date", "")).ToString());
-                    StrR = StrR.Replace("#Docno#", ((object)CurdData.GetFieldValue("Docno", "")).ToString());
-                    StrR = StrR.Replace("#Docdate#", ((object)CurdData.GetFieldValue("Docdate", "")).ToString());
-                    StrR = StrR.Replace("#AccountName#", ((object)CurdData.GetFieldValue("AccountName", "")).ToString());
-                    StrR = StrR.Replace("#TINNO#", ((object)CurdData.GetFieldValue("TINNO", "")).ToString());
-                    StrR = StrR.Replace("#CSTNO#", ((object)CurdData.GetFieldValue("CSTNO", "")).ToString());
-                    StrR = StrR.Replace("#HsnCode#", ((object)CurdData.GetFieldValue("HsnCode", "")).ToString());
-                    StrR = StrR.Replace("#ProductsAmount#", ((object)CurdData.GetFieldValue("ProductsAmount", "")).ToString());
-                    StrR = StrR.Replace("#ProductName#", ((object)CurdData.GetFieldValue("ProductName", "")).ToString());
-                    StrR = StrR.Replace("#TAX#", ((object)CurdData.GetFieldValue("TAX", "")).ToString());
-                    StrR = StrR.Replace("#ATAX#", ((object)CurdData.GetFieldValue("ATAX", "")).ToString());
-                    StrR = StrR.Replace("#TotalAmount#", ((object)CurdData.GetFieldValue("TotalAmount", "")).ToString());
+                    StrR = StrR.Replace("#Vch_no#", CurdData.GetFieldValue("Vch_no", "").ToString());
+                    StrR = StrR.Replace("#BVch_no#", CurdData.GetFieldValue("BVch_no", "").ToString());
+                    StrR = StrR.Replace("#Vch_date#", CurdData.GetFieldValue("Vch_date", "").ToString());
+                    StrR = StrR.Replace("#Docno#", CurdData.GetFieldValue("Docno", "").ToString());
+                    StrR = StrR.Replace("#Docdate#", CurdData.GetFieldValue("Docdate", "").ToString());
+                    StrR = StrR.Replace("#AccountName#", CurdData.GetFieldValue("AccountName", "").ToString());
+                    StrR = StrR.Replace("#TINNO#", CurdData.GetFieldValue("TINNO", "").ToString());
+                    StrR = StrR.Replace("#CSTNO#", CurdData.GetFieldValue("CSTNO", "").ToString());
+                    StrR = StrR.Replace("#HsnCode#", CurdData.GetFieldValue("HsnCode", "").ToString());
+                    StrR = StrR.Replace("#ProductsAmount#", CurdData.GetFieldValue("ProductsAmount", "").ToString());
+                    StrR = StrR.Replace("#ProductName#", CurdData.GetFieldValue("ProductName", "").ToString());
+                    StrR = StrR.Replace("#TAX#", CurdData.GetFieldValue("TAX", "").ToString());
+                    StrR = StrR.Replace("#ATAX#", CurdData.GetFieldValue("ATAX", "").ToString());
+                    StrR = StrR.Replace("#TotalAmount#", CurdData.GetFieldValue("TotalAmount", "").ToString());
                     // Filled rows pass "0" as the fallback for quantities and "" for text, but
                     // blank rows clear both kinds to empty text.
-                    StrR = StrR.Replace("#In_qty#", ((object)CurdData.GetFieldValue("In_qty", "0")).ToString());
-                    StrR = StrR.Replace("#Op_qty#", ((object)CurdData.GetFieldValue("Op_qty", "0")).ToString());
-                    StrR = StrR.Replace("#Out_qty#", ((object)CurdData.GetFieldValue("Out_qty", "0")).ToString());
-                    StrR = StrR.Replace("#Cl_qty#", ((object)CurdData.GetFieldValue("Cl_qty", "0")).ToString());
-                    StrR = StrR.Replace("#Ap_qty#", ((object)CurdData.GetFieldValue("Ap_qty", "0")).ToString());
-                    StrR = StrR.Replace("#state_name#", ((object)CurdData.GetFieldValue("state_name", "")).ToString());
-                    StrR = StrR.Replace("#HsnCode#", ((object)CurdData.GetFieldValue("HsnCode", "")).ToString());
-                    StrR = StrR.Replace("#FORMNAME#", ((object)CurdData.GetFieldValue("FormName", "")).ToString());
-                    StrR = StrR.Replace("#ItemName#", ((object)CurdData.GetFieldValue("ItemName", "")).ToString());
-                    StrR = StrR.Replace("#OpQty#", ((object)CurdData.GetFieldValue("OpQty", "0")).ToString());
-                    StrR = StrR.Replace("#InQty#", ((object)CurdData.GetFieldValue("InQty", "0")).ToString());
-                    StrR = StrR.Replace("#OutQty#", ((object)CurdData.GetFieldValue("OutQty", "0")).ToString());
-                    StrR = StrR.Replace("#ClQty#", ((object)CurdData.GetFieldValue("ClQty", "0")).ToString());
-                    StrR = StrR.Replace("#Amount#", ((object)CurdData.GetFieldValue("Amount", "0")).ToString());
+                    StrR = StrR.Replace("#In_qty#", CurdData.GetFieldValue("In_qty", "0").ToString());
+                    StrR = StrR.Replace("#Op_qty#", CurdData.GetFieldValue("Op_qty", "0").ToString());
+                    StrR = StrR.Replace("#Out_qty#", CurdData.GetFieldValue("Out_qty", "0").ToString());
+                    StrR = StrR.Replace("#Cl_qty#", CurdData.GetFieldValue("Cl_qty", "0").ToString());
+                    StrR = StrR.Replace("#Ap_qty#", CurdData.GetFieldValue("Ap_qty", "0").ToString());
+                    StrR = StrR.Replace("#state_name#", CurdData.GetFieldValue("state_name", "").ToString());
+                    StrR = StrR.Replace("#HsnCode#", CurdData.GetFieldValue("HsnCode", "").ToString());
+                    StrR = StrR.Replace("#FORMNAME#", CurdData.GetFieldValue("FormName", "").ToString());
+                    StrR = StrR.Replace("#ItemName#", CurdData.GetFieldValue("ItemName", "").ToString());
+                    StrR = StrR.Replace("#OpQty#", CurdData.GetFieldValue("OpQty", "0").ToString());
+                    StrR = StrR.Replace("#InQty#", CurdData.GetFieldValue("InQty", "0").ToString());
+                    StrR = StrR.Replace("#OutQty#", CurdData.GetFieldValue("OutQty", "0").ToString());
+                    StrR = StrR.Replace("#ClQty#", CurdData.GetFieldValue("ClQty", "0").ToString());
+                    StrR = StrR.Replace("#Amount#", CurdData.GetFieldValue("Amount", "0").ToString());
                 }
                 else
                 {

@@ -426,7 +426,7 @@ namespace QuaveVo
         public DataSet ExecuteData(List<ColumnEntry> ObjE)
         {
             Connection Cs = new Connection("Data Source=" + AppDomain.CurrentDomain.BaseDirectory + "Data\\BackUp.db;Version=3;PRAGMA cache_size=200000; PRAGMA page_size=65536;PRAGMA synchronous=off;Password=<sqlite-password>");
-            string PageName = ((object)Extensions.ColumnValue(ObjE, "PageName", "")).ToString();
+            string PageName = Extensions.ColumnValue(ObjE, "PageName", "").ToString();
             int ResultId = Extensions.ToInt(Extensions.ColumnValue(ObjE, "Id", "0"));
             string Qry = "";
             switch (PageName)
@@ -529,7 +529,7 @@ namespace QuaveVo
         public DataSet GetAutoGenratedPaper(List<ColumnEntry> ObjE)
         {
             int TemplateId = Extensions.ToInt(Extensions.ColumnValue(ObjE, "TemplateId", "0"));
-            string ChapterId = ((object)Extensions.ColumnValue(ObjE, "ChapterId", "0")).ToString();
+            string ChapterId = Extensions.ColumnValue(ObjE, "ChapterId", "0").ToString();
             string Query = "";
             string StandardId = "";
             string SubjectId = "";
@@ -613,7 +613,7 @@ namespace QuaveVo
         public int DeleteMe(List<ColumnEntry> ObjE)
         {
             Connection Cs = new Connection("Data Source=" + AppDomain.CurrentDomain.BaseDirectory + "Data\\BackUp.db;Version=3;PRAGMA cache_size=200000; PRAGMA page_size=65536;PRAGMA synchronous=off;Password=<sqlite-password>");
-            string PageName = ((object)Extensions.ColumnValue(ObjE, "Case", "")).ToString();
+            string PageName = Extensions.ColumnValue(ObjE, "Case", "").ToString();
             int Id = Extensions.ToInt(Extensions.ColumnValue(ObjE, "Id", "0"));
             string Qry = "";
             int result = 1;
@@ -848,7 +848,7 @@ namespace QuaveVo
         public DataSet ExecuteGrid(List<ColumnEntry> ObjE)
         {
             Connection Cs = new Connection("Data Source=" + AppDomain.CurrentDomain.BaseDirectory + "Data\\BackUp.db;Version=3;PRAGMA cache_size=200000; PRAGMA page_size=65536;PRAGMA synchronous=off;Password=<sqlite-password>");
-            string PageName = ((object)Extensions.ColumnValue(ObjE, "PageName", "")).ToString();
+            string PageName = Extensions.ColumnValue(ObjE, "PageName", "").ToString();
             string Qry = "";
 
             int SubjectId = Extensions.ToInt(Extensions.ColumnValue(ObjE, "SubjectId", "0"));
@@ -976,7 +976,7 @@ LEFT OUTER JOIN SubjectMaster ON PaperMaster.SubjectId = SubjectMaster.SubjectId
         public DataSet ExecuteRow(List<ColumnEntry> ObjE)
         {
             Connection Cs = new Connection("Data Source=" + AppDomain.CurrentDomain.BaseDirectory + "Data\\BackUp.db;Version=3;PRAGMA cache_size=200000; PRAGMA page_size=65536;PRAGMA synchronous=off;Password=<sqlite-password>");
-            string PageName = ((object)Extensions.ColumnValue(ObjE, "PageName", "")).ToString();
+            string PageName = Extensions.ColumnValue(ObjE, "PageName", "").ToString();
             int Id = Extensions.ToInt(Extensions.ColumnValue(ObjE, "Id", "0"));
             string Qry = "";
             switch (PageName)
@@ -1395,10 +1395,10 @@ LEFT OUTER JOIN SubjectMaster ON PaperMaster.SubjectId = SubjectMaster.SubjectId
                     StrWhr = "  and  '1' = '1'";
                 else
                     StrWhr = "and SubjectMaster.SubjectCode IN (" + SubjectCode + ")";
-                string PageName1 = ((object)Extensions.ColumnValue(ObjE, "QueryName", "")).ToString();
+                string PageName1 = Extensions.ColumnValue(ObjE, "QueryName", "").ToString();
                 if (PageName1 == "")
                 {
-                    PageName1 = ((object)Extensions.ColumnValue(ObjE, "PageName")).ToString();
+                    PageName1 = Extensions.ColumnValue(ObjE, "PageName").ToString();
                 }
                 string Qry = "";
                 int SubjectId = Extensions.ToInt(Extensions.ColumnValue(ObjE, "ExtraId", "0"));
@@ -1469,20 +1469,20 @@ LEFT OUTER JOIN SubjectMaster ON PaperMaster.SubjectId = SubjectMaster.SubjectId
                 string Qry = "";
                
 
-                string PageName = ((object)Extensions.ColumnValue(ObjE, "PageName", "")).ToString();
-                string ColumnName = ((object)Extensions.ColumnValue(ObjE, "ColumnName", "")).ToString();
-                string ColumnHeader = ((object)Extensions.ColumnValue(ObjE, "ColumnHeader", "")).ToString();
-                string ColumnType = ((object)Extensions.ColumnValue(ObjE, "ColumnType", "")).ToString();
-                string SeqNo = ((object)Extensions.ColumnValue(ObjE, "SeqNo", "")).ToString();
-                string DataBaraMode = ((object)Extensions.ColumnValue(ObjE, "DataBaraMode", "")).ToString();
-                string ColumnNameForTotal = ((object)Extensions.ColumnValue(ObjE, "ColumnNameForTotal", "")).ToString();
-                string ColumnWidth = ((object)Extensions.ColumnValue(ObjE, "ColumnWidth", "")).ToString();
-                string PageTitle = ((object)Extensions.ColumnValue(ObjE, "PageTitle", "")).ToString();
-                string ListButton = ((object)Extensions.ColumnValue(ObjE, "ListButton", "")).ToString();
-                string RemoveFromPrint = ((object)Extensions.ColumnValue(ObjE, "RemoveFromPrint", "")).ToString();
-                string SortColumnName = ((object)Extensions.ColumnValue(ObjE, "SortColumnName", "")).ToString();
-                string ReportFileName = ((object)Extensions.ColumnValue(ObjE, "ReportFileName", "")).ToString();
-                string[] TextAlign = ((object)Extensions.ColumnValue(ObjE, "TextAlign", "")).ToString().Split('#');
+                string PageName = Extensions.ColumnValue(ObjE, "PageName", "").ToString();
+                string ColumnName = Extensions.ColumnValue(ObjE, "ColumnName", "").ToString();
+                string ColumnHeader = Extensions.ColumnValue(ObjE, "ColumnHeader", "").ToString();
+                string ColumnType = Extensions.ColumnValue(ObjE, "ColumnType", "").ToString();
+                string SeqNo = Extensions.ColumnValue(ObjE, "SeqNo", "").ToString();
+                string DataBaraMode = Extensions.ColumnValue(ObjE, "DataBaraMode", "").ToString();
+                string ColumnNameForTotal = Extensions.ColumnValue(ObjE, "ColumnNameForTotal", "").ToString();
+                string ColumnWidth = Extensions.ColumnValue(ObjE, "ColumnWidth", "").ToString();
+                string PageTitle = Extensions.ColumnValue(ObjE, "PageTitle", "").ToString();
+                string ListButton = Extensions.ColumnValue(ObjE, "ListButton", "").ToString();
+                string RemoveFromPrint = Extensions.ColumnValue(ObjE, "RemoveFromPrint", "").ToString();
+                string SortColumnName = Extensions.ColumnValue(ObjE, "SortColumnName", "").ToString();
+                string ReportFileName = Extensions.ColumnValue(ObjE, "ReportFileName", "").ToString();
+                string[] TextAlign = Extensions.ColumnValue(ObjE, "TextAlign", "").ToString().Split('#');
                 string ColName = "";
                 string ColHeader = "";
                 string ColType = "";
@@ -1625,15 +1625,15 @@ LEFT OUTER JOIN SubjectMaster ON PaperMaster.SubjectId = SubjectMaster.SubjectId
             Qry = "delete from TemplateITMMst Where TemplateId = " + TemplateId;
             CallDb.ExecuteNonQuery(Cs, Qry);
 
-            string[] strQuestionNos = ((object)Extensions.ColumnValue(ObjE, "QuestionNo")).ToString().Split('#');
-            string[] strSubQuestionNos = ((object)Extensions.ColumnValue(ObjE, "SubQuestionNo")).ToString().Split('#');
-            string[] strQTypeIds = ((object)Extensions.ColumnValue(ObjE, "QTypeId")).ToString().Split('#');
-            string[] strNoOfQuestions = ((object)Extensions.ColumnValue(ObjE, "NoOfQuestion")).ToString().Split('#');
-            string[] strMarks = ((object)Extensions.ColumnValue(ObjE, "Marks")).ToString().Split('#');
-            string[] strAvailableQs = ((object)Extensions.ColumnValue(ObjE, "AvailableQs")).ToString().Split('#');
-            string[] strOptinalQSs = ((object)Extensions.ColumnValue(ObjE, "OptinalQS")).ToString().Split('#');
-            string[] strTotalQSs = ((object)Extensions.ColumnValue(ObjE, "TotalQS")).ToString().Split('#');
-            string[] strITMTotalMarkss = ((object)Extensions.ColumnValue(ObjE, "ITMTotalMarks")).ToString().Split('#');
+            string[] strQuestionNos = Extensions.ColumnValue(ObjE, "QuestionNo").ToString().Split('#');
+            string[] strSubQuestionNos = Extensions.ColumnValue(ObjE, "SubQuestionNo").ToString().Split('#');
+            string[] strQTypeIds = Extensions.ColumnValue(ObjE, "QTypeId").ToString().Split('#');
+            string[] strNoOfQuestions = Extensions.ColumnValue(ObjE, "NoOfQuestion").ToString().Split('#');
+            string[] strMarks = Extensions.ColumnValue(ObjE, "Marks").ToString().Split('#');
+            string[] strAvailableQs = Extensions.ColumnValue(ObjE, "AvailableQs").ToString().Split('#');
+            string[] strOptinalQSs = Extensions.ColumnValue(ObjE, "OptinalQS").ToString().Split('#');
+            string[] strTotalQSs = Extensions.ColumnValue(ObjE, "TotalQS").ToString().Split('#');
+            string[] strITMTotalMarkss = Extensions.ColumnValue(ObjE, "ITMTotalMarks").ToString().Split('#');
             for (int i = 0; i < strQuestionNos.Length; i++)
             {
                 if (Extensions.ToInt(strQTypeIds[i]) > 0)

@@ -615,12 +615,12 @@ namespace Concept.UserForm
 				for (int i = 1; i <= this.Items.Count; i++)
 				{
 					object o = Items.GetItemAt(i - 1);
-					imgQuetion.Source = TextToImage(((object)SelfDataObject.GetFieldValue(o, "Question", "")).ToString());
-					string AnsA = ((object)SelfDataObject.GetFieldValue(o, "AnsA", "")).ToString();
-					string AnsB = ((object)SelfDataObject.GetFieldValue(o, "AnsB", "")).ToString();
-					string AnsC = ((object)SelfDataObject.GetFieldValue(o, "AnsC", "")).ToString();
-					string AnsD = ((object)SelfDataObject.GetFieldValue(o, "AnsD", "")).ToString();
-					string AnsH = ((object)SelfDataObject.GetFieldValue(o, "AnsH", "")).ToString();
+					imgQuetion.Source = TextToImage(SelfDataObject.GetFieldValue(o, "Question", "").ToString());
+					string AnsA = SelfDataObject.GetFieldValue(o, "AnsA", "").ToString();
+					string AnsB = SelfDataObject.GetFieldValue(o, "AnsB", "").ToString();
+					string AnsC = SelfDataObject.GetFieldValue(o, "AnsC", "").ToString();
+					string AnsD = SelfDataObject.GetFieldValue(o, "AnsD", "").ToString();
+					string AnsH = SelfDataObject.GetFieldValue(o, "AnsH", "").ToString();
 
 					int num = 1;
 					// A new Random per question. Instances created very close together can share a
@@ -670,19 +670,19 @@ namespace Concept.UserForm
 						switch (x)
 						{
 							case 0:
-								AnsVA = ((object)SelfDataObject.GetFieldValue(o, "Ans" + Ans, "")).ToString();
+								AnsVA = SelfDataObject.GetFieldValue(o, "Ans" + Ans, "").ToString();
 								PosA = 0;
 								break;
 							case 1:
-								AnsVB = ((object)SelfDataObject.GetFieldValue(o, "Ans" + Ans, "")).ToString();
+								AnsVB = SelfDataObject.GetFieldValue(o, "Ans" + Ans, "").ToString();
 								PosB = 1;
 								break;
 							case 2:
-								AnsVC = ((object)SelfDataObject.GetFieldValue(o, "Ans" + Ans, "")).ToString();
+								AnsVC = SelfDataObject.GetFieldValue(o, "Ans" + Ans, "").ToString();
 								PosC = 2;
 								break;
 							case 3:
-								AnsVD = ((object)SelfDataObject.GetFieldValue(o, "Ans" + Ans, "")).ToString();
+								AnsVD = SelfDataObject.GetFieldValue(o, "Ans" + Ans, "").ToString();
 								PosD = 3;
 								break;
 						}

@@ -92,7 +92,7 @@ namespace Concept.UserForm
 
             eDAL objeDAL = new eDAL();
             int nCompId = 0;
-            nCompId = ((object)objeDAL.ExecuteScalarWithSql("Select top 1 ReportId From ReportSetup Order By ReportId desc", new List<EAL>())).ToInt();
+            nCompId = objeDAL.ExecuteScalarWithSql("Select top 1 ReportId From ReportSetup Order By ReportId desc", new List<EAL>()).ToInt();
 
             // ReportId is the key, taken from AddEdit, which is set at load from the stored
             // record.
