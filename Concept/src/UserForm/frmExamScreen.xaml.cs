@@ -622,20 +622,20 @@ namespace Concept.UserForm
 					string AnsD = SelfDataObject.GetFieldValue(o, "AnsD", "").ToString();
 					string AnsH = SelfDataObject.GetFieldValue(o, "AnsH", "").ToString();
 
-					int num = 1;
+					int AnswerCount = 1;
 					// A new Random per question. Instances created very close together can share a
 					// seed and give the same order.
 					Random R = new Random();
-					// num counts the filled answers, assuming A is always present: A and B give 2,
+					// AnswerCount counts the filled answers, assuming A is always present: A and B give 2,
 					// and C adds one only when D is empty.
-					if (AnsB != "") num++;
-					if (AnsC != "") num++;
-					if (AnsD != "") num++;
+					if (AnsB != "") AnswerCount++;
+					if (AnsC != "") AnswerCount++;
+					if (AnsD != "") AnswerCount++;
 
 					List<string> a = new List<string>();
 					a.Add("A");
 					a.Add("B");
-					switch (num)
+					switch (AnswerCount)
 					{
 						case 2:
 							break;
