@@ -864,7 +864,7 @@ namespace ComUtility
           }
           catch (Exception ep)
           {
-              MessageBox.Show("Error : ep " + ep.Message + ConnectionString);
+              MessageBox.Show("Error : ep " + ep.Message + SafeConnectionString(ConnectionString));
               Console.Write(ep);
           }
           finally
