@@ -389,8 +389,7 @@ namespace ComUtility
               return false;
           }
 
-          if (DropDataBase(Cmp.DataBaseName))
-          {
+              // The backup is read before the database is dropped, so a bad path leaves the data in place.
               string commandText = "RESTORE FILELISTONLY FROM DISK = N'" + SqlLiteral(ResoterPath) + "'";
               SqlCommand comm = null;
               string ErrTxt = "";
@@ -428,6 +427,8 @@ namespace ComUtility
                  comm.Connection.Close();
               }
 
+              if (!DropDataBase(Cmp.DataBaseName))
+                  return false;
               Regex pattern = new Regex("^GO", RegexOptions.IgnoreCase | RegexOptions.Multiline);
                   commandText = "RESTORE DATABASE ["+ QuoteName(Cmp.DataBaseName) +"] FROM  DISK = N'"+ SqlLiteral(ResoterPath) +"' WITH  FILE = 1,  MOVE N'" + SqlLiteral(LogicalData)
                       + "' TO N'" + SqlLiteral(Cmp.DataBasePath)+ "\\"+ SqlLiteral(Cmp.DataBaseName) +".mdf',  MOVE N'"+ SqlLiteral(LogicalLog) +"' TO N'" + SqlLiteral(Cmp.DataBasePath)+ "\\" + SqlLiteral(Cmp.DataBaseName) + "_1.ldf',  NOUNLOAD,  STATS = 10";
@@ -460,9 +461,6 @@ namespace ComUtility
               {
                   comm.Connection.Close();
               }
-          }
-
-          return false;
       }
       public static bool CreateDatabase(string DataBaseName,string DbPath)
       {
