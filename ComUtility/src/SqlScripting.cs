@@ -575,7 +575,7 @@ namespace ComUtility
           catch (Exception ep)
           {
               LogHandler.Write("DataBase:" + ep.Message);
-              return ConnectionString;
+              throw new Exception("Error in Company Update : " + ep.Message);
           }
           finally
           {
@@ -624,7 +624,7 @@ namespace ComUtility
             catch (Exception ep)
             {
                 LogHandler.Write("DataBase:" + ep.Message);
-                return ConnectionString;
+                throw new Exception("Error in First Data : " + ep.Message);
             }
             finally
             {
@@ -678,7 +678,7 @@ namespace ComUtility
             catch (Exception ep)
             {
                 LogHandler.Write("DataBase:" + ep.Message);
-                return ConnectionString;
+                throw new Exception("Error in First Data : " + ep.Message);
             }
             finally
             {
@@ -716,7 +716,7 @@ namespace ComUtility
           catch (Exception ep)
           {
               LogHandler.Write("DataBase:" + ep.Message);
-              return ConnectionString;
+              throw new Exception("Error in Default Data : " + ep.Message);
           }
           finally
           {
@@ -755,7 +755,7 @@ namespace ComUtility
         catch (Exception ep)
         {
             LogHandler.Write("DataBase:" + ep.Message);
-            return ConnectionString;
+            throw new Exception("Error in Display Format : " + ep.Message);
         }
         finally
         {
@@ -793,7 +793,7 @@ namespace ComUtility
             catch (Exception ep)
             {
                 LogHandler.Write("DataBase:" + ep.Message);
-                return ConnectionString;
+                throw new Exception("Error in Grid Data : " + ep.Message);
             }
             finally
             {
@@ -834,7 +834,7 @@ namespace ComUtility
           catch (Exception ep)
           {
               LogHandler.Write("DataBase:" + ep.Message);
-              return ConnectionString;
+              throw new Exception("Error in Tax Accounts : " + ep.Message);
           }
           finally
           {
