@@ -153,9 +153,9 @@ namespace MyControls.Email
                                 strSubject = strSubject.Replace("<LrDate>", strTemp);
                                 strSubject = strSubject.Replace("<DocNo>", SelfDataObject.GetFieldValue(ResultData, "Docno", "").ToString());
                                 strTemp = SelfDataObject.GetFieldValue(ResultData, "Docdate", "").ToString();
-                                strTemp = "";
                                 if (!strTemp.Contains("0001") && strTemp != "" && !strTemp.Contains("1900"))
                                     DateTime.TryParse(strTemp, out TempDate);
+                                strTemp = "";
                                 if (TempDate > DateTime.MinValue)
                                     strTemp = TempDate.ToString("dd/MM/yyyy");
                                 strMessage = strMessage.Replace("<DocDate>", strTemp);
@@ -194,9 +194,9 @@ namespace MyControls.Email
                                 strSubject = strSubject.Replace("<DocNo>", SelfDataObject.GetFieldValue(ResultData, "Docno", "").ToString());
 
                                 strTemp = SelfDataObject.GetFieldValue(ResultData, "Docdate", "").ToString();
-                                strTemp = "";
                                 if (!strTemp.Contains("0001") && strTemp != "" && !strTemp.Contains("1900"))
                                     DateTime.TryParse(strTemp, out TempDate);
+                                strTemp = "";
                                 if (TempDate > DateTime.MinValue)
                                     strTemp = TempDate.ToString("dd/MM/yyyy");
                                 strMessage = strMessage.Replace("<DocDate>", strTemp);
@@ -253,9 +253,9 @@ namespace MyControls.Email
                                     strSubject = strSubject.Replace("<DocNo>", SelfDataObject.GetFieldValue(ResultData, "Docno", "").ToString());
 
                                     strTemp = SelfDataObject.GetFieldValue(ResultData, "Docdate", "").ToString();
-                                    strTemp = "";
                                     if (!strTemp.Contains("0001") && strTemp != "" && !strTemp.Contains("1900"))
                                         DateTime.TryParse(strTemp, out TempDate);
+                                    strTemp = "";
                                     if (TempDate > DateTime.MinValue)
                                         strTemp = TempDate.ToString("dd/MM/yyyy");
                                     strMessage = strMessage.Replace("<DocDate>", strTemp);
@@ -293,9 +293,9 @@ namespace MyControls.Email
 
 
                                 strTemp = SelfDataObject.GetFieldValue(ResultData, "Docdate", "").ToString();
-                                strTemp = "";
                                  if (!strTemp.Contains("0001") && strTemp != "" && !strTemp.Contains("1900"))
                                     DateTime.TryParse(strTemp, out TempDate);
+                                strTemp = "";
                                 if (TempDate > DateTime.MinValue)
                                     strTemp = TempDate.ToString("dd/MM/yyyy");
                                 strMessage = strMessage.Replace("<DocDate>", strTemp);
