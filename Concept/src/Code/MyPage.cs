@@ -193,12 +193,13 @@ namespace Concept.Code
         #region | SetPara |
 
         /// <summary>
-        /// Fills the shared Query, ObjE and Format fields for the grid request. Entries are
-        /// appended to ObjE, so any items already in the list stay in front of these ones.
+        /// Fills the shared Query, ObjE and Format fields for the grid request. ObjE is emptied
+        /// first, so a reload sends only the current values.
         /// </summary>
         public void SetPara()
         {
             Query = "ExecuteGrid";
+            ObjE.Clear();
             ObjE.Add(new SL_EAL.EAL("PageName", CurrentPage));
             ObjE.Add(new SL_EAL.EAL("UID", 0));
             // The demo flag and language come from ResourceEntity, so every grid load uses the
