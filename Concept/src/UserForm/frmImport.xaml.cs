@@ -199,13 +199,14 @@ namespace Concept.UserForm
 
                         WorkCompleted SaveChapter = AdoSave.Save(this, "None", "Topic", QueryFormat.Execute, new EAL("TopicId", 0, EntityDataType.Numeric), El);
 
-                        // DataChanged is raised only for rows whose save reported no error, but
-                        // IsSuccess is set either way.
+                        // DataChanged is raised only for rows whose save reported no error. A save
+                        // error stops the import and returns "error", as a missing code does.
                         if (!SaveChapter.HasError)
                         {
                             DataChanged = true;
                         }
-                        IsSuccess = true;
+                        IsSuccess = !SaveChapter.HasError;
+                        if (!IsSuccess) break;
                     }
                     else
                     {
