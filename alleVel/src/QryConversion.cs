@@ -241,10 +241,15 @@ namespace alleVel
             Query = Regex.Replace(Query, pattern, "", RegexOptions.IgnoreCase);
             pattern = @"Top\s+[0-9]+";
             Match m = Regex.Match(Query, pattern, RegexOptions.IgnoreCase);
-            // Only the first TOP n is moved. "Limit n" is appended to the very end, so a trailing
-            // semicolon or a TOP inside a subquery gives wrong SQL.
+            // Only the first TOP n is moved. "Limit n" goes where the select that holds it ends:
+            // before the ")" that closes its subquery, before a ";", or at the very end.
             if (m.Success)
-                Query = Query.Replace(m.Value, "") + " Limit " + Regex.Replace(m.Value, @"Top\s+", "", RegexOptions.IgnoreCase);
+            {
+                int end = m.Index, depth = 0;
+                while (end < Query.Length && Query[end] != ';' && (depth += Query[end] == '(' ? 1 : Query[end] == ')' ? -1 : 0) >= 0)
+                    end++;
+                Query = Query.Substring(0, end).Replace(m.Value, "") + " Limit " + Regex.Replace(m.Value, @"Top\s+", "", RegexOptions.IgnoreCase) + Query.Substring(end).Replace(m.Value, "");
+            }
             pattern = @"create\s+table\s+``#";
             // Must come before the bare ``# removal below, or the temp-table form would no longer
             // match.

@@ -28,6 +28,8 @@ namespace Concept.Tests
 
             List<EAL> Active = new List<EAL> { new EAL("Active", true, EntityDataType.Bool) };
             Assert.Equal("Asha", CallDb.ExecuteScaler(Conn, "select Top 1 IsNull(Name, '') from dbo.Student where Active = @Active order by Id", Active));
+            Assert.Equal(1L, CallDb.ExecuteScaler(Conn, "select count(*) from (select Top 1 Id from Student)"));
+            Assert.Single(CallDb.ExecuteMultipleRows(Conn, "select Top 1 Name from Student;"));
             List<EAL> Row = CallDb.ExecuteReader(Conn, "select Name, Marks from Student where Name = @Name", new List<EAL> { new EAL("Name", "Ravi") });
             Assert.Equal(new[] { "Name", "Marks" }, Row.Select(e => e.ColumnName));
             Assert.Equal(DBNull.Value, Row[1].ColumnData);
