@@ -310,8 +310,8 @@ namespace MyControls.TelReport
                         };
                         bws.RunWorkerCompleted += (sender0, ee0) =>
                         {
-                            // DirectEMAIL never shows the dialog, so it gets no icon reset and no
-                            // message.
+                            // DirectEMAIL's dialog has already closed, so it gets no icon reset
+                            // and no message.
                             if (_ExportTo != ExportOption.DirectEMAIL)
                                 if (fse.LoadingIcon != null)
                                     fse.LoadingIcon.IsActive = false;
@@ -329,10 +329,9 @@ namespace MyControls.TelReport
                         bws.RunWorkerAsync();
                     }
                 };
-                // DirectEMAIL wires the handler but shows no dialog, so no email is sent from this
-                // path.
-                if(_ExportTo != ExportOption.DirectEMAIL)
-                    fse.ShowDialog();
+                // DirectEMAIL shows the dialog too: it confirms itself as soon as its query
+                // returns, and the Closing handler above then sends the email.
+                fse.ShowDialog();
             }
             else
             {
