@@ -101,6 +101,8 @@ namespace Concept.UserForm
                             TalmeRix.Receiver.WorkCompleted WC = Code.AdoSave.Save(this, "", "SaveStandardDB", QueryFormat.SP_Dynamic,
                                 new EAL("QuestionId", this.AddEdit.ToStringE(), EntityDataType.ts_int, true),
                                                          Lsteal, null);
+                            // A save that reports an error goes to the failure path below.
+                            if (WC.HasError) throw new Exception(WC.ErrorMessage);
 
                             // DoWork runs off the UI thread, so UI changes are posted back through
                             // the Dispatcher.
