@@ -57,7 +57,7 @@ namespace Concept.UserForm
         /// <summary>
         /// Question groups built on this screen, one per main number or main and sub number pair.
         /// </summary>
-        private List<QuestionMaster> ListOfQuestion = new List<QuestionMaster>();
+        private List<frmManualPaper.QuestionMaster> ListOfQuestion = new List<frmManualPaper.QuestionMaster>();
 
         public frmManualPaperGenrate()
         {
@@ -201,6 +201,7 @@ namespace Concept.UserForm
             frmPaper.StandardId = autoStandard.SelectedItem.GetFieldValue("StandardId").ToInt();
             frmPaper.SubjectId = autoSubject.SelectedItem.GetFieldValue("SubjectId").ToInt();
             frmPaper.Chapters = Chapters.ToStringE();
+            frmPaper.ListOfQuestion = ListOfQuestion;
             frmWindow frm = new frmWindow(frmPaper);
             frm.Show();
         }
@@ -258,7 +259,7 @@ namespace Concept.UserForm
             {
                 // With no sub number, this matches the first group with this main number, whatever
                 // sub number that group has.
-                QuestionMaster IsQuestionExist = ListOfQuestion.Where(w => w.MainQuestionNo == txtQuestion.Text).FirstOrDefault();
+                frmManualPaper.QuestionMaster IsQuestionExist = ListOfQuestion.Where(w => w.MainQuestionNo == txtQuestion.Text).FirstOrDefault();
                 if (IsQuestionExist != null)
                 {
                     // Only the question list and TotalMarks are updated on an existing group. Its
@@ -268,7 +269,7 @@ namespace Concept.UserForm
                 }
                 else
                 {
-                    QuestionMaster qm = new QuestionMaster();
+                    frmManualPaper.QuestionMaster qm = new frmManualPaper.QuestionMaster();
                     qm.MainQuestionNo = this.txtQuestion.Text;
                     qm.QTypeName = QType;
                     qm.SubQuestionNo = this.txtSubQuestion.Text;
@@ -285,7 +286,7 @@ namespace Concept.UserForm
             }
             else
             {
-                 QuestionMaster IsQuestionExist = ListOfQuestion.Where(w => w.MainQuestionNo == txtQuestion.Text && w.SubQuestionNo==txtSubQuestion.Text).FirstOrDefault();
+                 frmManualPaper.QuestionMaster IsQuestionExist = ListOfQuestion.Where(w => w.MainQuestionNo == txtQuestion.Text && w.SubQuestionNo==txtSubQuestion.Text).FirstOrDefault();
                 if (IsQuestionExist != null)
                 {
                     IsQuestionExist.ListOfQuestion = new ListCollectionView(GetLisOfSelectedData());
@@ -294,7 +295,7 @@ namespace Concept.UserForm
                 else
                 {
 
-                    QuestionMaster qm = new QuestionMaster();
+                    frmManualPaper.QuestionMaster qm = new frmManualPaper.QuestionMaster();
                     qm.MainQuestionNo = this.txtQuestion.Text;
                     qm.QTypeName = QType;
                     qm.SubQuestionNo = this.txtSubQuestion.Text;
