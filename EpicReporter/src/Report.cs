@@ -91,6 +91,8 @@ namespace EpicReporter
                     }
                     catch (Exception)
                     {
+                        // A result without Vch_id is "no voucher", not the previous report's id.
+                        ExtraPara.Vch_id = "0";
                     }
                
                     entSetup = new SetupEntity(ExtraPara.CurrentBID, ExtraPara.Vch_id);
