@@ -93,7 +93,6 @@ namespace TalmeRix
         void DefineEvents() {
             DataGridIsInEditModeTracker.SetProcessIsInEditMode(this, true);
             this.RowEditEnding += DataGrid_RowEditEnding;
-            this.Unloaded += new RoutedEventHandler(DataGrid_Unloaded);
             this.KeyDown += new KeyEventHandler(DataGrid_KeyDown);
             this.MouseLeftButtonUp += CustomGrid_MouseLeftButtonUp;
             this.GotKeyboardFocus += new KeyboardFocusChangedEventHandler(DataGrid_GotKeyboardFocus);
@@ -738,8 +737,9 @@ namespace TalmeRix
         }
 
         /// <summary>
-        /// ItemsSource is released on Unloaded. A grid that is unloaded and shown again stays
-        /// empty, and later calls do nothing once _disposed is set.
+        /// ItemsSource is released when the grid's form is cleared for good (eComman.ResetForm with
+        /// ClearBinding), not on Unloaded, so a grid shown again keeps its rows. Later calls do
+        /// nothing once _disposed is set.
         /// </summary>
         protected virtual void Dispose(bool disposing) {
             if (!_disposed) {

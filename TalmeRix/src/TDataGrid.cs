@@ -171,7 +171,6 @@ namespace TalmeRix
 
 		private void DefineEvents()
 		{
-			base.Unloaded += new RoutedEventHandler(this.DataGrid_Unloaded);
 			base.KeyDown += new KeyEventHandler(this.DataGrid_KeyDown);
 			base.BeginningEdit += new EventHandler<GridViewBeginningEditRoutedEventArgs>(this.TDataGrid_BeginningEdit);
 			base.CellEditEnded += new EventHandler<GridViewCellEditEndedEventArgs>(this.TDataGrid_CellEditEnded);
@@ -1413,7 +1412,8 @@ namespace TalmeRix
 		}
 
 		/// <summary>
-		/// Unloading the grid disposes it and drops its ItemsSource.
+		/// Disposes the grid and drops its ItemsSource. It is not wired to Unloaded, which also
+		/// fires when the grid is only hidden, as on a tab switch.
 		/// </summary>
 		private void DataGrid_Unloaded(object sender, RoutedEventArgs e)
 		{
