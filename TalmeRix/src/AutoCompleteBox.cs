@@ -128,6 +128,7 @@ namespace TalmeRix
 
             Loaded += AutoCompleteBox_Loaded;
             TextChanged += AutoCompleteBox_TextChanged;
+            SelectionChanged += AutoCompleteBox_SelectionChanged;
 
             MinimumPrefixLength = 0;
             MinimumPopulateDelay = 0;
@@ -568,8 +569,7 @@ namespace TalmeRix
         }
 
         /// <summary>
-        /// This handler has no subscription in this class, so SelectedValue does not follow user
-        /// selection on its own.
+        /// Keeps SelectedValue in step with the user's selection.
         /// </summary>
         private void AutoCompleteBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {

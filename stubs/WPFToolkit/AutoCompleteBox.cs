@@ -66,6 +66,7 @@ namespace System.Windows.Controls
         public AutoCompleteFilterPredicate<string> TextFilter { get; set; }
 
         public event RoutedEventHandler TextChanged;
+        public event SelectionChangedEventHandler SelectionChanged;
 
         private void OnTextChanged()
         {
@@ -81,6 +82,8 @@ namespace System.Windows.Controls
 
         protected virtual void OnSelectionChanged(SelectionChangedEventArgs e)
         {
+            if (SelectionChanged != null)
+                SelectionChanged(this, e);
         }
     }
 }
